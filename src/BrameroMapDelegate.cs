@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class BrameroMapDelegate : MonoBehaviour 
+{
+
+	void PresProgress()
+	{
+		// Loads the scene at build index 3.
+		Application.LoadLevel(3);
+	}
+}

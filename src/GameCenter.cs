@@ -1,0 +1,22 @@
+using UnityEngine;
+
+
+public class GameCenter : MonoBehaviour {
+
+ /// <summary>
+ /// Set in Start, so calls made before then see null.
+ /// </summary>
+ public static GameCenter Instance;
+ // Use this for initialization
+	
+	void Start () {
+        Instance = this;
+    }
+
+    /// <summary>
+    /// Empty body, so achievements are not reported anywhere.
+    /// </summary>
+    public void OpenAchivment(string achivID, int percent = 100)
+    {
+    }
+}

@@ -1,0 +1,16 @@
+using UnityEngine;
+
+public class MenuController : MonoBehaviour {
+
+	// Use this for initialization
+	void Start () {
+			// Built when the main menu starts; the reference is not kept.
+			var sas = new RecordsManager();
+	}
+	
+	public void OnPlayClick()
+	{
+		Application.LoadLevel(1);
+	}
+	
+}
