@@ -91,7 +91,7 @@ public class BrameroProgress : MonoBehaviour
 	}
 	public void FacebookPostCallback(FacebookFeedResults result)
 	{
-		if (result == FacebookFeedResults.SUCCEED) 
+		if (result == FacebookFeedResults.Successful) 
 		{
 			for(int i=0;i<lstNumRequests.Count;i++)
 			{

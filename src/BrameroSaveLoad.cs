@@ -74,10 +74,11 @@ public class BrameroSaveLoad : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Values come from separate keys, so they must all be written by SetTimeQuit before this is
-	/// read.
+	/// Values come from separate keys written by SetTimeQuit; with nothing saved yet (a first
+	/// start) the quit time is now.
 	/// </summary>
 	public static DateTime GetTimeQuit () {
+		if (!PlayerPrefs.HasKey ("ArYear")) return DateTime.Now;
 		return new DateTime (
 			year : PlayerPrefs.GetInt ("ArYear", 0),
 			month : PlayerPrefs.GetInt ("ArMonth", 0),

@@ -25,7 +25,7 @@ public class BrameroScale : MonoBehaviour {
         Init(_add, _CallBack, _BlackZ, tBlack);
     }
 
-    public void Init(bool _add, CallBack _CallBack, float _BlackZ, Transform tBlack)
+    public void Init(bool _add, CallBack _CallBack = null, float _BlackZ = 0, Transform tBlack = null)
     {
         BlackZ = _BlackZ;
         cb = _CallBack;

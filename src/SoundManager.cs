@@ -103,7 +103,7 @@ public class SoundManager : MonoBehaviour
         }
     }
     private static int LastMusicIndex;
-    public static void SetSound(int _index,bool _isMusic)
+    public static void SetSound(int _index,bool _isMusic = false)
     {
         if(myThis!=null)
         {

@@ -271,7 +271,7 @@ public class StaticMethods : MonoBehaviour
 		}
 		else if (Application.loadedLevelName == "BrameroMainMenu")
 		{
-			if (_Curlang == LangXML.eLang.RU)
+			if (_Curlang == LangXML.eLang.Russian)
 			{
 				// The button art is swapped only while the button is active, so an inactive button
 				// keeps its old sprites until the language is set again.
@@ -313,7 +313,7 @@ public class StaticMethods : MonoBehaviour
 	private static void RefreshMoreIco()
 	{
 		LangXML.eLang _Curlang = LangXML.CurLang;
-		if (_Curlang == LangXML.eLang.RU)
+		if (_Curlang == LangXML.eLang.Russian)
 		{
 			myThis.scrMoreMap.GetComponent<tk2dSprite>().SetSprite("more_rus");
 			myThis.scrMoreMap.buttonUpSprite = "more_rus";
@@ -347,7 +347,7 @@ public class StaticMethods : MonoBehaviour
 
 	private static void SetIcoProgress()
 	{
-		if (LangXML.CurLang == LangXML.eLang.RU)
+		if (LangXML.CurLang == LangXML.eLang.Russian)
 		{
 			myThis.sprIcoProgress.SetSprite("achievements_rus");
 		}

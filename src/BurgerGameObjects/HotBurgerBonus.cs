@@ -74,7 +74,7 @@ namespace BurgerGameObjects
             
             blowAnimation.AddComponent<tk2dSprite>();
             blowAnimation.transform.position = transform.position;
-            tk2dSpriteAnimator animator = tk2dSpriteAnimator.AddComponent(blowAnimation, GameResources.effectsAnimation);
+            tk2dSpriteAnimator animator = tk2dSpriteAnimator.AddComponent(blowAnimation, GameResources.effectsAnimation, 1);
             // Pieces are removed on an animation event, not at once, so they disappear while the
             // blast is on screen.
             animator.AnimationEventTriggered = OnReallyDestroy;

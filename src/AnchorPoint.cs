@@ -1,0 +1,5 @@
+public enum AnchorPoint
+{
+	UP,
+	DOWN
+}

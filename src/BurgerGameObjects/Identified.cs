@@ -1,0 +1,7 @@
+namespace BurgerGameObjects
+{
+    public interface Identified
+    {
+        int GetId();
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace BurgerGameObjects
+{
+    public interface Reflectable
+    {
+        GameObject gameObject { get; }
+    }
+}

@@ -1,0 +1,6 @@
+public enum FacebookFeedResults
+{
+	Successful,
+	Failed,
+	Cancelled
+}

@@ -1,0 +1,6 @@
+public enum FacebookPrivacy
+{
+	Self,
+	Friends,
+	Everyone
+}

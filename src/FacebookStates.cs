@@ -1,0 +1,8 @@
+public enum FacebookStates
+{
+	Uninitialized,
+	Initialized,
+	LoggingIn,
+	LoggedIn,
+	Cancelled
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class ObjectEntity
+{
+	public Vector3 lPos;
+	public int oId;
+	public float aOffs;
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class PositionData
+{
+	public ChipRow row;
+	public Vector3 localPosition;
+}

@@ -1,0 +1,6 @@
+public enum eFacebookKeys
+{
+	Score,
+	Star,
+	CountLevelComplete
+}

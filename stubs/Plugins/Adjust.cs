@@ -1,0 +1,9 @@
+// Stand-in for the Adjust attribution plug-in (Adjust), written for this project's host; not the plug-in's code.
+using System.Collections.Generic;
+
+public static class Adjust
+{
+	public static readonly List<string> Events = new List<string>();
+
+	public static void trackEvent(string eventToken, Dictionary<string, string> parameters = null) => Events.Add(eventToken);
+}

@@ -1,0 +1,135 @@
+// Stand-in for the Unity 4 engine's legacy animation (UnityEngine: Animation, AnimationState, AnimationClip, AnimationEvent), written for this project's host; not Unity's code.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine
+{
+	public enum WrapMode { Default = 0, Once = 1, Clamp = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
+	public enum PlayMode { StopSameLayer = 0, StopAll = 4 }
+
+	public sealed class AnimationEvent
+	{
+		public float time, floatParameter;
+		public string functionName, stringParameter;
+		public int intParameter;
+		public Object objectReferenceParameter;
+	}
+
+	public sealed class AnimationClip : Object
+	{
+		internal List<AnimationEvent> events = new List<AnimationEvent>();
+		public float length { get; set; } = 1;
+		public float frameRate { get; set; } = 60;
+		public WrapMode wrapMode { get; set; }
+		public void AddEvent(AnimationEvent e) { events.Add(e); events.Sort((a, b) => a.time.CompareTo(b.time)); }
+	}
+
+	public sealed class AnimationState
+	{
+		internal int plays;
+		public AnimationClip clip { get; internal set; }
+		public string name { get; set; }
+		public bool enabled;
+		public float time, speed = 1, weight = 1;
+		public int layer;
+		public WrapMode wrapMode;
+		public float length => clip.length;
+		public float normalizedTime { get => length > 0 ? time / length : 0; set => time = value * length; }
+	}
+
+	public sealed class Animation : Behaviour, IEnumerable
+	{
+		public AnimationClip clip;
+		public bool playAutomatically = true;
+		public WrapMode wrapMode;
+		public List<AnimationClip> clips = new List<AnimationClip>();
+		[NonSerialized] List<AnimationState> states;
+		[NonSerialized] bool autoPlayed;
+
+		List<AnimationState> States
+		{
+			get
+			{
+				if (states == null) states = clips.Select(c => new AnimationState { clip = c, name = c.name }).ToList();
+				return states;
+			}
+		}
+		public AnimationState this[string name] => States.FirstOrDefault(s => s.name == name);
+		public IEnumerator GetEnumerator() => States.ToList().GetEnumerator();
+		public void AddClip(AnimationClip c, string name)
+		{
+			if (c.name != name) { c = (AnimationClip)c.Copy(); c.name = name; }
+			clips.RemoveAll(x => x.name == name);
+			clips.Add(c);
+			States.RemoveAll(s => s.name == name);
+			States.Add(new AnimationState { clip = c, name = name });
+		}
+		public bool isPlaying => States.Any(s => s.enabled);
+		public bool IsPlaying(string name) => this[name]?.enabled == true;
+		public bool Play() => Play(clip?.name ?? "");
+		public bool Play(PlayMode mode) => Play();
+		public bool Play(string name, PlayMode mode = PlayMode.StopSameLayer)
+		{
+			AnimationState st = this[name];
+			if (st == null) { Debug.Log("The animation state " + name + " could not be played because it couldn't be found!"); return false; }
+			autoPlayed = true;
+			foreach (AnimationState s in States) if (s != st) Stop(s);
+			if (!st.enabled) { st.enabled = true; st.time = st.speed < 0 ? st.length : 0; }
+			st.plays++;
+			return true;
+		}
+		public void CrossFade(string name, float fadeLength = 0.3f, PlayMode mode = PlayMode.StopSameLayer) => Play(name, mode);
+		public void Stop() { foreach (AnimationState s in States) Stop(s); }
+		public void Stop(string name) { AnimationState s = this[name]; if (s != null) Stop(s); }
+		static void Stop(AnimationState s) { if (s.enabled) s.plays++; s.enabled = false; s.time = 0; }
+
+		internal void Tick(float dt)
+		{
+			if (!autoPlayed) { autoPlayed = true; if (playAutomatically && clip != null && !isPlaying) Play(); }
+			foreach (AnimationState s in States.ToList())
+			{
+				if (!s.enabled) continue;
+				WrapMode wrap = s.wrapMode != WrapMode.Default ? s.wrapMode : s.clip.wrapMode != WrapMode.Default ? s.clip.wrapMode : wrapMode;
+				float from = s.time, to = from + dt * s.speed, len = s.length;
+				int plays = s.plays;
+				if ((wrap == WrapMode.Loop || wrap == WrapMode.PingPong) && len > 0)
+				{
+					for (int guard = 0; guard < 100 && to >= len && Fire(s, plays, from, len, false); guard++) { from = 0; to -= len; }
+					if (s.plays == plays && Fire(s, plays, from, to, false)) s.time = to;
+				}
+				else if (s.speed >= 0 && to >= len || s.speed < 0 && to <= 0)
+				{
+					if (Fire(s, plays, Math.Min(from, to), Math.Max(from, to), true))
+					{
+						if (wrap == WrapMode.ClampForever) s.time = s.speed < 0 ? 0 : len;
+						else Stop(s);
+					}
+				}
+				else if (Fire(s, plays, Math.Min(from, to), Math.Max(from, to), false)) s.time = to;
+			}
+		}
+		bool Fire(AnimationState s, int plays, float from, float to, bool inclusive)
+		{
+			foreach (AnimationEvent e in s.clip.events.ToList())
+			{
+				if (e.time < from || e.time > to || !inclusive && e.time == to) continue;
+				object arg = null;
+				bool any = false;
+				foreach (Component c in gameObject.components.ToArray())
+				{
+					System.Reflection.MethodInfo m = c is MonoBehaviour && !c.destroyed ? Engine.Method(c.GetType(), e.functionName, true) : null;
+					if (m == null) continue;
+					any = true;
+					Type p = m.GetParameters().FirstOrDefault()?.ParameterType;
+					arg = p == null ? null : p == typeof(int) ? e.intParameter : p == typeof(float) ? e.floatParameter : p == typeof(string) ? e.stringParameter : p == typeof(AnimationEvent) ? e : (object)e.objectReferenceParameter;
+					Engine.Call(c, e.functionName, arg, p != null);
+				}
+				if (!any) Debug.LogError("AnimationEvent '" + e.functionName + "' has no receiver! " + gameObject.name);
+				if (s.plays != plays || destroyed) return false;
+			}
+			return true;
+		}
+	}
+}
