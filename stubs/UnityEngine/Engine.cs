@@ -18,7 +18,7 @@ namespace UnityEngine
 		internal static List<Coroutine> coroutines = new List<Coroutine>();
 		internal static List<Invocation> invokes = new List<Invocation>();
 		internal static List<(Object obj, double due)> destroyQueue = new List<(Object, double)>();
-		internal static Dictionary<string, GameObject> prefabs = new Dictionary<string, GameObject>();
+		internal static Dictionary<string, Object> prefabs = new Dictionary<string, Object>();
 		static List<Scene> scenes = new List<Scene>();
 		static HashSet<(Collider, Collider)> contacts = new HashSet<(Collider, Collider)>();
 		static Scene pendingLoad;
@@ -43,7 +43,7 @@ namespace UnityEngine
 		}
 
 		public static void RegisterScene(string name, int buildIndex, Action build) => scenes.Add(new Scene { name = name, index = buildIndex, build = build });
-		public static void RegisterPrefab(string resourcesPath, GameObject prefab) => prefabs[resourcesPath] = prefab;
+		public static void RegisterPrefab(string resourcesPath, Object prefab) => prefabs[resourcesPath] = prefab;
 		public static GameObject NewPrefab(string name) => new GameObject(name) { asset = true };
 		public static IEnumerable<GameObject> AllObjects() => objects.Where(g => !g.destroyed && !g.asset).ToList();
 

@@ -106,7 +106,7 @@ namespace UnityEngine
 		public static Object Load(string path) => Load(path, null);
 		public static Object Load(string path, Type type)
 		{
-			if (Engine.prefabs.TryGetValue(path, out GameObject prefab) && (type == null || type == typeof(GameObject))) return prefab;
+			if (Engine.prefabs.TryGetValue(path, out Object prefab) && (type == null || type.IsInstanceOfType(prefab))) return prefab;
 			if (type == null || type == typeof(TextAsset))
 				foreach (string ext in new[] { ".xml", ".txt" })
 				{
