@@ -185,6 +185,7 @@ namespace UnityEngine
 		public Transform parent { get => parentT; set => SetParent(value, true); }
 		void SetParent(Transform p, bool worldPositionStays)
 		{
+			for (Transform t = p; t != null; t = t.parentT) if (t == this) return;
 			Vector3 pos = position, scale = lossyScale; Quaternion rot = rotation;
 			parentT?.children.Remove(this);
 			parentT = p;

@@ -1,0 +1,381 @@
+// The host's builder for the level scene "lvl_01_test" (build index 2) and the prefabs its code loads, as the editor would have serialized them; art is a blank placeholder.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Text;
+using BurgerGameObjects;
+using UnityEngine;
+using SWrap = tk2dSpriteAnimationClip.WrapMode;
+using DT = BurgerGameObjects.DifficultObject.ObjectType;
+
+public static class LevelScene
+{
+	const int Reflecting = 8;
+	static GameObject point, photo;
+
+	public static void Register()
+	{
+		Prefab("ColorBurger", typeof(ColorBurger), 30);
+		foreach (var (t, id) in new[] { (typeof(LockBall), DT.LOCK_RED), (typeof(SteelBall), DT.STEEL),
+			(typeof(Spikes), DT.SPIKES), (typeof(RoboBall), DT.ROBO), (typeof(ColorBurger).Assembly.GetType("BurgerGameObjects.Mine"), DT.MINE) })
+			Difficult(t, id, 30);
+		Box(Difficult(typeof(RectTrampoline), DT.RECT_TRAMPOLINE, 0, Reflecting), 58, 16, 100).isTrigger = true;
+		GameObject tri = Difficult(typeof(TriangleTrampoline), DT.TRIANGLE_TRAMPOLINE, 0, Reflecting);
+		Box(tri, 58, 49, 100).isTrigger = true;
+		Anim(tri, true, Clip("TriangleRotation", 2, WrapMode.Loop));
+		GameObject core = Difficult(typeof(CoreCannon), DT.CORE_CANNON, 0);
+		core.tag = "coreCannon";
+		Box(core, 58, 49, 100).isTrigger = true;
+		GameObject ball = Obj("heavy_ball", core.transform, 0, 0, -1, typeof(tk2dSprite), typeof(Rigidbody), typeof(CannonBall));
+		ball.rigidbody.isKinematic = true;
+		ball.rigidbody.useGravity = false;
+		Sphere(ball, 20);
+		Anim(ball, true, Clip("heavy_ball_move", 3, WrapMode.Loop));
+		core.GetComponent<CoreCannon>().core = ball;
+		foreach (Type t in new[] { typeof(HotBurgerBonus), typeof(KetchupBonus), typeof(SpriteBonus), typeof(ColorBonus) })
+			Prefab("Bonuses/" + t.Name, t, 30);
+		Anim(Prefab("Bonuses/PizzaBonus", typeof(PizzaBonus), 30), false, Clip("PizzaAnim", 1, WrapMode.Once, (1, "DestroyOnAnimationEnd")));
+
+		point = Engine.NewPrefab("Point");
+		point.AddComponent<tk2dSprite>();
+		photo = Engine.NewPrefab("FriendPhoto");
+		BrameroPlayWindFriendPhoto ph = photo.AddComponent<BrameroPlayWindFriendPhoto>();
+		photo.AddComponent<tk2dUILayout>();
+		ph.tmScore = Text("Score", photo.transform, 0, -40, -1, "");
+		GameObject pic = Obj("Photo", photo.transform, 0, 0, -1, typeof(tk2dSpriteFromTexture));
+		pic.tag = "FriendFoto";
+		ph.scr = pic.GetComponent<tk2dSpriteFromTexture>();
+		Button("Btn", photo.transform, 0, -70, photo, "PressAddChip");
+
+		Engine.RegisterScene("lvl_01_test", 2, Build);
+	}
+
+	static void Build()
+	{
+		Obj("Main Camera", null, 0, 400, -500, typeof(Camera), typeof(tk2dCamera)).tag = "MainCamera";
+		GameController gc = Obj("GameController", null, 0, 0, 0, typeof(GameController)).GetComponent<GameController>();
+		GameObject game = Obj("Game", null, 0, 0, 0, typeof(GameResources), typeof(GameRules));
+		GameRules gr = game.GetComponent<GameRules>();
+		gc.rowsContainer = Obj("RowsContainer", null, -261, 300, 0);
+		BoxCollider rc = Box(gc.rowsContainer, 580, 49, 1);
+		rc.center = new Vector3(261, 0, 0);
+		rc.enabled = false;
+		gc.bottomBound = Obj("BottomBound", null, 0, 300, 0);
+		gc.topBound = Obj("TopBound", null, 0, 840, 0);
+		gr.background = Sprite("Background", null, 0, 400, 100).GetComponent<tk2dSprite>();
+		gr.topPanel = Sprite("TopPanel", null, 0, 860, -100).GetComponent<tk2dSprite>();
+		gr.cell = Sprite("Cell", null, -200, 120, -5).GetComponent<tk2dSprite>();
+		gr.leftWall = WallAt("LeftWall", -355);
+		gr.rightWall = WallAt("RightWall", 355);
+
+		GameObject gun = Obj("Gun", null, 0, 0, 0, typeof(Gun));
+		gc.sceneTouchCollider = Box(gun, 580, 920, 10);
+		((BoxCollider)gc.sceneTouchCollider).center = new Vector3(0, 380, -95);
+		GameObject cg = Obj("Cannon", gun.transform, 0, 0, 0, typeof(tk2dSprite), typeof(Cannon));
+		Box(cg, 70, 70, 10).center = new Vector3(0, 5, -110);
+		Cannon cannon = cg.GetComponent<Cannon>();
+		cannon.speed = 50;
+		cannon.reflectableLayer = 1 << Reflecting;
+		Animator(Sprite("ShootAnimation", cg.transform, 0, 420, -5), TClip("Shoot", 8, 30, SWrap.Once));
+		cannon.lever = Sprite("Lever", gun.transform, 40, -20, -2);
+		cannon.underSupports = Sprite("UnderSupports", gun.transform, 0, -40, -1);
+		cannon.lowerMask = Sprite("LowerMask", gun.transform, 0, -40, -3);
+		cannon.plusTenText = Obj("PlusTenText", gun.transform, 0, 120, -20, typeof(PlusTen));
+		Anim(cannon.plusTenText, false, Clip("FadeText", 1, WrapMode.Once, (1, "OnAnimationCompleted")));
+		GameObject colorFx = Sprite("ColorBonusEffect", gun.transform, 0, 5, -20);
+		cannon.colorSpriteAnimator = Animator(colorFx, TClip("ColorClip", 10, 20, SWrap.Once));
+		Anim(colorFx, false, Clip("ColorBonus", 0.5f, WrapMode.Once, (0, "Play:ColorClip")));
+		Anim(Sprite("Support_0000", null, 0, -30, 2), false, Clip("Support", 0.3f, WrapMode.Once));
+		GameObject ch = Obj("Crosshair", null, 0, 0, -8, typeof(PointLineRenderer), typeof(Crosshair));
+		ch.GetComponent<PointLineRenderer>().pointPrefab = point;
+		cannon.crosshair = ch.GetComponent<Crosshair>();
+		cannon.crosshair.pointLineRenderer = ch.GetComponent<PointLineRenderer>();
+		cannon.crosshair.cannon = cannon;
+		gr.krepaAnimator = Animator(Sprite("Krepa", null, 220, 120, -5), TClip("Idle", 8, 10, SWrap.Loop),
+			TClip("Pool", 14, 30, SWrap.Once, 5, 7, 11), TClip("Pool_R", 6, 30, SWrap.Once), TClip("Win", 20, 15, SWrap.Once), TClip("Lose", 20, 15, SWrap.Once));
+
+		BonusReceiver br = Obj("BonusReceiver", null, 0, 0, 0, typeof(BonusReceiver)).GetComponent<BonusReceiver>();
+		br.cannon = cannon;
+		br.burgerRoad = Road("BurgerRoad", br.transform);
+		br.spriteRoad = Road("SpriteRoad", br.transform);
+		br.pizzaRoad = Road("PizzaRoad", br.transform);
+		br.ketchupRoad = Road("KetchupRoad", br.transform);
+
+		Text("ScoreText", null, -230, 860, -150, "0").font = new tk2dFontData();
+		gr.remainedText = Text("RemainedText", null, -60, -50, -150, "0");
+		Obj("Progress", null, -100, 860, -150, typeof(tk2dClippedSprite), typeof(ProgressBar));
+		GameObject stars = Obj("Stars", null, -100, 860, -151, typeof(StarsController));
+		for (int i = 1; i <= 3; i++) Sprite("Star" + i, stars.transform, 0, 0, -1);
+		gr.starsController = stars.GetComponent<StarsController>();
+		gr.bonusButtonsContainer = Obj("BonusButtons", null, -275, -40, -150, typeof(BonusButtonsContainer)).GetComponent<BonusButtonsContainer>();
+		Transform bb = gr.bonusButtonsContainer.transform;
+		gr.bonusButtonsContainer.bonusButtons = new List<BonusButton> { (gr.pizzaButton = BonusBtn("PizzaButton", bb, BonusType.PIZZA)),
+			(gr.hotBurgerButton = BonusBtn("HotBurgerButton", bb, BonusType.HOT_BURGER)), (gr.ketchupButton = BonusBtn("KetchupButton", bb, BonusType.KETCHUP)),
+			(gr.spriteButton = BonusBtn("SpriteButton", bb, BonusType.COLA)) };
+		gr.electroLineButton = Purchased("SuperCrosshairButton", 110, BonusType.SUPER_CROSSHAIR, "zaryad");
+		gr.colorButton = Purchased("ColorButton", 180, BonusType.COLOR, "color_burger");
+		gr.plusTenButton = Purchased("PlusTenButton", 250, BonusType.PLUS_TEN, "dop_burger");
+		gc.keyBoxes = new GameObject[3];
+		for (int i = 0; i < 3; i++)
+		{
+			gc.keyBoxes[i] = Sprite("KeyBox" + (i + 1), null, 100 + 60 * i, 860, -150);
+			KeyBox kb = gc.keyBoxes[i].AddComponent<KeyBox>();
+			kb.number = i + 1;
+			kb.light = Obj("KeyLight" + (i + 1), null, 100 + 60 * i, 860, -151, typeof(tk2dSprite), typeof(Renderer)).GetComponent<tk2dSprite>();
+		}
+
+		PlaneController plane = Obj("Plane", null, 0, 0, 0, typeof(PlaneController)).GetComponent<PlaneController>();
+		plane.tPlane = Sprite("BlackPlane", plane.transform, 0, 400, -200).transform;
+		Box(plane.tPlane.gameObject, 640, 960, 10);
+		Box(Obj("StorePlane", null, 0, 400, -250, typeof(tk2dSprite), typeof(StorePlane)), 640, 960, 10);
+		GameObject lgo = Obj("LetsGo", null, 0, 400, -160, typeof(LetsGoController));
+		Box(lgo, 640, 200, 10).enabled = false;
+		Anim(lgo, false, Clip("LetsGo", 1.5f, WrapMode.Once));
+		LetsGoController lg = lgo.GetComponent<LetsGoController>();
+		lg.tTape = Obj("Tape", lgo.transform, 0, 0, -1, typeof(tk2dClippedSprite)).transform;
+		lg.tText = Sprite("Text", lgo.transform, 0, 0, -2);
+		lg.tLight = Sprite("Light", lgo.transform, 0, 0, -3).transform;
+		lg.tFlame = Obj("Flame", lgo.transform, 0, -50, -1, typeof(ParticleSystem)).transform;
+		Training tr = Obj("Training", null, 0, 0, 0, typeof(Training)).GetComponent<Training>();
+		tr.pointer = Obj("Pointer", tr.transform, 0, 0, -500, typeof(tk2dSprite), typeof(Pointer)).GetComponent<Pointer>();
+		tr.traningPlane = Sprite("TrainingPlane", tr.transform, 0, 400, -450);
+		Box(tr.traningPlane, 640, 960, 10);
+		tr.traningPlane.SetActive(false);
+		tr.trainingMaps = Obj("TrainingMaps", tr.transform, 0, 0, 0);
+
+		GameObject pause = Button("PauseButton", null, 280, 860, null, "InputButtonPause");
+		PauseController pc = pause.AddComponent<PauseController>();
+		pc.plane = plane;
+		GameObject pm = Window("PauseMenu", typeof(PauseMenu), "Continue:InputButtonContinue", "Repeat:InputButtonRepeate", "Map:InputMap", "Settings:InputButtonSettings");
+		pc.pauseMenu = pm.transform;
+		PauseMenu pmc = pm.GetComponent<PauseMenu>();
+		pmc.controller = pc;
+		pmc.game = gr;
+		pmc.tPauseCollider = Obj("PauseCollider", pm.transform, 0, 0, -20).transform;
+		Box(pmc.tPauseCollider.gameObject, 640, 960, 10);
+		pmc.tPauseCollider.gameObject.SetActive(false);
+		NoLifeController nl = Window("NoLifeWindow", typeof(NoLifeController), "Continue:ButtonContinue", "Another:InputAnotherButton").GetComponent<NoLifeController>();
+		nl.plane = plane;
+		nl.icon = Sprite("Icon", nl.transform, 0, 120, -5).transform;
+		nl.tText = Label("Text", nl.transform, 0, 60);
+		nl._upText = Label("UpText", nl.transform, 0, 220);
+		nl._middleText = Label("MiddleText", nl.transform, 0, 180);
+
+		KeyController kc = Window("KeysMenu", typeof(KeyController)).GetComponent<KeyController>();
+		kc.plane = plane;
+		kc.tAttempts = Text("Attempts", kc.transform, 0, -150, -5, "0").transform;
+		Transform[] st = Stars(kc.transform);
+		kc.tStar1Key = st[0]; kc.tStar2Key = st[1]; kc.tStar3Key = st[2];
+		kc.tStar1nonActKey = st[3]; kc.tStar2nonActKey = st[4]; kc.tStar3nonActKey = st[5];
+		Transform lk = Sprite("Lock", kc.transform, 0, 220, -5).transform, lockLight = Sprite("LockLight", kc.transform, 0, 220, -6).transform;
+		lockLight.gameObject.SetActive(false);
+		Transform[] keys = new Transform[3], mid = new Transform[3], up = new Transform[3];
+		for (int i = 0; i < 3; i++)
+		{
+			GameObject k = Button("Key" + (i + 1), kc.transform, -140 + 140 * i, 57, null, "MouseUp");
+			KeysMenu km = k.AddComponent<KeysMenu>();
+			km.keysWeAreChoise = (KeysMenu.keys)(i + 1);
+			kc.keysMenu = kc.keysMenu ?? km;
+			AnimEvent ae = k.AddComponent<AnimEvent>();
+			ae.key = keys[i] = k.transform;
+			ae.downPartOfKey = mid[i] = Sprite("Midle", k.transform, 0, -20, -1).transform;
+			ae.upperPartOfKey = up[i] = Sprite("Up", k.transform, 0, 20, -1).transform;
+			ae.tLock = lk;
+			ae.light = lockLight;
+			Anim(k, true, Clip("KeyAnimation", 1, WrapMode.Loop), Clip("BrokenKeys", 1, WrapMode.Once, (0.2f, "BrokenSound"), (1, "NonActive")),
+				Clip("OpenedLock", 1.5f, WrapMode.Once, (0.2f, "RightKeySound"), (0.8f, "ChangeLock"), (1.5f, "RightKey")));
+		}
+		kc.key1 = keys[0]; kc.key2 = keys[1]; kc.key3 = keys[2];
+		kc.midle1 = mid[0]; kc.midle2 = mid[1]; kc.midle3 = mid[2];
+		kc.up1 = up[0]; kc.up2 = up[1]; kc.up3 = up[2];
+
+		WinMenu w = Window("WinMenu", typeof(WinMenu), "Next:InputButtonNext", "Restart:InputRestartLevel", "Map:InputButtonMap").GetComponent<WinMenu>();
+		Menu(w, plane, lg);
+		st = Stars(w.transform);
+		w.tStar1 = st[0]; w.tStar2 = st[1]; w.tStar3 = st[2];
+		w.tStar1nonAct = st[3]; w.tStar2nonAct = st[4]; w.tStar3nonAct = st[5];
+		Text("ScoreLabel", w.transform, 0, 160, -5, "0");
+		w.tLockSprite = Sprite("LockSprite", w.transform, 0, -170, -5).transform;
+		w.tFreePers = Obj("FreePers", w.transform, 0, -170, -5).transform;
+		w.tFreePersSprite = Sprite("Sprite", w.tFreePers, 0, 0, -1).transform;
+		w.tText = Label("Text", w.tFreePers, 0, -40);
+		w.tFreePers.gameObject.SetActive(false);
+		w.postButton = Sprite("Post", w.transform, 180, -250, -5);
+		GameObject panel = Obj("FriendPanel", null, 0, 70, -295, typeof(BrameroFriendPanel));
+		BrameroPlayWindowScrollArea area = Obj("ScrollArea", panel.transform, 0, 0, -1, typeof(tk2dUIScrollableArea), typeof(BrameroPlayWindowScrollArea)).GetComponent<BrameroPlayWindowScrollArea>();
+		area.scrScrollableArea = area.GetComponent<tk2dUIScrollableArea>();
+		area.tLines = Obj("Lines", area.transform, 0, 0, -1).transform;
+		area.scrPhoto = photo.GetComponent<BrameroPlayWindFriendPhoto>();
+		w.scrFriendPanel = panel.GetComponent<BrameroFriendPanel>();
+		w.scrFriendPanel.scrScrolArea = area;
+		Menu(Window("LoseMenu", typeof(LoseMenu), "Restart:InputButtonResetWhenLose", "Map:PressMapWhenLose").GetComponent<LoseMenu>(), plane, lg);
+		Menu(Window("BuyMenu", typeof(BuyMenu), "Buy:InputButtonBuy", "Restart:InputButtonReset", "Map:PressMapWhenLose").GetComponent<BuyMenu>(), plane, lg);
+	}
+
+	/// <summary>The pieces row by row, then score, keys and shots left.</summary>
+	public static string Board()
+	{
+		if (GameController.instance == null || GameController.instance.rowsContainer == null) return "no board\n";
+		StringBuilder sb = new StringBuilder();
+		foreach (ChipRow row in GameController.getAllRows().OrderBy(r => r.number))
+			sb.AppendLine("row " + row.number + ": " + string.Join(", ", row.transform.Cast<Transform>().Select(t => t.GetComponent<BurgersGameObject>())
+				.Where(p => p != null).OrderBy(p => p.transform.localPosition.x).Select(p => Mathf.RoundToInt(p.transform.localPosition.x) + " " + Kind(p))));
+		return sb.Append("score " + GameRules.SCORE + ", keys " + GameRules.KEYS + ", shots left " + GameRules.burgersRemained + "\n").ToString();
+	}
+
+	static string Kind(BurgersGameObject p) => p is ColorBurger c ? c.objectType + (c.containsKey ? " key" : "") : p.GetType().Name + " " + p.GetId();
+
+	static GameObject Obj(string name, Transform parent, float x, float y, float z, params Type[] types)
+	{
+		GameObject go = new GameObject(name);
+		go.transform.parent = parent;
+		go.transform.localPosition = new Vector3(x, y, z);
+		foreach (Type t in types) go.AddComponent(t);
+		return go;
+	}
+
+	static GameObject Sprite(string name, Transform parent, float x, float y, float z) => Obj(name, parent, x, y, z, typeof(tk2dSprite));
+
+	static tk2dTextMesh Text(string name, Transform parent, float x, float y, float z, string text)
+	{
+		tk2dTextMesh t = Obj(name, parent, x, y, z, typeof(tk2dTextMesh)).GetComponent<tk2dTextMesh>();
+		t.text = text;
+		return t;
+	}
+
+	static Transform Label(string name, Transform parent, float x, float y) => Obj(name, parent, x, y, -5, typeof(tk2dTextMesh), typeof(GetText)).transform;
+
+	static BoxCollider Box(GameObject go, float w, float h, float d)
+	{
+		BoxCollider b = go.AddComponent<BoxCollider>();
+		b.size = new Vector3(w, h, d);
+		return b;
+	}
+
+	static void Sphere(GameObject go, float r)
+	{
+		SphereCollider s = go.AddComponent<SphereCollider>();
+		s.radius = r;
+		s.isTrigger = true;
+	}
+
+	static GameObject Prefab(string path, Type piece, float radius, int layer = 0)
+	{
+		GameObject go = Engine.NewPrefab(path.Substring(path.LastIndexOf('/') + 1));
+		go.layer = layer;
+		go.AddComponent(piece);
+		go.AddComponent<tk2dSprite>();
+		go.AddComponent<Renderer>();
+		if (radius > 0) Sphere(go, radius);
+		Engine.RegisterPrefab(path, go);
+		return go;
+	}
+
+	static GameObject Difficult(Type t, DT id, float radius, int layer = 0)
+	{
+		GameObject go = Prefab("Difficults/" + t.Name, t, radius, layer);
+		go.GetComponent<DifficultObject>().objectType = id;
+		return go;
+	}
+
+	static tk2dSprite WallAt(string name, float x)
+	{
+		GameObject w = Obj(name, null, x, 400, 0, typeof(tk2dSprite), typeof(Wall));
+		w.layer = Reflecting;
+		Box(w, 130, 1400, 200).isTrigger = true;
+		return w.GetComponent<tk2dSprite>();
+	}
+
+	static GameObject Button(string name, Transform parent, float x, float y, GameObject target, string message)
+	{
+		GameObject go = Obj(name, parent, x, y, parent == null ? -150 : -10, typeof(tk2dSprite), typeof(tk2dButton));
+		Box(go, 120, 60, 10);
+		tk2dButton b = go.GetComponent<tk2dButton>();
+		b.targetObject = target ?? go;
+		b.messageName = message;
+		return go;
+	}
+
+	/// <summary>A window in front of the board, scaled in and out, with buttons "Name:Message" sent to its own script.</summary>
+	static GameObject Window(string name, Type script, params string[] buttons)
+	{
+		GameObject go = Obj(name, null, 0, 400, -300, typeof(tk2dSprite), typeof(BrameroScale), script);
+		for (int i = 0; i < buttons.Length; i++)
+			Button(buttons[i].Split(':')[0], go.transform, 0, -100 - 70 * i, go, buttons[i].Split(':')[1]);
+		return go;
+	}
+
+	static void Menu(ParentMenu m, PlaneController plane, LetsGoController lg)
+	{
+		m.plane = plane;
+		m.letsGoController = lg;
+	}
+
+	/// <summary>Three lit stars, then three unlit ones, each with the clip that grows it.</summary>
+	static Transform[] Stars(Transform parent) => Enumerable.Range(0, 6)
+		.Select(i => Anim(Sprite(i < 3 ? "Star" + (i + 1) : "StarOff" + (i - 2), parent, -110 + 110 * (i % 3), 80, i < 3 ? -6 : -5), false, Clip("Star", 0.5f, WrapMode.Once)).transform).ToArray();
+
+	static BonusButton BonusBtn(string name, Transform parent, BonusType type)
+	{
+		GameObject go = Obj(name, parent, 0, 0, 0, typeof(tk2dSprite), typeof(BonusButton));
+		Box(go, 80, 80, 10);
+		BonusButton b = go.GetComponent<BonusButton>();
+		b.bonusType = type;
+		b.buttonSprite = go.GetComponent<tk2dSprite>();
+		b.iconSprite = Obj("Icon", go.transform, 0, 0, -1, typeof(tk2dClippedSprite)).GetComponent<tk2dClippedSprite>();
+		b.light = Sprite("Light", go.transform, 0, 0, -2).GetComponent<tk2dSprite>();
+		return b;
+	}
+
+	static PurchasedBonusButton Purchased(string name, float x, BonusType type, string icon)
+	{
+		GameObject go = Obj(name, null, x, -40, -150, typeof(tk2dSprite), typeof(PurchasedBonusButton));
+		Box(go, 60, 60, 10);
+		PurchasedBonusButton b = go.GetComponent<PurchasedBonusButton>();
+		b.bonusType = type;
+		b.buttonSprite = Sprite("Icon", go.transform, 0, 0, -1).GetComponent<tk2dSprite>();
+		b.counterText = Text(name.Replace("Button", "Count"), go.transform, 20, -20, -2, "0");
+		b.activeSprite = icon + "_active";
+		b.inactiveSprite = icon;
+		return b;
+	}
+
+	static RoadAnimation Road(string name, Transform parent)
+	{
+		GameObject r = Obj(name, parent, 0, 150, -30, typeof(tk2dSprite), typeof(RoadAnimation));
+		Anim(r, false, Clip("Road", 0.8f, WrapMode.Once));
+		return r.GetComponent<RoadAnimation>();
+	}
+
+	/// <summary>A legacy clip; an event "Function:text" passes text as its string parameter.</summary>
+	static AnimationClip Clip(string name, float length, WrapMode wrap, params (float time, string call)[] events)
+	{
+		AnimationClip c = new AnimationClip { name = name, length = length, wrapMode = wrap };
+		foreach (var e in events)
+			c.AddEvent(new AnimationEvent { time = e.time, functionName = e.call.Split(':')[0], stringParameter = e.call.Split(':').ElementAtOrDefault(1) });
+		return c;
+	}
+
+	static GameObject Anim(GameObject go, bool auto, params AnimationClip[] clips)
+	{
+		Animation a = go.AddComponent<Animation>();
+		a.clips.AddRange(clips);
+		a.clip = clips[0];
+		a.playAutomatically = auto;
+		return go;
+	}
+
+	/// <summary>A sprite clip of blank frames; the listed frames raise AnimationEventTriggered.</summary>
+	static tk2dSpriteAnimationClip TClip(string name, int frames, float fps, SWrap wrap, params int[] events) => new tk2dSpriteAnimationClip
+	{
+		name = name, fps = fps, wrapMode = wrap,
+		frames = Enumerable.Range(0, frames).Select(i => new tk2dSpriteAnimationFrame { triggerEvent = events.Contains(i) }).ToArray()
+	};
+
+	static tk2dSpriteAnimator Animator(GameObject go, params tk2dSpriteAnimationClip[] clips)
+	{
+		tk2dSpriteAnimator a = go.AddComponent<tk2dSpriteAnimator>();
+		a.Library = new tk2dSpriteAnimation { clips = clips };
+		return a;
+	}
+}
