@@ -16,6 +16,8 @@ public static class LevelScene
 	public static void Register()
 	{
 		Prefab("ColorBurger", typeof(ColorBurger), 30);
+		Engine.RegisterPrefab("Animations/EffectsAnimation", new tk2dSpriteAnimation { clips = new[] { TClip("FadeOut", 8, 30, SWrap.Once),
+			TClip("FallenBlow", 8, 30, SWrap.Once), TClip("BlowClip", 10, 30, SWrap.Once, 6), TClip("KetchupClip", 10, 30, SWrap.Once), TClip("SpriteClip", 10, 30, SWrap.Once) } });
 		foreach (var (t, id) in new[] { (typeof(LockBall), DT.LOCK_RED), (typeof(SteelBall), DT.STEEL),
 			(typeof(Spikes), DT.SPIKES), (typeof(RoboBall), DT.ROBO), (typeof(ColorBurger).Assembly.GetType("BurgerGameObjects.Mine"), DT.MINE) })
 			Difficult(t, id, 30);
@@ -90,12 +92,10 @@ public static class LevelScene
 		ch.GetComponent<PointLineRenderer>().pointPrefab = point;
 		cannon.crosshair = ch.GetComponent<Crosshair>();
 		cannon.crosshair.pointLineRenderer = ch.GetComponent<PointLineRenderer>();
-		cannon.crosshair.cannon = cannon;
 		gr.krepaAnimator = Animator(Sprite("Krepa", null, 220, 120, -5), TClip("Idle", 8, 10, SWrap.Loop),
 			TClip("Pool", 14, 30, SWrap.Once, 5, 7, 11), TClip("Pool_R", 6, 30, SWrap.Once), TClip("Win", 20, 15, SWrap.Once), TClip("Lose", 20, 15, SWrap.Once));
 
 		BonusReceiver br = Obj("BonusReceiver", null, 0, 0, 0, typeof(BonusReceiver)).GetComponent<BonusReceiver>();
-		br.cannon = cannon;
 		br.burgerRoad = Road("BurgerRoad", br.transform);
 		br.spriteRoad = Road("SpriteRoad", br.transform);
 		br.pizzaRoad = Road("PizzaRoad", br.transform);
@@ -133,8 +133,6 @@ public static class LevelScene
 		Anim(lgo, false, Clip("LetsGo", 1.5f, WrapMode.Once));
 		LetsGoController lg = lgo.GetComponent<LetsGoController>();
 		lg.tTape = Obj("Tape", lgo.transform, 0, 0, -1, typeof(tk2dClippedSprite)).transform;
-		lg.tText = Sprite("Text", lgo.transform, 0, 0, -2);
-		lg.tLight = Sprite("Light", lgo.transform, 0, 0, -3).transform;
 		lg.tFlame = Obj("Flame", lgo.transform, 0, -50, -1, typeof(ParticleSystem)).transform;
 		Training tr = Obj("Training", null, 0, 0, 0, typeof(Training)).GetComponent<Training>();
 		tr.pointer = Obj("Pointer", tr.transform, 0, 0, -500, typeof(tk2dSprite), typeof(Pointer)).GetComponent<Pointer>();
@@ -173,11 +171,9 @@ public static class LevelScene
 		for (int i = 0; i < 3; i++)
 		{
 			GameObject k = Button("Key" + (i + 1), kc.transform, -140 + 140 * i, 57, null, "MouseUp");
-			KeysMenu km = k.AddComponent<KeysMenu>();
-			km.keysWeAreChoise = (KeysMenu.keys)(i + 1);
-			kc.keysMenu = kc.keysMenu ?? km;
+			k.AddComponent<KeysMenu>().keysWeAreChoise = (KeysMenu.keys)(i + 1);
 			AnimEvent ae = k.AddComponent<AnimEvent>();
-			ae.key = keys[i] = k.transform;
+			keys[i] = k.transform;
 			ae.downPartOfKey = mid[i] = Sprite("Midle", k.transform, 0, -20, -1).transform;
 			ae.upperPartOfKey = up[i] = Sprite("Up", k.transform, 0, 20, -1).transform;
 			ae.tLock = lk;
@@ -190,7 +186,7 @@ public static class LevelScene
 		kc.up1 = up[0]; kc.up2 = up[1]; kc.up3 = up[2];
 
 		WinMenu w = Window("WinMenu", typeof(WinMenu), "Next:InputButtonNext", "Restart:InputRestartLevel", "Map:InputButtonMap").GetComponent<WinMenu>();
-		Menu(w, plane, lg);
+		w.plane = plane;
 		st = Stars(w.transform);
 		w.tStar1 = st[0]; w.tStar2 = st[1]; w.tStar3 = st[2];
 		w.tStar1nonAct = st[3]; w.tStar2nonAct = st[4]; w.tStar3nonAct = st[5];
@@ -208,8 +204,8 @@ public static class LevelScene
 		area.scrPhoto = photo.GetComponent<BrameroPlayWindFriendPhoto>();
 		w.scrFriendPanel = panel.GetComponent<BrameroFriendPanel>();
 		w.scrFriendPanel.scrScrolArea = area;
-		Menu(Window("LoseMenu", typeof(LoseMenu), "Restart:InputButtonResetWhenLose", "Map:PressMapWhenLose").GetComponent<LoseMenu>(), plane, lg);
-		Menu(Window("BuyMenu", typeof(BuyMenu), "Buy:InputButtonBuy", "Restart:InputButtonReset", "Map:PressMapWhenLose").GetComponent<BuyMenu>(), plane, lg);
+		Window("LoseMenu", typeof(LoseMenu), "Restart:InputButtonResetWhenLose", "Map:PressMapWhenLose").GetComponent<LoseMenu>().plane = plane;
+		Window("BuyMenu", typeof(BuyMenu), "Buy:InputButtonBuy", "Restart:InputButtonReset", "Map:PressMapWhenLose").GetComponent<BuyMenu>().plane = plane;
 	}
 
 	/// <summary>The pieces row by row, then score, keys and shots left.</summary>
@@ -303,12 +299,6 @@ public static class LevelScene
 		for (int i = 0; i < buttons.Length; i++)
 			Button(buttons[i].Split(':')[0], go.transform, 0, -100 - 70 * i, go, buttons[i].Split(':')[1]);
 		return go;
-	}
-
-	static void Menu(ParentMenu m, PlaneController plane, LetsGoController lg)
-	{
-		m.plane = plane;
-		m.letsGoController = lg;
 	}
 
 	/// <summary>Three lit stars, then three unlit ones, each with the clip that grows it.</summary>

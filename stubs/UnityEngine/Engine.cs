@@ -35,7 +35,7 @@ namespace UnityEngine
 		public static void Reset()
 		{
 			foreach (GameObject g in objects) { g.destroyed = true; foreach (Component c in g.components) c.destroyed = true; }
-			objects.Clear(); behaviours.Clear(); coroutines.Clear(); invokes.Clear(); destroyQueue.Clear(); prefabs.Clear();
+			mouseTarget = null; objects.Clear(); behaviours.Clear(); coroutines.Clear(); invokes.Clear(); destroyQueue.Clear(); prefabs.Clear();
 			scenes.Clear(); contacts.Clear(); pendingOps.Clear(); pendingLoad = null; building = false;
 			OpenedUrls.Clear(); Log.Clear(); Social.Reports.Clear(); GuiClick = null; Touches = new Touch[0];
 			Time.Reset(); Input.Reset();
@@ -80,6 +80,7 @@ namespace UnityEngine
 			Time.Advance();
 			Input.BeginFrame();
 			foreach (MonoBehaviour mb in Live()) if (!mb.started) { mb.started = true; Message(mb, "Start"); }
+			MouseEvents();
 			if (Time.timeScale > 0) foreach (MonoBehaviour mb in Live()) if (mb.started) Message(mb, "FixedUpdate");
 			Physics.Triggers(contacts);
 			foreach (MonoBehaviour mb in Live()) if (mb.started) Message(mb, "Update");
@@ -87,7 +88,7 @@ namespace UnityEngine
 			foreach (Invocation i in invokes.ToArray())
 			{
 				if (i.owner.destroyed) { invokes.Remove(i); continue; }
-				if (!invokes.Contains(i) || Time.timeD < i.due - 1e-4 || !i.owner.gameObject.activeInHierarchy) continue;
+				if (!invokes.Contains(i) || Time.timeD < i.due - 1e-4) continue;
 				if (i.rate < 0) invokes.Remove(i); else i.due += i.rate;
 				Call(i.owner, i.name, null, false);
 			}
@@ -125,6 +126,17 @@ namespace UnityEngine
 		public static void MouseMove(Vector3 worldPoint) => Input.mousePosition = Camera.ToScreen(worldPoint);
 		public static void MouseUp(Vector3 worldPoint) { Input.mousePosition = Camera.ToScreen(worldPoint); Input.held[0] = false; Input.pendUp[0] = true; }
 		public static void PressKey(KeyCode key) => Input.pendKeys.Add(key);
+		static GameObject mouseTarget;
+		static GameObject UnderMouse() => Camera.main != null && Physics.Raycast(Camera.main.ScreenPointToRay(Input.mousePosition), out RaycastHit hit) ? hit.collider.gameObject : null;
+		static void MouseEvents()
+		{
+			if (Input.GetMouseButtonDown(0)) { mouseTarget = UnderMouse(); mouseTarget?.SendMessage("OnMouseDown", SendMessageOptions.DontRequireReceiver); }
+			else if (Input.GetMouseButton(0) && mouseTarget != null) mouseTarget.SendMessage("OnMouseDrag", SendMessageOptions.DontRequireReceiver);
+			if (!Input.GetMouseButtonUp(0) || mouseTarget == null) return;
+			GameObject target = mouseTarget; mouseTarget = null;
+			target.SendMessage("OnMouseUp", SendMessageOptions.DontRequireReceiver);
+			if (UnderMouse() == target) target.SendMessage("OnMouseUpAsButton", SendMessageOptions.DontRequireReceiver);
+		}
 		public static void Tap(GameObject go)
 		{
 			foreach (string m in new[] { "OnMouseDown", "OnMouseUp", "OnMouseUpAsButton" }) go.SendMessage(m, SendMessageOptions.DontRequireReceiver);

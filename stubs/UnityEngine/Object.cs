@@ -179,7 +179,12 @@ namespace UnityEngine
 		internal Transform parentT;
 		internal List<Transform> children = new List<Transform>();
 		public Vector3 localPosition;
-		public Quaternion localRotation = Quaternion.identity;
+		Quaternion localRot = Quaternion.identity;
+		public Quaternion localRotation
+		{
+			get => localRot;
+			set { float m = Mathf.Sqrt(value.x * value.x + value.y * value.y + value.z * value.z + value.w * value.w); localRot = m < 1e-6f ? Quaternion.identity : new Quaternion(value.x / m, value.y / m, value.z / m, value.w / m); }
+		}
 		public Vector3 localScale = Vector3.one;
 
 		public Transform parent { get => parentT; set => SetParent(value, true); }
