@@ -53,9 +53,7 @@ public class BrameroAchivments : MonoBehaviour
                 num = 0;
             }
         }
-        // When every level is unlocked, a run that reaches the last level is not compared, so it
-        // does not count.
-        StarsMaxCountLevelsBonus(maxStars);
+        StarsMaxCountLevelsBonus(Mathf.Max(maxStars, num));
     }
 
     static void SetAchivmenst(string _name)

@@ -114,16 +114,12 @@ public class BrameroSaveLoad : MonoBehaviour {
 		return PlayerPrefs.GetInt (thisReward + "Cou");
 	}
 
-	/// <summary>
-	/// These keys use the numeric enum value, while GetCount uses the enum name, so the two read
-	/// different keys.
-	/// </summary>
 	internal static bool GetIsComplete(BrameroProgress.eReward thisReward) {
 		return Convert.ToBoolean(PlayerPrefs.GetInt((int)thisReward + "IsComp"));
 	}
 	
 	internal static void SetIsComplete(BrameroProgress.eReward thisReward, int CurCount, bool _isComplete) {
-		PlayerPrefs.SetInt ((int)thisReward + "Cou", CurCount);
+		PlayerPrefs.SetInt (thisReward + "Cou", CurCount);
 		PlayerPrefs.SetInt ((int)thisReward + "IsComp", Convert.ToInt32(_isComplete));
 	}
 

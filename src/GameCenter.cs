@@ -13,10 +13,8 @@ public class GameCenter : MonoBehaviour {
         Instance = this;
     }
 
-    /// <summary>
-    /// Empty body, so achievements are not reported anywhere.
-    /// </summary>
     public void OpenAchivment(string achivID, int percent = 100)
     {
+        Social.ReportProgress(achivID, percent, success => { });
     }
 }

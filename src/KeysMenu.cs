@@ -65,6 +65,7 @@ public class KeysMenu : MonoBehaviour {
 				data.locked = false;
 				GameRules.OnLevelUnlock(GameRules.level.number + 1);
 				ProgressPreferences.instance.UpdateProgress(data);
+				ProgressPreferences.instance.UpdatePreferences();
 			}
 		}
 		if (GameRules.level.number == 100)

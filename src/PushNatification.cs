@@ -31,9 +31,7 @@ public class PushNatification : MonoBehaviour {
 	
 	public void BrameroCreatePurchase(System.TimeSpan _TimeSpan)
 	{
-		// Only the Minutes and Seconds parts count, so hours and days are dropped. For example, 1
-		// h 5 min 30 s gives 330 s.
-		ELANManager.SendNotification  ("BurgerBombs", LangXML.GetText(44), _TimeSpan.Minutes*60+_TimeSpan.Seconds);
+		ELANManager.SendNotification  ("BurgerBombs", LangXML.GetText(44), (long)_TimeSpan.TotalSeconds);
 	}
 	
 	

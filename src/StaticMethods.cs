@@ -410,16 +410,14 @@ public class StaticMethods : MonoBehaviour
 		PushNatification.instance.CreatePurchase(PushNatification.natificationType.helpMe);
 		if (BrameroLifeController.CurCountLife1 < BrameroLifeController.MaxCountLife1)
 		{
-			// Only the first missing life gets a reminder, at TimeAddHp. The loop then moves
-			// newTime one interval per further life, but the result is never scheduled.
 			int CurCount = BrameroLifeController.MaxCountLife1 - BrameroLifeController.CurCountLife1;
 			TimeSpan newTime = BrameroLifeController.TimeAddHp - DateTime.Now;
-			PushNatification.instance.BrameroCreatePurchase(newTime);
 			CurCount--;
 			for (int i = 0; i < CurCount; i++)
 			{
 				newTime += BrameroLifeController.interval;
 			}
+			PushNatification.instance.BrameroCreatePurchase(newTime);
 		}
 		#endregion
 	}

@@ -179,6 +179,7 @@ public class StorePopUp : MonoBehaviour {
 	                model.locked = false;
 					GameRules.OnLevelUnlock(GameRules.level.number+1);
 	                ProgressPreferences.instance.UpdateProgress(model);
+	                ProgressPreferences.instance.UpdatePreferences();
 				}
 			}
 			
