@@ -41,6 +41,29 @@ public static class FB
 	static JsonObject graph;
 	static string user;
 	static int nextId = 100000;
+	static readonly List<Action> pending = new List<Action>();
+	static Answers answers;
+
+	// The service answers on a later frame, as its requests and dialogs do.
+	class Answers : MonoBehaviour
+	{
+		void Update()
+		{
+			Action[] due = pending.ToArray();
+			pending.Clear();
+			foreach (Action a in due) a();
+		}
+	}
+
+	static void Later(Action answer)
+	{
+		if (answers == null)
+		{
+			answers = new GameObject("FB").AddComponent<Answers>();
+			UnityEngine.Object.DontDestroyOnLoad(answers.gameObject);
+		}
+		pending.Add(answer);
+	}
 
 	public static JsonObject Graph => graph ??= JsonNode.Parse(File.ReadAllText(Environment.GetEnvironmentVariable("FB_GRAPH") ?? Path.Combine(AppContext.BaseDirectory, "Facebook", "graph.json"))).AsObject();
 	public static string AppId => (string)Graph["appId"];
@@ -50,29 +73,32 @@ public static class FB
 	{
 		graph = null;
 		user = null;
+		pending.Clear();
 	}
 
 	public static void Init(InitDelegate onInitComplete, HideUnityDelegate onHideUnity = null)
 	{
 		_ = Graph;
-		onInitComplete?.Invoke();
+		Later(() => onInitComplete?.Invoke());
 	}
 
 	public static void Login(string scope = "", FacebookDelegate callback = null)
 	{
-		user = (string)Graph["me"];
-		callback?.Invoke(new FBResult(new JsonObject { ["is_logged_in"] = true, ["user_id"] = user, ["access_token"] = "token-" + user }.ToJsonString(Json.options)));
+		Later(() =>
+		{
+			user = (string)Graph["me"];
+			callback?.Invoke(new FBResult(new JsonObject { ["is_logged_in"] = true, ["user_id"] = user, ["access_token"] = "token-" + user }.ToJsonString(Json.options)));
+		});
 	}
 
 	public static void Logout() => user = null;
 
 	public static void API(string query, HttpMethod method, FacebookDelegate callback, Dictionary<string, string> formData = null)
 	{
-		FBResult result = user == null ? new FBResult(null, "An active access token must be used to query information about the current user.") : Answer(query, method, formData);
-		callback?.Invoke(result);
+		Later(() => callback?.Invoke(user == null ? new FBResult(null, "An active access token must be used to query information about the current user.") : Answer(query, method, formData)));
 	}
 
-	public static void AppRequest(string message, string[] to = null, string filters = "", string[] excludeIds = null, int? maxRecipients = null, string data = "", string title = "", FacebookDelegate callback = null)
+	public static void AppRequest(string message, string[] to = null, string filters = "", string[] excludeIds = null, int? maxRecipients = null, string data = "", string title = "", FacebookDelegate callback = null) => Later(() =>
 	{
 		if (user == null) { callback?.Invoke(new FBResult(null, "Not logged in")); return; }
 		string[] recipients = to ?? Friends(user).Where(f => (filters == null || !filters.Contains("app_users") || Installed(f)) && (excludeIds == null || !excludeIds.Contains(f))).Take(maxRecipients ?? int.MaxValue).ToArray();
@@ -81,15 +107,15 @@ public static class FB
 		foreach (string r in recipients)
 			List("apprequests").Add(new JsonObject { ["id"] = id + "_" + r, ["from"] = user, ["to"] = r, ["message"] = message, ["title"] = title, ["data"] = data });
 		callback?.Invoke(new FBResult(new JsonObject { ["request"] = id, ["to"] = new JsonArray(recipients.Select(r => (JsonNode)r).ToArray()) }.ToJsonString(Json.options)));
-	}
+	});
 
-	public static void Feed(string toId = "", string link = "", string linkName = "", string linkCaption = "", string linkDescription = "", string picture = "", string mediaSource = "", string actionName = "", string actionLink = "", string reference = "", Dictionary<string, string[]> properties = null, FacebookDelegate callback = null)
+	public static void Feed(string toId = "", string link = "", string linkName = "", string linkCaption = "", string linkDescription = "", string picture = "", string mediaSource = "", string actionName = "", string actionLink = "", string reference = "", Dictionary<string, string[]> properties = null, FacebookDelegate callback = null) => Later(() =>
 	{
 		if (user == null) { callback?.Invoke(new FBResult(null, "Not logged in")); return; }
 		string id = user + "_" + nextId++;
 		List("feed").Add(new JsonObject { ["id"] = id, ["from"] = user, ["to"] = string.IsNullOrEmpty(toId) ? user : toId, ["link"] = link, ["name"] = linkName, ["caption"] = linkCaption, ["description"] = linkDescription, ["picture"] = picture });
 		callback?.Invoke(new FBResult(new JsonObject { ["id"] = id }.ToJsonString(Json.options)));
-	}
+	});
 
 	static JsonArray List(string name) => Graph[name].AsArray();
 	static JsonObject Find(string list, string id) => List(list).OfType<JsonObject>().FirstOrDefault(o => (string)o["id"] == id);
@@ -171,7 +197,7 @@ public static class FB
 				["id"] = newId, ["owner"] = id, ["type"] = type, ["action"] = ns,
 				["title"] = posted?["title"]?.DeepClone(), ["data"] = posted?["data"]?.DeepClone() ?? new JsonObject()
 			});
-			return new FBResult(newId);
+			return Ok(new JsonObject { ["id"] = newId });
 		}
 		return new FBResult(null, "(#803) Unsupported " + method + " request: " + query);
 	}
