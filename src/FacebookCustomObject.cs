@@ -236,19 +236,18 @@ public class FacebookCustomObject
 	
 	
 	/// <summary>
-	/// The response text is stored whole as Id, so IsPosted turns true on any response without
-	/// errors.
+	/// The response is a JSON object whose "id" becomes Id.
 	/// </summary>
 	private void PostObjectCallback(FBResult result)
 	{
 		if (HasErrors(result)) return;
-		Id = result.Text;
+		Id = Deserialize(result.Text).Id;
 	}
 	
 	private void PostObjectUsingActionCallback(FBResult result)
 	{
 		if (HasErrors(result)) return;
-		Id = result.Text;
+		Id = Deserialize(result.Text).Id;
 	}
 	
 	private void UpdateObjectCallback(FBResult result)
