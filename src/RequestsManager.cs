@@ -59,12 +59,14 @@ public class RequestsManager
 	}
 	
 	/// <summary>
-	/// Appends without clearing, so calling GetRequests twice adds each request twice.
+	/// Refills both lists, so calling GetRequests twice keeps each request once.
 	/// </summary>
 	private void GetAppRequestsCallback(FBResult result)
 	{
 		if(FacebookUtils.CheckForErrors(result))
 			return;
+		Requests.Clear();
+		Gifts.Clear();
 
 		var serialized = Json.Deserialize(result.Text) as Dictionary<string, object>;
 		// A response without "data" throws in the loop below.
