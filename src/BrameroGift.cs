@@ -34,11 +34,10 @@ public class BrameroGift : MonoBehaviour
 			StaticMethods.isOpenMenu	= true;
 		}
 		
-		// Only slots below _GiftRec.Length are shown. A null record leaves its slot in whatever
-		// active state it already had.
+		// Only slots below _GiftRec.Length that hold a record are shown.
 		for (int i = 0; i < myThis.arScrSlots.Length; i++) 
 		{
-			if(i < _GiftRec.Length)
+			if(i < _GiftRec.Length && _GiftRec[i] != null)
 			{
 				
 				if(_GiftRec[i] != null)
