@@ -16,6 +16,7 @@ public class social : MonoBehaviour
     void Start()
     {
         instance = this;
+        AndroidTwitterManager.instance.OnPostingComplete += completed => OnPostCompleted(this, new PostCompletedEventArgs { completed = completed });
     }
 	
 	static void OnPostCompleted( object sender, PostCompletedEventArgs e )

@@ -10,7 +10,11 @@ public class AndroidTwitterManager
 	public readonly List<string> Posts = new List<string>();
 	public event Action<bool> OnPostingComplete;
 
-	public void AuthificateUser() => AuthRequests++;
+	public void AuthificateUser()
+	{
+		AuthRequests++;
+		IsAuthed = true;
+	}
 
 	public void Post(string text)
 	{
