@@ -177,6 +177,7 @@ public static class MenuScenes
 		keep.AddComponent<GameCenter>();
 		keep.AddComponent<social>();
 		keep.AddComponent<FacebookManager>();
+		keep.AddComponent<FacebookTestGUI>();
 		keep.AddComponent<BrameroFacebook>().scrPhotoFriend = friendPhoto;
 		keep.AddComponent<SoundManager>().arClips = Enumerable.Range(0, 64).Select(i => new AudioClip { name = "sound" + i }).ToArray();
 		sm.LoadOptions = options;
