@@ -480,7 +480,7 @@ public class BrameroProgress : MonoBehaviour
 					BrameroSaveLoad.SetCountUseBurg((int)quest.CostCount+BrameroSaveLoad.GetCountUseBurg());
 
 					//Добавить +10 бургеров
-					BonusDataController.SetValue(BonusDataController.Bonuses.PlusTenBonus,1);
+					BonusDataController.IncValue(BonusDataController.Bonuses.PlusTenBonus,1);
 					break;
 				case eReward.chip:
 					//complete
@@ -489,17 +489,17 @@ public class BrameroProgress : MonoBehaviour
 					BrameroLifeController.CurCountLife1++;
 					break;
 				case eReward.collor_burger:
-					//Добавить 3 цветных бургера
-					BonusDataController.SetValue(BonusDataController.Bonuses.ColorBonus,1);
+					//Добавить цветной бургер
+					BonusDataController.IncValue(BonusDataController.Bonuses.ColorBonus,1);
 					break;
 				case eReward.naprav_strela:
 					BrameroSaveLoad.SetCountUseLevels((int)quest.CostCount+BrameroSaveLoad.GetCountUseLevels());
-					BonusDataController.SetValue(BonusDataController.Bonuses.SuperCrosshairBonus,1);
+					BonusDataController.IncValue(BonusDataController.Bonuses.SuperCrosshairBonus,1);
 					break;
 				case eReward.pizza:
 					//complete
 					quest.IsComplete1=true;
-					BonusDataController.SetValue(BonusDataController.Bonuses.PlusTenBonus,1);
+					BonusDataController.IncValue(BonusDataController.Bonuses.PlusTenBonus,1);
 					break;
 				case eReward.key:
 					quest.IsComplete1=true;

@@ -89,12 +89,12 @@ public class StorePopUp : MonoBehaviour {
 	public void Hide()
 	{
 		// On the map scene, the black overlay is not passed to the scale-out. It is moved to the
-		// play window instead and shifted 2 units down.
+		// play window instead, 2 units behind it.
 		if (Application.loadedLevelName == "BrameroMap")
 		{
 			scr.Init(false, Back, 0);
 			StaticMethods.myThis.tBrameroBlack.position = BrameroPlayWindow.myThis.t.position;
-			StaticMethods.myThis.tBrameroBlack.Translate(0, -2,0);
+			StaticMethods.myThis.tBrameroBlack.Translate(0, 0, 2);
 		}else
 		{
 			scr.Init(false, Back, 0, StaticMethods.myThis.tBrameroBlack);
