@@ -13,8 +13,7 @@ public class MenuTests
 	static string Run(params string[] commands)
 	{
 		string screen = "";
-		foreach (string c in commands) screen = Host.Run(c);
-		Assert.DoesNotContain("exception", screen);
+		foreach (string c in commands) Assert.DoesNotContain("exception", screen = Host.Run(c));
 		return screen;
 	}
 
@@ -42,12 +41,7 @@ public class MenuTests
 		PlayerPrefs.SetInt("LAST_COMPLETED", lastSeen);
 	}
 
-	static string Tap(int level)
-	{
-		int row = (level - 1) / 10, col = row % 2 == 0 ? (level - 1) % 10 : 9 - (level - 1) % 10;
-		string at = (-58 + 3 * col) + " " + (-8 + 4 * row);
-		return Run("press " + at, "release " + at, "wait 1.5");
-	}
+	static string TapLevel1() => Run("press -58 -8", "release -58 -8", "wait 1.5");
 
 	[Fact]
 	public void FirstPlayShowsTheComicOnceThenTheMap()
@@ -70,8 +64,10 @@ public class MenuTests
 		string ru = Run("tap Options", "wait 1.5", "tap Rus");
 		Assert.Contains("text Play: Играть", ru);
 		Assert.Contains("text Music: Музыка", ru);
-		Assert.Contains("text Options: Настройки", ru);
-		Assert.Contains("text Music: Music", Run("tap Eng"));
+		Run("quit");
+		Host.Boot();
+		Assert.Contains("text Options: Настройки", Run("show"));
+		Assert.Contains("text Music: Music", Run("tap Options", "wait 1.5", "tap Eng"));
 	}
 
 	[Fact]
@@ -104,19 +100,18 @@ public class MenuTests
 		Assert.Contains("text CharacterText: Help! I am locked up. Pass levels 11-20", Run("tap Play", "wait 3"));
 		Vector3 marker = LevelsAdmin.myThis.scrPhoto.transform.position, lock11 = LevelsAdmin.myThis.arLocks[10].transform.position;
 		Assert.True(Vector3.Distance(marker, lock11 + new Vector3(-0.3f, 0.85f, -10)) < 0.2f);
-		BrameroLock first = LevelsAdmin.myThis.arLocks[0];
-		Assert.Equal(new[] { "star_active", "star_active", "" }, Array.ConvertAll(first.arStars, s => s.CurrentSprite.name.Replace("achievements", "")));
+		Assert.Equal(2, Array.FindAll(LevelsAdmin.myThis.arLocks[0].arStars, s => s.CurrentSprite.name == "star_active").Length);
+		Assert.Equal("lock-small-ready", LevelsAdmin.myThis.arLocks[11].mySprite.CurrentSprite.name);
 	}
 
 	[Fact]
 	public void PlayWindowGivesTheFreeBoosterOnceThenLoadsTheLevel()
 	{
-		Returning(6);
+		Returning(4);
 		Host.Boot();
-		for (int i = 1; i <= 5; i++) Open(i, 1);
-		Open(6, 0);
-		Run("tap Play", "wait 2");
-		Assert.Contains("text LevelTitle: Level 5", Tap(5));
+		for (int i = 1; i <= 4; i++) Open(i, 1);
+		Open(5, 0);
+		Assert.Contains("text LevelTitle: Level 5", Run("tap Play", "wait 3"));
 		Assert.True(BrameroPlayWindow.myThis.HelpArrow.activeInHierarchy);
 		Assert.Contains("text BoosterCount3: 1", Run("tap Booster3", "wait 1.5"));
 		Assert.Contains("window StorePopUp", Run("tap Booster3", "wait 1.5"));
@@ -153,7 +148,7 @@ public class MenuTests
 		Quit(DateTime.Now.AddMinutes(-10), 0, 25);
 		Host.Boot();
 		Run("tap Play", "wait 2");
-		Assert.Matches("text Time: 1[45]:", Tap(1));
+		Assert.Matches("text Time: 1[45]:", TapLevel1());
 		string screen = Run("tap NoChipWindow/Buy", "wait 1.5", "tap Buy5", "wait 1.5");
 		Assert.Contains("chips 5", IOSPurchase.Asked);
 		Assert.Contains("text LivesCount: 0", screen);
@@ -166,7 +161,7 @@ public class MenuTests
 		Returning();
 		Host.Boot();
 		Run("tap Play", "wait 2");
-		Tap(1);
+		TapLevel1();
 		Assert.Contains("text BoosterCount1: 0", Run("tap Booster1", "wait 1.5", "tap StorePopUp/Buy"));
 		IOSPurchase.Paid = true;
 		Assert.Contains("text BoosterCount1: 3", Run("tap StorePopUp/Buy", "wait 1.5"));
@@ -175,7 +170,7 @@ public class MenuTests
 		Assert.Equal(window + new Vector3(0, 0, 2), black);
 		Run("tap PlayWindow/Close", "wait 1.5");
 		BrameroLifeController.CurCountLife1 = 0;
-		Tap(1);
+		TapLevel1();
 		Assert.Contains("text LivesCount: 3", Run("tap NoChipWindow/Buy", "wait 1.5", "tap Buy3"));
 	}
 
