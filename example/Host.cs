@@ -20,9 +20,10 @@ public static class Host
 		Engine.Reset();
 		ResetStatics();
 		exceptions.Clear();
-		Application.RegisterLogCallback((message, trace, type) => { if (type == LogType.Exception) exceptions.Add("exception " + message); });
+		Engine.HostLog = (message, trace, type) => { if (type == LogType.Exception) exceptions.Add("exception " + message); };
 		MenuScenes.Register();
 		LevelScene.Register();
+		EditorScenes.Register();
 		Engine.LoadScene(MenuScenes.Boot);
 		for (int i = 0; i < 6000 && (Application.loadedLevelName != "BrameroMainMenu" || BrameroBackLoadLevel.myThis.thisGo.activeSelf); i++) Engine.Frame();
 	}
@@ -63,7 +64,16 @@ public static class Host
 				case "press": Engine.MouseDown(Point(arg)); Engine.Frame(); break;
 				case "drag": Engine.MouseMove(Point(arg)); Engine.Frame(); break;
 				case "release": Engine.MouseUp(Point(arg)); Engine.Frame(); break;
-				case "key": Engine.PressKey(Enum.Parse<KeyCode>(arg, true)); Engine.Frame(); break;
+				case "key":
+					string[] keys = arg.Split('+');
+					string click = keys[^1].StartsWith("click ") ? keys[^1].Substring(6) : null;
+					foreach (string k in click == null ? keys : keys[..^1]) Engine.PressKey(Enum.Parse<KeyCode>(k, true));
+					if (click != null) Engine.MouseDown(Point(click));
+					Engine.Frame();
+					if (click != null) { Engine.MouseUp(Point(click)); Engine.Frame(); }
+					break;
+				case "gui": Engine.GuiClick = arg; Engine.Frame(); break;
+				case "load": Engine.LoadScene(arg); Engine.Frame(); break;
 				case "wait": Engine.Wait(float.Parse(arg, CultureInfo.InvariantCulture)); break;
 				case "show": break;
 				case "board": return Flush(LevelScene.Board());
@@ -99,6 +109,7 @@ public static class Host
 			if (!string.IsNullOrEmpty(text)) s.Append("\ntext " + Name(g) + ": " + text.Replace('\n', ' '));
 		}
 		foreach (GameObject g in live.Where(g => g.GetComponent<tk2dButton>() != null)) s.Append("\nbutton " + Name(g));
+		foreach (string g in Engine.Gui) s.Append("\ngui " + g.Replace('\n', ' '));
 		return s.ToString();
 	}
 

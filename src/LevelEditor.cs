@@ -347,10 +347,12 @@ public class LevelEditor : MonoBehaviour {
         if (placedObj.GetComponent<CoreCannon>() != null)
         {
             // A core cannon fills several slots, so it is placed only when exactly one ball is
-            // selected. With more balls selected this returns early and the created cannon stays
-            // where Create put it, since it is neither parented nor destroyed here.
+            // selected. With more balls selected the created cannon is destroyed.
             if (selectedBalls.Count != 1)
+            {
+                Destroy(placedObj);
                 return;
+            }
             ChipRow row = ((BurgersGameObject) selectedObj).transform.parent.GetComponent<ChipRow>();
             // The cannon sits against a wall, so it is valid only on the first or last ball of a
             // row. On any other ball the new object is destroyed at the end of this branch.
@@ -613,6 +615,8 @@ public class LevelEditor : MonoBehaviour {
 
     public void onOpenClick()
     {
+        RemoveChilds(rowsContainer.transform);
+        StartCoroutine(PlaceEntities(OpenLevel(currentLevelPath = Application.dataPath + "/Resources/Levels/Level" + currentLevel + ".xml")));
     }
 
     IEnumerator PlaceEntities(LevelObjectsEntity levelObjects)
@@ -626,6 +630,7 @@ public class LevelEditor : MonoBehaviour {
 
     public void onSaveClick()
     {
+        SaveLevel(currentLevelPath = Application.dataPath + "/Resources/Levels/Level" + currentLevel + ".xml");
     }
 
     public void SaveLevel(string path)
@@ -671,5 +676,7 @@ public class LevelEditor : MonoBehaviour {
     }
     public void onPlayClick()
     {
+        isEditor = false;
+        LevelController.chooseLevel(currentLevel);
     } 
 }

@@ -100,9 +100,9 @@ public class QueueEditor: MonoBehaviour {
 
 			if(Input.GetKey(KeyCode.I)){
 				if(!selectedBalls.Contains(ballSelected)){
-					selectRow(ballSelected.transform.parent.GetComponent<ChipRow>());
+					selectRow(ballSelected.transform.parent.parent.GetComponent<ChipRow>());
 				}else{
-					unselectRow(ballSelected.transform.parent.GetComponent<ChipRow>());
+					unselectRow(ballSelected.transform.parent.parent.GetComponent<ChipRow>());
 				}
 				
 			}else if(Input.GetKey(KeyCode.LeftControl) || Input.GetKey(KeyCode.RightControl)){
@@ -240,13 +240,13 @@ public class QueueEditor: MonoBehaviour {
 	 * 
 	 * */
 	private void selectRow(ChipRow row){
-		for(int i=0; i<row.transform.childCount; i++){
-			selectBall(row.transform.GetChild(i).GetComponent<BurgersGameObject>());
+		foreach(BurgersGameObject ball in row.GetComponentsInChildren<BurgersGameObject>()){
+			selectBall(ball);
 		}
 	}
 	private void unselectRow(ChipRow row){
-		for(int i=0; i<row.transform.childCount;i++){
-			unselectBall(row.transform.GetChild(i).GetComponent<BurgersGameObject>(), false);
+		foreach(BurgersGameObject ball in row.GetComponentsInChildren<BurgersGameObject>()){
+			unselectBall(ball, false);
 		}
 	}
 	private void selectBall(BurgersGameObject ball){
@@ -560,7 +560,12 @@ public class QueueEditor: MonoBehaviour {
 	}
  
 	public void onOpenClick(){
-		
+		Level level = OpenLevel(currentLevelPath = Application.dataPath + "/Resources/Levels/LevelPrefs" + currentLevel + ".xml");
+		RemoveChilds(rowsContainer.transform);
+		QUEUE_SIZE = level.queue.Length;
+		ballsPerBonusText.text = (BALLS_PER_BONUS = level.ballsCountForBonus) + "";
+		starsTuner.Init(new int[]{level.firstStarScore, level.secondStarScore, level.thirdStarScore});
+		StartCoroutine(PlaceEntities(level.queue));
 	}
 	
 	/// <summary>
@@ -644,7 +649,7 @@ public class QueueEditor: MonoBehaviour {
 	}
 	
 	public void onSaveClick(){
-		
+		SaveLevel(currentLevel);
 	}
 
 	public void SaveLevel(int number){

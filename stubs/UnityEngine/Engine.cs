@@ -30,6 +30,8 @@ namespace UnityEngine
 		public static bool Echo;
 		public static bool NetworkOff;
 		public static string GuiClick;
+		public static List<string> Gui = new List<string>();
+		public static Application.LogCallback HostLog;
 		public static Touch[] Touches = new Touch[0];
 
 		public static void Reset()
@@ -94,6 +96,7 @@ namespace UnityEngine
 			}
 			foreach (Animation a in AllObjects().Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<Animation>().ToList()) if (!a.destroyed && a.enabled) a.Tick(Time.deltaTime);
 			foreach (MonoBehaviour mb in Live()) if (mb.started) Message(mb, "LateUpdate");
+			Gui.Clear();
 			foreach (MonoBehaviour mb in Live()) if (mb.started) Message(mb, "OnGUI");
 			GuiClick = null;
 			RunCoroutines(true);

@@ -32,6 +32,7 @@ namespace UnityEngine
 			Engine.Log.Add(s);
 			if (Engine.Echo || type == LogType.Exception) System.Console.Error.WriteLine((type == LogType.Log ? s : type + ": " + s) + (type == LogType.Exception ? "\n" + trace : ""));
 			Application.logCallback?.Invoke(s, trace, type);
+			Engine.HostLog?.Invoke(s, trace, type);
 		}
 		public static void Log(object message) => Write(message, LogType.Log);
 		public static void Log(object message, Object context) => Write(message, LogType.Log);
@@ -59,7 +60,22 @@ namespace UnityEngine
 		public static RuntimePlatform platform => RuntimePlatform.Android;
 		public static SystemLanguage systemLanguage { get; set; } = SystemLanguage.English;
 		public static NetworkReachability internetReachability => Engine.NetworkOff ? NetworkReachability.NotReachable : NetworkReachability.ReachableViaLocalAreaNetwork;
-		public static string dataPath => AppContext.BaseDirectory.TrimEnd('/', '\\');
+		// The editor project's Assets folder, beside the PlayerPrefs: its Resources are first copied from the shipped ones; editors write there, Resources.Load reads there.
+		public static string dataPath
+		{
+			get
+			{
+				string dir = Path.Combine(PlayerPrefs.Folder, "Assets"), shipped = Path.Combine(AppContext.BaseDirectory, "Resources");
+				if (!Directory.Exists(Path.Combine(dir, "Resources")))
+					foreach (string f in Directory.GetFiles(shipped, "*", SearchOption.AllDirectories))
+					{
+						string to = Path.Combine(dir, "Resources", Path.GetRelativePath(shipped, f));
+						Directory.CreateDirectory(Path.GetDirectoryName(to));
+						File.Copy(f, to);
+					}
+				return dir;
+			}
+		}
 		public static void LoadLevel(string name) => Engine.RequestLoad(Engine.FindScene(name), name);
 		public static void LoadLevel(int index) => Engine.RequestLoad(Engine.FindScene(index), index.ToString());
 		public static AsyncOperation LoadLevelAsync(string name) => Engine.RequestLoad(Engine.FindScene(name), name);
@@ -110,7 +126,7 @@ namespace UnityEngine
 			if (type == null || type == typeof(TextAsset))
 				foreach (string ext in new[] { ".xml", ".txt" })
 				{
-					string file = Path.Combine(AppContext.BaseDirectory, "Resources", path + ext);
+					string file = Path.Combine(Application.dataPath, "Resources", path + ext);
 					if (File.Exists(file)) return new TextAsset(File.ReadAllBytes(file)) { name = Path.GetFileName(path) };
 				}
 			if (type == null || type == typeof(GameObject) || type == typeof(TextAsset) || !typeof(Object).IsAssignableFrom(type) || type.IsAbstract) return null;
@@ -202,12 +218,13 @@ namespace UnityEngine
 		public static GUISkin skin { get; set; } = new GUISkin();
 		internal static bool Click(string text)
 		{
+			Engine.Gui.Add("[" + text + "]");
 			if (text == null || text != Engine.GuiClick || !enabled) return false;
 			Engine.GuiClick = null;
 			return true;
 		}
 		public static bool Button(Rect r, string text) => Click(text);
-		public static void Label(Rect r, string text) { }
+		public static void Label(Rect r, string text) { if (text != null) Engine.Gui.Add(text); }
 		public static void Label(Rect r, Texture image) { }
 	}
 
@@ -217,7 +234,7 @@ namespace UnityEngine
 		public static GUILayoutOption MinHeight(float h) => option;
 		public static GUILayoutOption MaxWidth(float w) => option;
 		public static bool Button(string text, params GUILayoutOption[] options) => GUI.Click(text);
-		public static void Label(string text, params GUILayoutOption[] options) { }
+		public static void Label(string text, params GUILayoutOption[] options) => GUI.Label(default, text);
 		public static string TextField(string text, params GUILayoutOption[] options) => text;
 		public static void Space(float pixels) { }
 		public static void BeginHorizontal(params GUILayoutOption[] options) { }
