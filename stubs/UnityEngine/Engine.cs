@@ -37,7 +37,7 @@ namespace UnityEngine
 		public static void Reset()
 		{
 			foreach (GameObject g in objects) { g.destroyed = true; foreach (Component c in g.components) c.destroyed = true; }
-			mouseTarget = null; objects.Clear(); behaviours.Clear(); coroutines.Clear(); invokes.Clear(); destroyQueue.Clear(); prefabs.Clear();
+			mouseTarget = tapped = null; objects.Clear(); behaviours.Clear(); coroutines.Clear(); invokes.Clear(); destroyQueue.Clear(); prefabs.Clear();
 			scenes.Clear(); contacts.Clear(); pendingOps.Clear(); pendingLoad = null; building = false;
 			OpenedUrls.Clear(); Log.Clear(); Social.Reports.Clear(); GuiClick = null; Touches = new Touch[0];
 			Time.Reset(); Input.Reset();
@@ -133,6 +133,8 @@ namespace UnityEngine
 		static GameObject UnderMouse() => Camera.main != null && Physics.Raycast(Camera.main.ScreenPointToRay(Input.mousePosition), out RaycastHit hit) ? hit.collider.gameObject : null;
 		static void MouseEvents()
 		{
+			if (tapped != null) foreach (string m in new[] { "OnMouseDown", "OnMouseUp", "OnMouseUpAsButton" }) tapped.SendMessage(m, SendMessageOptions.DontRequireReceiver);
+			tapped = null;
 			if (Input.GetMouseButtonDown(0)) { mouseTarget = UnderMouse(); mouseTarget?.SendMessage("OnMouseDown", SendMessageOptions.DontRequireReceiver); }
 			else if (Input.GetMouseButton(0) && mouseTarget != null) mouseTarget.SendMessage("OnMouseDrag", SendMessageOptions.DontRequireReceiver);
 			if (!Input.GetMouseButtonUp(0) || mouseTarget == null) return;
@@ -140,9 +142,10 @@ namespace UnityEngine
 			target.SendMessage("OnMouseUp", SendMessageOptions.DontRequireReceiver);
 			if (UnderMouse() == target) target.SendMessage("OnMouseUpAsButton", SendMessageOptions.DontRequireReceiver);
 		}
+		static GameObject tapped;
 		public static void Tap(GameObject go)
 		{
-			foreach (string m in new[] { "OnMouseDown", "OnMouseUp", "OnMouseUpAsButton" }) go.SendMessage(m, SendMessageOptions.DontRequireReceiver);
+			tapped = go;
 			Frame();
 		}
 

@@ -60,19 +60,18 @@ namespace UnityEngine
 		public static RuntimePlatform platform => RuntimePlatform.Android;
 		public static SystemLanguage systemLanguage { get; set; } = SystemLanguage.English;
 		public static NetworkReachability internetReachability => Engine.NetworkOff ? NetworkReachability.NotReachable : NetworkReachability.ReachableViaLocalAreaNetwork;
-		// The editor project's Assets folder, beside the PlayerPrefs: its Resources are first copied from the shipped ones; editors write there, Resources.Load reads there.
+		// The editor project's Assets folder, beside the PlayerPrefs: its Resources start as a copy of the shipped ones; editors write there, Resources.Load reads there.
 		public static string dataPath
 		{
 			get
 			{
 				string dir = Path.Combine(PlayerPrefs.Folder, "Assets"), shipped = Path.Combine(AppContext.BaseDirectory, "Resources");
-				if (!Directory.Exists(Path.Combine(dir, "Resources")))
-					foreach (string f in Directory.GetFiles(shipped, "*", SearchOption.AllDirectories))
-					{
-						string to = Path.Combine(dir, "Resources", Path.GetRelativePath(shipped, f));
-						Directory.CreateDirectory(Path.GetDirectoryName(to));
-						File.Copy(f, to);
-					}
+				foreach (string f in Directory.GetFiles(shipped, "*", SearchOption.AllDirectories))
+				{
+					string to = Path.Combine(dir, "Resources", Path.GetRelativePath(shipped, f));
+					Directory.CreateDirectory(Path.GetDirectoryName(to));
+					if (!File.Exists(to)) File.Copy(f, to);
+				}
 				return dir;
 			}
 		}
