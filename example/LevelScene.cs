@@ -58,7 +58,7 @@ public static class LevelScene
 		GameController gc = Obj("GameController", null, 0, 0, 0, typeof(GameController)).GetComponent<GameController>();
 		GameObject game = Obj("Game", null, 0, 0, 0, typeof(GameResources), typeof(GameRules));
 		GameRules gr = game.GetComponent<GameRules>();
-		gc.rowsContainer = Obj("RowsContainer", null, -261, 300, 0);
+		gc.rowsContainer = Obj("RowsContainer", Obj("Field", null, -261, 0, 0).transform, 0, 300, 0);
 		BoxCollider rc = Box(gc.rowsContainer, 580, 49, 1);
 		rc.center = new Vector3(261, 0, 0);
 		rc.enabled = false;

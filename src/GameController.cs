@@ -132,7 +132,7 @@ public class GameController : MonoBehaviour {
         if (shifting) {
             PlayShiftAnimation();
         }
-        else if(isLevelOverViewing) {
+        else if(isLevelOverViewing && getRowsCount() > 0) {
             ProcessOverviewingStep();
         }
     }

@@ -393,11 +393,13 @@ public class GameRules : MonoBehaviour {
 
     public static void CheckRules() {
         // Loss needs no shots left and fewer than 3 keys; a key still flying with levelComplete
-        // set stops the game-over.
+        // set, or the last shot still flying or attaching, stops the game-over.
         if (burgersRemained == 0 && KEYS < 3) {
             if (Key.levelComplete) {
                 return;
             }
+            foreach (ColorBurger b in FindObjectsOfType<ColorBurger>())
+                if (b.isThrowing || b.isAttaching) return;
             print("game over");
             OnGameOver();
         }

@@ -101,11 +101,11 @@ namespace BurgerGameObjects
             // without popping anything.
             if (transform.position.y < GROUND || transform.position.y > 10000)
             {
-                GameRules.nextTurn();
                 CreateFallingBlow();
                  RemoveRigidbody();
                  ToPool(this);
                 OnThrowEnd();
+                GameRules.nextTurn();
 
             }
         }

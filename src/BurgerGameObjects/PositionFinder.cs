@@ -12,7 +12,7 @@ namespace BurgerGameObjects
         private static float HORIZONTAL_SECTOR = 1470/Mathf.Sqrt(3964.25f);
         /// <summary>
         /// Chooses the row slot for an attaching throwable from where it sits relative to the
-        /// target; PositionData stays empty if no case matches.
+        /// target; PositionData stays empty only above a top-row target.
         /// </summary>
         public static PositionData FindPosition(Throwable throwable, BurgersGameObject target)
         {
@@ -34,7 +34,7 @@ namespace BurgerGameObjects
                     data = AttachToRight(target, row);
                 }
             }           
-            else if (throwablePosition.x < targetPosition.x && throwablePosition.y <= targetPosition.y)
+            else if (throwablePosition.x <= targetPosition.x && throwablePosition.y <= targetPosition.y)
             {
                 data = AttachToLeftDown(target, row);
             }
@@ -42,7 +42,7 @@ namespace BurgerGameObjects
             {
                 data = AttachToRightDown(target, row);
             }
-            else if (throwablePosition.x < targetPosition.x && throwablePosition.y > targetPosition.y)
+            else if (throwablePosition.x <= targetPosition.x && throwablePosition.y > targetPosition.y)
             {
                 data = AttachToLeftTop(target, row);
             }

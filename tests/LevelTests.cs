@@ -1,0 +1,168 @@
+using System.Collections.Generic;
+using System.Linq;
+using BurgerGameObjects;
+using Serialization;
+using UnityEngine;
+using Xunit;
+
+public class LevelTests
+{
+	static string Run(params string[] commands) => string.Join("\n", commands.Select(Host.Run));
+
+	// Level 1 as a player reaches it: main menu, the comic, the map's first lock, its play window.
+	static string StartLevel1()
+	{
+		PlayerPrefs.DeleteAll();
+		Host.Boot();
+		return Run("tap Play", "wait 17", "tap Close", "wait 1.5", "press -58 -8", "release -58 -8", "wait 1.5", "tap PlayWindow/Play", "wait 8");
+	}
+
+	static string Shoot(string xy, string wait = "3") => Run("press " + xy, "release " + xy, "wait " + wait);
+
+	static ColorBurger Shot(Throwable t) => (ColorBurger)t;
+
+	static List<LevelProgressModel> Saved() => XMLSerializator.XMLDeserializeObject<List<LevelProgressModel>>(PlayerPrefs.GetString(ProgressPreferences.PROGRESS_KEY));
+
+	[Fact]
+	public void LevelStartsWithItsRowsAndTwoShots()
+	{
+		string screen = StartLevel1();
+		Assert.Contains("scene lvl_01_test", screen);
+		Assert.Contains("text ScoreText: 0", screen);
+		Assert.Contains("text RemainedText: 15", screen);
+		Assert.Contains("row 3: 145 GREEN key, 203 BLUE, 261 BLUE key, 319 BLUE, 377 RED key", Host.Run("board"));
+		Assert.Equal(839, GameController.getRow(0).transform.position.y);
+		Assert.Equal(-1, GameObject.Find("Progress").GetComponent<tk2dClippedSprite>().ClipRect.x);
+		Assert.Equal(ColorBurger.ObjectType.RED, Shot(Cannon.instance.currentThrowable).objectType);
+		Assert.Equal(ColorBurger.ObjectType.GREEN, Shot(Cannon.instance.secondThrowable).objectType);
+		Assert.False(Cannon.shootBlocked);
+		Assert.DoesNotContain("exception", screen);
+	}
+
+	[Fact]
+	public void ShotsAttachReflectAndSwap()
+	{
+		StartLevel1();
+		string screen = Shoot("0 600");
+		Assert.Contains("row 4: 232 RED", Host.Run("board"));
+		Assert.Equal(4, BrameroLifeController.CurCountLife1);
+		Host.Run("tap Cannon");
+		Assert.Equal(ColorBurger.ObjectType.BLUE, Shot(Cannon.instance.currentThrowable).objectType);
+		screen += Shoot("-280 300");
+		Assert.Contains("keys 1, shots left 13", Host.Run("board"));
+		Assert.Equal(4, BrameroLifeController.CurCountLife1);
+		Assert.DoesNotContain("exception", screen);
+	}
+
+	[Fact]
+	public void ThreeOfAColourPopAndUnlinkedPiecesFall()
+	{
+		StartLevel1();
+		Shoot("-150 600");
+		Assert.Contains("row 3: 87 RED, 145 GREEN key", Host.Run("board"));
+		Shoot("-90 600", "6");
+		string board = Host.Run("board");
+		Assert.Contains("row 3: 203 BLUE, 261 BLUE key, 319 BLUE, 377 RED key", board);
+		Assert.Contains("row 1: 203 RED, 261 GREEN", board);
+		Assert.Contains("score 28, keys 1", board);
+	}
+
+	[Fact]
+	public void ThreeKeysWinSaveStarsAndUnlockTheNextLevel()
+	{
+		StartLevel1();
+		Shoot("116 600");
+		Shoot("-140 600");
+		string screen = Shoot("0 600", "9");
+		Assert.Contains("window KeysMenu", screen);
+		Assert.Contains("text Attempts: 3", screen);
+		screen = Run("tap Key" + KeysMenu.randomNuber, "wait 3");
+		Assert.Contains("window WinMenu", screen);
+		Assert.Contains("text ScoreLabel: 113", screen);
+		List<LevelProgressModel> saved = Saved();
+		Assert.Equal(113, saved[0].score);
+		Assert.Equal(3, saved[0].starsCount);
+		Assert.False(saved[1].locked);
+		Assert.True(saved[2].locked);
+		screen = Run("tap WinMenu/Next", "wait 3");
+		Assert.Contains("text LevelTitle: Level 2", screen);
+		Assert.DoesNotContain("exception", screen);
+	}
+
+	[Fact]
+	public void OutOfShotsShowsTheOfferThenTheLoss()
+	{
+		StartLevel1();
+		for (int i = 0; i < 15; i++) Shoot("-200 600", "7.5");
+		string screen = Host.Run("wait 3");
+		Assert.Contains("text Info: Get 10 more burgers and finish the level!", screen);
+		Assert.Contains("window StorePopUp", Run("tap StorePopUp/Buy", "wait 1"));
+		Run("tap StorePopUp/Close", "wait 2");
+		screen = Host.Run("show");
+		Assert.Contains("window LoseMenu", screen);
+		Assert.DoesNotContain("window StorePopUp", screen);
+		Assert.True(Saved()[1].locked);
+		screen = Run("tap LoseMenu/Map", "wait 3");
+		Assert.Contains("scene BrameroMap", screen);
+		Assert.DoesNotContain("exception", screen);
+	}
+
+	[Fact]
+	public void PauseContinuesOrRestartsAfterConfirming()
+	{
+		StartLevel1();
+		Assert.Contains("window PauseMenu", Run("tap PauseButton", "wait 1.5"));
+		Run("tap PauseMenu/Continue", "wait 1.5");
+		Assert.DoesNotContain("window PauseMenu", Host.Run("show"));
+		Shoot("116 600");
+		string screen = Run("tap PauseButton", "wait 1.5", "tap PauseMenu/Repeat", "wait 1.5");
+		Assert.Contains("text UpText: Restart the level?", screen);
+		screen = Run("tap NoLifeWindow/Another", "wait 8");
+		Assert.Contains("text ScoreText: 0", screen);
+		Assert.Contains("row 3: 145 GREEN key, 203 BLUE, 261 BLUE key, 319 BLUE, 377 RED key", Host.Run("board"));
+		screen += Shoot("116 600");
+		Assert.Contains("score 16, keys 1, shots left 14", Host.Run("board"));
+		Assert.Equal(3, BrameroLifeController.CurCountLife1);
+		Assert.DoesNotContain("exception", screen);
+	}
+
+	[Fact]
+	public void LastShotFiredWhileAPopEndsIsNoLoss()
+	{
+		StartLevel1();
+		for (int i = 0; i < 12; i++) Shoot("-200 600", "7.5");
+		Shoot("116 600");
+		Run("press -140 600", "release -140 600", "wait 1", "press 0 600", "release 0 600");
+		string screen = Host.Run("wait 8");
+		Assert.Contains("window KeysMenu", screen);
+		Assert.DoesNotContain("window StorePopUp", screen);
+	}
+
+	[Fact]
+	public void PositionFinderPicksTheNeighbouringSlot()
+	{
+		StartLevel1();
+		ColorBurger key = GameController.getRow(3).transform.Cast<Transform>().Select(t => t.GetComponent<ColorBurger>()).First(b => b.transform.localPosition.x == 261);
+		ColorBurger shot = ColorBurger.Create(Vector3.zero, Cannon.instance.transform.parent, ColorBurger.ObjectType.RED);
+		shot.transform.position = key.transform.position - new Vector3(0, 51, 0);
+		PositionData below = PositionFinder.FindPosition(shot, key);
+		Assert.Equal(4, below.row.number);
+		Assert.Equal(232, below.localPosition.x);
+		shot.transform.position = key.transform.position + new Vector3(20, -10, 0);
+		Assert.Equal(new Vector3(319, 0, 0), PositionFinder.FindPosition(shot, key).localPosition);
+		ColorBurger top = GameController.getRow(0).GetComponentInChildren<ColorBurger>();
+		shot.transform.position = top.transform.position + new Vector3(10, 40, 0);
+		Assert.Null(PositionFinder.FindPosition(shot, top).row);
+	}
+
+	[Fact]
+	public void StarsFollowTheLevelThresholds()
+	{
+		StartLevel1();
+		Assert.Equal(new[] { 0, 1, 2, 3 }, new[] { 45, 46, 89, 101 }.Select(GameRules.ConvertScoreIntoStars));
+		LevelProgressModel model = new LevelProgressModel { number = 1 };
+		Assert.Equal(new[] { 0, 1, 2, 3 }, new[] { 0, 88, 89, 101 }.Select(model.GetStarsCount));
+		model.locked = true;
+		Assert.Equal(-1, model.GetStarsCount(200));
+	}
+}
