@@ -24,15 +24,15 @@ public static class LevelScene
 		Box(Difficult(typeof(RectTrampoline), DT.RECT_TRAMPOLINE, 0, Reflecting), 58, 16, 100).isTrigger = true;
 		GameObject tri = Difficult(typeof(TriangleTrampoline), DT.TRIANGLE_TRAMPOLINE, 0, Reflecting);
 		Box(tri, 58, 49, 100).isTrigger = true;
-		Anim(tri, true, Clip("TriangleRotation", 2, WrapMode.Loop));
+		Anim(tri, true, Curve(Clip("TriangleRotation", 2, WrapMode.Loop), typeof(Transform), "localEulerAngles.z", new Keyframe(0, 0, 180, 180), new Keyframe(2, 360, 180, 180)));
 		GameObject core = Difficult(typeof(CoreCannon), DT.CORE_CANNON, 0);
 		core.tag = "coreCannon";
 		Box(core, 58, 49, 100).isTrigger = true;
 		GameObject ball = Obj("heavy_ball", core.transform, 0, 0, -1, typeof(tk2dSprite), typeof(Rigidbody), typeof(CannonBall));
 		ball.rigidbody.isKinematic = true;
 		ball.rigidbody.useGravity = false;
-		Sphere(ball, 20);
-		Anim(ball, true, Clip("heavy_ball_move", 3, WrapMode.Loop));
+		Sphere(ball, 15);
+		Anim(ball, true, Curve(Clip("heavy_ball_move", 3, WrapMode.Loop), typeof(CannonBall), "currentCoreOffset", new Keyframe(0, 0), new Keyframe(1.5f, 522), new Keyframe(3, 0)));
 		core.GetComponent<CoreCannon>().core = ball;
 		foreach (Type t in new[] { typeof(HotBurgerBonus), typeof(KetchupBonus), typeof(SpriteBonus), typeof(ColorBonus) })
 			Prefab("Bonuses/" + t.Name, t, 30);
@@ -343,6 +343,13 @@ public static class LevelScene
 		AnimationClip c = new AnimationClip { name = name, length = length, wrapMode = wrap };
 		foreach (var e in events)
 			c.AddEvent(new AnimationEvent { time = e.time, functionName = e.call.Split(':')[0], stringParameter = e.call.Split(':').ElementAtOrDefault(1) });
+		return c;
+	}
+
+	/// <summary>The clip with a curve that moves a member ("field" or "field.x") of the animated object's component.</summary>
+	static AnimationClip Curve(AnimationClip c, Type type, string member, params Keyframe[] keys)
+	{
+		c.SetCurve("", type, member, new AnimationCurve(keys));
 		return c;
 	}
 

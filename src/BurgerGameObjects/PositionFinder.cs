@@ -152,9 +152,7 @@ namespace BurgerGameObjects
             RaycastHit hit;
             Vector3 dir = throwable.throwDir;
             Ray ray = new Ray(throwable.gameObject.transform.position, dir);
-            // This overload passes the layer value as the ray length, so no layer mask is applied
-            // and the ray reaches only that far.
-            if (Physics.Raycast(ray, out hit, (float)Cannon.instance.reflectableLayer))
+            if (Physics.Raycast(ray, out hit, float.PositiveInfinity, (int)Cannon.instance.reflectableLayer))
             {
                 MonoBehaviour.print("reflected"+hit.normal);
                 return hit.normal;

@@ -17,9 +17,31 @@ namespace UnityEngine
 		public Object objectReferenceParameter;
 	}
 
+	public struct Keyframe
+	{
+		public float time, value, inTangent, outTangent;
+		public Keyframe(float time, float value, float inTangent = 0, float outTangent = 0) { this.time = time; this.value = value; this.inTangent = inTangent; this.outTangent = outTangent; }
+	}
+
+	public sealed class AnimationCurve
+	{
+		public Keyframe[] keys;
+		public AnimationCurve(params Keyframe[] keys) { this.keys = keys; }
+		public float Evaluate(float time)
+		{
+			int i = Array.FindIndex(keys, k => k.time >= time);
+			if (i <= 0) return keys[i < 0 ? keys.Length - 1 : 0].value;
+			Keyframe a = keys[i - 1], b = keys[i];
+			float d = b.time - a.time, s = (time - a.time) / d, s2 = s * s, s3 = s2 * s;
+			return (2 * s3 - 3 * s2 + 1) * a.value + (s3 - 2 * s2 + s) * d * a.outTangent + (3 * s2 - 2 * s3) * b.value + (s3 - s2) * d * b.inTangent;
+		}
+	}
+
 	public sealed class AnimationClip : Object
 	{
 		internal List<AnimationEvent> events = new List<AnimationEvent>();
+		internal List<(string path, Type type, string property, AnimationCurve curve)> curves = new List<(string, Type, string, AnimationCurve)>();
+		public void SetCurve(string relativePath, Type type, string propertyName, AnimationCurve curve) => curves.Add((relativePath, type, propertyName, curve));
 		public float length { get; set; } = 1;
 		public float frameRate { get; set; } = 60;
 		public WrapMode wrapMode { get; set; }
@@ -108,6 +130,24 @@ namespace UnityEngine
 					}
 				}
 				else if (Fire(s, plays, Math.Min(from, to), Math.Max(from, to), false)) s.time = to;
+				if (s.enabled && !destroyed) Sample(s.clip, s.time);
+			}
+		}
+		// Sets each animated member ("field" or "field.x") of the component at the curve's path to the curve's value at that time.
+		void Sample(AnimationClip clip, float time)
+		{
+			foreach (var (path, type, property, curve) in clip.curves)
+			{
+				Transform t = path == "" ? transform : transform.Find(path);
+				object target = t == null ? null : type == typeof(Transform) ? t : t.GetComponent(type);
+				if (target == null) continue;
+				string[] p = property.Split('.');
+				const System.Reflection.BindingFlags all = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic;
+				System.Reflection.FieldInfo f = target.GetType().GetField(p[0], all);
+				System.Reflection.PropertyInfo pr = f == null ? target.GetType().GetProperty(p[0], all) : null;
+				object value = curve.Evaluate(time);
+				if (p.Length > 1) { Vector3 v = (Vector3)(f != null ? f.GetValue(target) : pr.GetValue(target)); v["xyz".IndexOf(p[1])] = (float)value; value = v; }
+				if (f != null) f.SetValue(target, value); else pr.SetValue(target, value);
 			}
 		}
 		bool Fire(AnimationState s, int plays, float from, float to, bool inclusive)

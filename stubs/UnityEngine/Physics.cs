@@ -31,12 +31,14 @@ namespace UnityEngine
 			}
 			else
 			{
-				Bounds bo = bounds;
+				Quaternion q = this is BoxCollider ? transform.rotation : Quaternion.identity;
+				Bounds bo = this is BoxCollider box ? box.Unrotated : bounds;
+				Vector3 ro = bo.center + Quaternion.Inverse(q) * (ray.origin - bo.center), rd = Quaternion.Inverse(q) * ray.direction;
 				float tmin = 0, tmax = float.MaxValue;
 				n = Vector3.zero;
 				for (int i = 0; i < 3; i++)
 				{
-					float o = ray.origin[i], d = ray.direction[i], lo = bo.min[i], hi = bo.max[i];
+					float o = ro[i], d = rd[i], lo = bo.min[i], hi = bo.max[i];
 					if (Math.Abs(d) < 1e-9f) { if (o < lo || o > hi) return false; continue; }
 					float t1 = (lo - o) / d, t2 = (hi - o) / d;
 					Vector3 nn = Vector3.zero; nn[i] = -Math.Sign(d);
@@ -47,6 +49,7 @@ namespace UnityEngine
 				}
 				if (tmin <= 0) return false;
 				t = tmin;
+				n = q * n;
 			}
 			if (t > max) return false;
 			hit.point = ray.GetPoint(t); hit.distance = t; hit.normal = n;
@@ -56,10 +59,11 @@ namespace UnityEngine
 		{
 			bool sa = Sphere(out Vector3 ca, out float ra), sb = o.Sphere(out Vector3 cb, out float rb);
 			if (sa && sb) return (ca - cb).sqrMagnitude <= (ra + rb) * (ra + rb) + 0.01f;
-			if (sa) return SphereBox(ca, ra, o.bounds);
-			if (sb) return SphereBox(cb, rb, bounds);
+			if (sa) return o.Touches(ca, ra);
+			if (sb) return Touches(cb, rb);
 			return bounds.Intersects(o.bounds);
 		}
+		internal virtual bool Touches(Vector3 c, float r) => SphereBox(c, r, bounds);
 		internal static bool SphereBox(Vector3 c, float r, Bounds b) => (Vector3.Max(b.min, Vector3.Min(c, b.max)) - c).sqrMagnitude <= r * r + 0.01f;
 		internal static Vector3 Abs(Vector3 v) => new Vector3(Math.Abs(v.x), Math.Abs(v.y), Math.Abs(v.z));
 	}
@@ -77,6 +81,8 @@ namespace UnityEngine
 				return new Bounds(transform.TransformPoint(center), ext * 2);
 			}
 		}
+		internal Bounds Unrotated => new Bounds(transform.TransformPoint(center), Vector3.Scale(size, Abs(transform.lossyScale)));
+		internal override bool Touches(Vector3 c, float r) => SphereBox(Unrotated.center + Quaternion.Inverse(transform.rotation) * (c - Unrotated.center), r, Unrotated);
 	}
 
 	public class SphereCollider : Collider
@@ -144,7 +150,7 @@ namespace UnityEngine
 		}
 		public static Collider[] OverlapSphere(Vector3 position, float radius, int layerMask = AllLayers)
 		{
-			return Colliders(layerMask).Where(c => Collider.SphereBox(position, radius, c.bounds)).ToArray();
+			return Colliders(layerMask).Where(c => c.Touches(position, radius)).ToArray();
 		}
 		internal static void Triggers(HashSet<(Collider, Collider)> contacts)
 		{
