@@ -109,8 +109,7 @@ using UnityEngine;
 		{
 			if(bonusType == BonusType.COLOR)
 			{
-				// For the colour bonus, stock is spent only when SelectBonus accepts it; the other
-				// bonuses ignore the result.
+				// Stock is spent only when SelectBonus accepts the bonus.
 				if(!BonusReceiver.instance.SelectBonus(bonusType)) return;
 				Training.instance.OnTrainingActionComplete(gameObject);
 				quentity--;
@@ -132,8 +131,8 @@ using UnityEngine;
 			
 			if(bonusType == BonusType.PLUS_TEN)
 			{
+				if(!BonusReceiver.instance.SelectBonus(bonusType)) return;
 				Training.instance.OnTrainingActionComplete(gameObject);
-				BonusReceiver.instance.SelectBonus(bonusType);
 				quentity--;
 				BonusDataController.DecValue(BonusDataController.Bonuses.PlusTenBonus);
 				UpdateCounter(quentity);

@@ -137,8 +137,14 @@ namespace BurgerGameObjects
             }
         }
 
+        /// <summary>
+        /// The bonus takes the slot a colour burger would take beside the target, and acts from there.
+        /// </summary>
         protected virtual void Hit(BurgersGameObject target)
         {
+            PositionData slot = PositionFinder.FindPosition(this, target);
+            if (slot.row != null)
+                transform.position = slot.row.transform.position + slot.localPosition;
             OnThrowEnd();
             Activate();
         }

@@ -101,7 +101,7 @@ namespace BurgerGameObjects
                 // the loop runs.
                 foreach (var obj in burgersToDestroy.ToArray())
                 {
-                    if (obj.GetComponent<BonusObject>() != null)
+                    if (obj.GetComponent<BonusObject>() != null && obj != this)
                     {
                         BonusObject bonus = obj.GetComponent<BonusObject>();
                         bonus.Activate();

@@ -46,7 +46,6 @@ namespace BurgerGameObjects
             createBallIfNotExist(otherRight, mainUpRow);
             createBallIfNotExist(otherLeft, mainUpRow);
             
-            // Assumes a row below exists; for row number 0 that lookup is for row -1.
             ChipRow mainDownRow = GameController.getRow(row.number - 1);
             
             createBallIfNotExist(otherRight, mainDownRow);
@@ -66,7 +65,7 @@ namespace BurgerGameObjects
 
             // Fills only empty slots inside the row, from x = 0 up to but not including ballsCount
             // times 58.
-            if(row.findByPosition(localPosition) == null && (localPosition.x < (row.ballsCount) * 58) && (localPosition.x >= 0) )
+            if(row != null && row.findByPosition(localPosition) == null && (localPosition.x < (row.ballsCount) * 58) && (localPosition.x >= 0) )
             {
                 ColorBurger.Create(localPosition, row.transform, ColorBurger.GenerateBurgerColor());
             }

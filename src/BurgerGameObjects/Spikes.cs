@@ -68,7 +68,7 @@ namespace BurgerGameObjects
             // Any earlier eating animation is stopped, so the mouth sprite is driven by only one
             // coroutine at a time.
             StopCoroutine("Eating");
-            StartCoroutine(Eating(throwable));
+            StartCoroutine("Eating", throwable);
             GameRules.nextTurn();
             
         }
