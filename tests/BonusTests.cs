@@ -133,6 +133,13 @@ public class BonusTests
 	}
 
 	[Fact]
+	public void ShotGrazingATrampolineCornerFliesOnToTheBoard()
+	{
+		Play(30);
+		Assert.Contains("row 3: 29 RED, 87 BLUE", Shoot("-250 500"));
+	}
+
+	[Fact]
 	public void TriangleTrampolineTurnsAndReflectsTheShot()
 	{
 		Play(32);
