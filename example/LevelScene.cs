@@ -187,6 +187,14 @@ public static class LevelScene
 
 		WinMenu w = Window("WinMenu", typeof(WinMenu), "Next:InputButtonNext", "Restart:InputRestartLevel", "Map:InputButtonMap").GetComponent<WinMenu>();
 		w.plane = plane;
+		Anim(w.gameObject, true, Clip("WinMenuShow", 1, WrapMode.Once, (0, "StartCoroutine")));
+		TrainingMap map = Obj("1", tr.trainingMaps.transform, 0, 0, 0, typeof(TrainingMap)).GetComponent<TrainingMap>();
+		map.clickableByTraningObjects = new List<ClickableByTraining> { gun.AddComponent<ClickableByTraining>() };
+		map.clickableByTraningObjects[0].needToRelocate = true;
+		map.invokers = new List<TrainingEventInvoker> { gc.gameObject.AddComponent<TrainingEventInvoker>() };
+		GameObject spot = Obj("GunSpot", map.transform, 0, 380, -500);
+		spot.layer = 2;
+		map.replacedBoxColliders = new List<BoxCollider> { Box(spot, 580, 920, 10) };
 		st = Stars(w.transform);
 		w.tStar1 = st[0]; w.tStar2 = st[1]; w.tStar3 = st[2];
 		w.tStar1nonAct = st[3]; w.tStar2nonAct = st[4]; w.tStar3nonAct = st[5];

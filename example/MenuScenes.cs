@@ -87,6 +87,7 @@ public static class MenuScenes
 	{
 		NarrativeController n = go.AddComponent<NarrativeController>();
 		go.AddComponent<RewindingDialog>();
+		Box(go, 640, 960, 0);
 		n.tNarrative = Sprite("Comic", go.transform, 0, 0, false).transform;
 		n.tBallon = Obj("Ballon", go.transform, 0, 0, false).transform;
 		n.tText = Label("BallonText", n.tBallon, 26).transform;

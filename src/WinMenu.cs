@@ -135,12 +135,11 @@ public class WinMenu : ParentMenu
         yield return new WaitForSeconds(1f);
 
         int balance = 0;
+        count = 0;
         WinMenuScore();
 
         do
         {
-            // count is a field and is never reset here, so a second run starts from where the
-            // previous one ended.
             if (GameRules.SCORE % 100 == 0)
             {
                 GameRules.score.text = count.ToString();

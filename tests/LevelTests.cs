@@ -90,6 +90,37 @@ public class LevelTests
 	}
 
 	[Fact]
+	public void EachWinCountsTheScoreUpFromZero()
+	{
+		StartLevel1();
+		for (int win = 0; win < 2; win++)
+		{
+			Shoot("116 600");
+			Shoot("-140 600");
+			Shoot("0 600", "9");
+			Host.Run("tap Key" + KeysMenu.randomNuber);
+			tk2dTextMesh label = WinMenu.Instance.transform.Find("ScoreLabel").GetComponent<tk2dTextMesh>();
+			List<string> shown = new List<string>();
+			for (int i = 0; i < 300; i++, Engine.Frame()) if (shown.LastOrDefault() != label.text) shown.Add(label.text);
+			Assert.Equal(new[] { "13", "113" }, shown.SkipWhile(t => t != "13"));
+			Run("tap WinMenu/Restart", "wait 8");
+		}
+	}
+
+	[Fact]
+	public void TrainingPointsAtTheGunUntilTheFirstShot()
+	{
+		StartLevel1();
+		Assert.True(Training.instance.traningPlane.activeSelf);
+		Assert.Equal(new Vector3(0, 380, -500), Training.instance.pointer.transform.position);
+		Shoot("116 600");
+		Assert.Contains("score 16, keys 1", Host.Run("board"));
+		Assert.False(Training.instance.pointer.gameObject.activeSelf);
+		Assert.False(Training.instance.traningPlane.activeSelf);
+		Assert.Equal(1, PlayerPrefs.GetInt(Training.TRAINING_PREFS_KEY + 1));
+	}
+
+	[Fact]
 	public void OutOfShotsShowsTheOfferThenTheLoss()
 	{
 		StartLevel1();

@@ -58,6 +58,15 @@ public class MenuTests
 	}
 
 	[Fact]
+	public void TapsOnTheComicJumpToItsEnd()
+	{
+		Host.Boot();
+		Run("tap Play", "wait 2");
+		for (int i = 0; i < 3; i++) Run("press 0 0", "release 0 0");
+		Assert.StartsWith("scene BrameroMap", Run("wait 1.2"));
+	}
+
+	[Fact]
 	public void LanguageSwitchRelabelsEveryText()
 	{
 		Host.Boot();

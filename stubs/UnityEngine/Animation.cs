@@ -46,7 +46,7 @@ namespace UnityEngine
 		public WrapMode wrapMode;
 		public List<AnimationClip> clips = new List<AnimationClip>();
 		[NonSerialized] List<AnimationState> states;
-		[NonSerialized] bool autoPlayed;
+		[NonSerialized] internal bool autoPlayed;
 
 		List<AnimationState> States
 		{

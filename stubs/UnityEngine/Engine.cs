@@ -164,6 +164,7 @@ namespace UnityEngine
 			foreach (GameObject g in tree ? Tree(go, true).ToList() : new List<GameObject> { go })
 				foreach (Component c in g.components.ToArray())
 				{
+					if (c is Animation an && !g.activeInHierarchy) an.autoPlayed = false;
 					if (!(c is MonoBehaviour mb) || mb.destroyed) continue;
 					if (g.activeInHierarchy && !mb.awoken) { mb.awoken = true; Message(mb, "Awake"); }
 					bool act = g.activeInHierarchy, on = act && mb.isEnabled && mb.awoken && !mb.destroyed;
