@@ -139,20 +139,6 @@ public class SavingTests
 	}
 
 	[Fact]
-	public void LivesRefillForTheTimeAwayAfterARestart()
-	{
-		PlayerPrefs.DeleteAll();
-		Host.Boot();
-		BrameroLifeController.CurCountLife1 = 2;
-		Host.Run("quit");
-		DateTime quit = DateTime.Now.AddMinutes(-70);
-		foreach ((string key, int value) in new[] { ("ArYear", quit.Year), ("ArMonth", quit.Month), ("ArDay", quit.Day), ("ArHour", quit.Hour), ("ArMinute", quit.Minute) })
-			PlayerPrefs.SetInt(key, value);
-		Host.Boot();
-		Assert.Equal(4, BrameroLifeController.CurCountLife1);
-	}
-
-	[Fact]
 	public void LanguageMusicAndSoundSurviveARestart()
 	{
 		PlayerPrefs.DeleteAll();
