@@ -11,6 +11,8 @@ using DT = BurgerGameObjects.DifficultObject.ObjectType;
 public static class LevelScene
 {
 	const int Reflecting = 8;
+	// The game's code puts the board at world x 0..580 (a soda's ray runs from x 0): root objects sit CenterX right of the x given here.
+	const float CenterX = 290;
 	static GameObject point, photo;
 
 	public static void Register()
@@ -233,7 +235,7 @@ public static class LevelScene
 	{
 		GameObject go = new GameObject(name);
 		go.transform.parent = parent;
-		go.transform.localPosition = new Vector3(x, y, z);
+		go.transform.localPosition = new Vector3(parent == null ? x + CenterX : x, y, z);
 		foreach (Type t in types) go.AddComponent(t);
 		return go;
 	}

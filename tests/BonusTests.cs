@@ -52,7 +52,7 @@ public class BonusTests
 	{
 		Play(39);
 		Assert.Contains("row 2: 116 SteelBall 207", Host.Run("board"));
-		Assert.Contains("row 2: 58 GREEN, 116 SteelBall 207, 174 YELLOW", Shoot("-240 500"));
+		Assert.Contains("row 2: 58 GREEN, 116 SteelBall 207, 174 YELLOW", Shoot("50 500"));
 	}
 
 	[Fact]
@@ -60,7 +60,7 @@ public class BonusTests
 	{
 		Play(15);
 		Assert.Contains("row 2: 174 RED, 290 LockBall 203, 348 GREEN", Host.Run("board"));
-		Assert.Contains("row 2: 174 RED, 290 RED, 348 GREEN", Shoot("30 500"));
+		Assert.Contains("row 2: 174 RED, 290 RED, 348 GREEN", Shoot("320 500"));
 	}
 
 	[Fact]
@@ -68,8 +68,8 @@ public class BonusTests
 	{
 		Play(24);
 		string before = Host.Run("board");
-		Tap("160 500", 0.8f);
-		string after = Shoot("160 500", 1.2f);
+		Tap("450 500", 0.8f);
+		string after = Shoot("450 500", 1.2f);
 		Assert.Equal(before.Replace("shots left 15", "shots left 13"), after);
 		Spikes spikes = Object.FindObjectsOfType<Spikes>().Single(s => s.transform.position.y == 643);
 		Assert.Equal("kill_spikes_close_mouth", spikes.GetComponent<tk2dSprite>().CurrentSprite.name);
@@ -81,7 +81,7 @@ public class BonusTests
 		Play(36);
 		Assert.Contains("435 RoboBall 208", Host.Run("board"));
 		Color shot = ((ColorBurger)Cannon.instance.currentThrowable).objectType;
-		Assert.Contains("row 5: 87 RED, 145 RED, 203 GREEN key, 261 GREEN, 319 BLUE key, 377 GREEN, 435 " + shot + "\n", Shoot("160 500"));
+		Assert.Contains("row 5: 87 RED, 145 RED, 203 GREEN key, 261 GREEN, 319 BLUE key, 377 GREEN, 435 " + shot + "\n", Shoot("450 500"));
 	}
 
 	[Fact]
@@ -89,7 +89,7 @@ public class BonusTests
 	{
 		Play(40);
 		Assert.Contains("row 5: 87 Mine 209", Host.Run("board"));
-		string board = Shoot("-174 594");
+		string board = Shoot("116 594");
 		Assert.Matches(@"row 5: 29 [A-Z]+, 87 [A-Z]+, 145 BLUE", board);
 		Assert.Matches(@"row 6: 58 [A-Z]+, 116 [A-Z]+\n", board);
 	}
@@ -115,7 +115,7 @@ public class BonusTests
 		Assert.Contains("row 4: 522 CoreCannon 200\n", Host.Run("board"));
 		Transform ball = GameObject.Find("heavy_ball").transform;
 		float x = ball.position.x;
-		string board = Shoot("10 500", 1);
+		string board = Shoot("300 500", 1);
 		Assert.NotEqual(x, ball.position.x);
 		Assert.Contains("row 4: 522 CoreCannon 200\n", board);
 		Assert.Contains("shots left 12", board);
@@ -126,7 +126,7 @@ public class BonusTests
 	{
 		Play(30);
 		Assert.Contains("row 4: 58 RectTrampoline 202", Host.Run("board"));
-		Throwable shot = Fire("-203 643");
+		Throwable shot = Fire("87 643");
 		for (int i = 0; i < 60 && shot.throwDir.y > 0; i++) Engine.Frame();
 		Assert.InRange(shot.throwDir.x, 0.94f, 0.96f);
 		Assert.InRange(shot.throwDir.y, -0.31f, -0.29f);
@@ -136,7 +136,7 @@ public class BonusTests
 	public void ShotGrazingATrampolineCornerFliesOnToTheBoard()
 	{
 		Play(30);
-		Assert.Contains("row 3: 29 RED, 87 BLUE", Shoot("-250 500"));
+		Assert.Contains("row 3: 29 RED, 87 BLUE", Shoot("40 500"));
 	}
 
 	[Fact]
@@ -146,7 +146,7 @@ public class BonusTests
 		TriangleTrampoline triangle = Object.FindObjectsOfType<TriangleTrampoline>().Single(t => t.transform.position.y == 594);
 		Assert.Equal(1, triangle.animation["TriangleRotation"].speed);
 		float angle = triangle.transform.eulerAngles.z;
-		Throwable shot = Fire("-170 500");
+		Throwable shot = Fire("120 500");
 		Vector3 dir = shot.throwDir;
 		for (int i = 0; i < 60 && shot.throwDir == dir; i++) Engine.Frame();
 		Assert.NotEqual(dir, shot.throwDir);
@@ -158,7 +158,7 @@ public class BonusTests
 	public void PoppedColoursFillTheirBonusButton()
 	{
 		Play(15);
-		Shoot("30 500");
+		Shoot("320 500");
 		Assert.Equal(5, GameRules.instance.pizzaBonusBalls);
 		Assert.Equal(0.5f, GameRules.instance.pizzaButton.iconSprite.ClipRect.height);
 		Assert.False(GameRules.instance.pizzaButton.light.gameObject.activeSelf);
@@ -170,12 +170,12 @@ public class BonusTests
 		Play(26);
 		Charge(Color.RED);
 		Assert.True(GameRules.instance.ketchupButton.light.gameObject.activeSelf);
-		Tap("-275 190");
+		Tap("15 190");
 		Assert.True(GameObject.Find("KetchupRoad").activeInHierarchy);
 		Host.Run("wait 1");
 		Assert.IsType<KetchupBonus>(Cannon.instance.currentThrowable);
 		Assert.Equal(0, GameRules.instance.ketchupBonusBalls);
-		string board = Shoot("20 500");
+		string board = Shoot("310 500");
 		Assert.Contains("row 0: 116 GREEN, 174 RED, 348 RED, 406 RED\n", board);
 		Assert.Contains("row 4: 116 BLUE key, 174 BLUE, 348 GREEN key\n", board);
 		Assert.Contains("score 25", board);
@@ -186,9 +186,9 @@ public class BonusTests
 	{
 		Play(26);
 		Charge(Color.BLUE);
-		Tap("-275 100", 1);
+		Tap("15 100", 1);
 		Assert.IsType<HotBurgerBonus>(Cannon.instance.currentThrowable);
-		Tap("20 500");
+		Tap("310 500");
 		HashSet<GameObject> blasts = new HashSet<GameObject>();
 		for (int i = 0; i < 90; i++, Engine.Frame()) blasts.UnionWith(Engine.AllObjects().Where(g => g.name == "blow!!!"));
 		Assert.Single(blasts);
@@ -202,9 +202,9 @@ public class BonusTests
 	{
 		Play(26);
 		Charge(Color.YELLOW);
-		Tap("-275 10", 1);
+		Tap("15 10", 1);
 		Assert.IsType<PizzaBonus>(Cannon.instance.currentThrowable);
-		string board = Shoot("20 500");
+		string board = Shoot("310 500");
 		Assert.Contains("row 3: 145 BLUE, 203 YELLOW, 377 GREEN\nrow 4: 116 BLUE key, 174 BLUE\n", board);
 		Assert.Contains("score 16", board);
 	}
@@ -214,9 +214,9 @@ public class BonusTests
 	{
 		Play(30);
 		Charge(Color.GREEN);
-		Tap("-275 280", 1);
+		Tap("15 280", 1);
 		Assert.IsType<SpriteBonus>(Cannon.instance.currentThrowable);
-		string board = Shoot("-150 643");
+		string board = Shoot("140 643");
 		Assert.Contains("row 4: 58 RectTrampoline 202\n", board);
 		Assert.Contains("keys 3", board);
 	}
@@ -225,12 +225,12 @@ public class BonusTests
 	public void BonusInTheShotQueueIsDealtAndFired()
 	{
 		Play(13);
-		Shoot("20 500", 1);
-		Shoot("-20 500", 1);
+		Shoot("310 500", 1);
+		Shoot("270 500", 1);
 		Assert.IsType<SpriteBonus>(Cannon.instance.secondThrowable);
-		Tap("0 5");
+		Tap("290 5");
 		Assert.IsType<SpriteBonus>(Cannon.instance.currentThrowable);
-		string board = Shoot("29 643", 4);
+		string board = Shoot("319 643", 4);
 		Assert.Contains("row 4: \n", board);
 		Assert.Contains("score 41", board);
 	}
@@ -239,7 +239,7 @@ public class BonusTests
 	public void EmptyBonusButtonOpensTheStoreAndAnUnpaidBuyGrantsNothing()
 	{
 		Play(26);
-		string screen = Tap("-275 10", 1.5f);
+		string screen = Tap("15 10", 1.5f);
 		Assert.Contains("window StorePopUp", screen);
 		Assert.Contains("The flying pizza eats the burgers on its way.", screen);
 		Host.Run("tap StorePopUp/Buy");
@@ -254,10 +254,10 @@ public class BonusTests
 	public void ColourBonusTakesTheColourItHits()
 	{
 		Play(26, 2);
-		Assert.Contains("ColorCount: 1", Tap("180 -40", 0.6f));
+		Assert.Contains("ColorCount: 1", Tap("470 -40", 0.6f));
 		Assert.Equal(1, BonusDataController.GetValue(BonusDataController.Bonuses.ColorBonus));
 		Assert.IsType<ColorBonus>(Cannon.instance.currentThrowable);
-		string board = Shoot("20 500");
+		string board = Shoot("310 500");
 		Assert.Contains("row 4: 116 BLUE key, 174 BLUE, 348 GREEN key\n", board);
 		Assert.Contains("score 25", board);
 	}
@@ -266,9 +266,9 @@ public class BonusTests
 	public void SuperCrosshairBouncesTheGuide()
 	{
 		Play(26, 1);
-		Assert.Contains("SuperCrosshairCount: 0", Tap("110 -40"));
+		Assert.Contains("SuperCrosshairCount: 0", Tap("400 -40"));
 		Assert.Equal(0, BonusDataController.GetValue(BonusDataController.Bonuses.SuperCrosshairBonus));
-		Host.Run("press -200 150");
+		Host.Run("press 90 150");
 		Assert.Equal(3, Cannon.instance.crosshair.pointLineRenderer.rays);
 	}
 
@@ -276,8 +276,8 @@ public class BonusTests
 	public void PlusTenGivesTenShotsAndSpendsOnlyWhatItGives()
 	{
 		Play(26, 2);
-		Tap("250 -40");
-		string screen = Tap("250 -40", 1.5f);
+		Tap("540 -40");
+		string screen = Tap("540 -40", 1.5f);
 		Assert.Contains("RemainedText: 24", screen);
 		Assert.Contains("PlusTenCount: 1", screen);
 		Assert.Equal(1, BonusDataController.GetValue(BonusDataController.Bonuses.PlusTenBonus));
@@ -288,7 +288,7 @@ public class BonusTests
 	public void PurchasedBonusWithNoStockOpensTheStore()
 	{
 		Play(26);
-		string screen = Tap("180 -40", 1.5f);
+		string screen = Tap("470 -40", 1.5f);
 		Assert.Contains("window StorePopUp", screen);
 		Assert.Contains("The colour burger matches any colour.", screen);
 		Host.Run("tap StorePopUp/Buy");

@@ -43,12 +43,12 @@ public class LevelTests
 	public void ShotsAttachReflectAndSwap()
 	{
 		StartLevel1();
-		string screen = Shoot("0 600");
+		string screen = Shoot("290 600");
 		Assert.Contains("row 4: 232 RED", Host.Run("board"));
 		Assert.Equal(4, BrameroLifeController.CurCountLife1);
 		Host.Run("tap Cannon");
 		Assert.Equal(ColorBurger.ObjectType.BLUE, Shot(Cannon.instance.currentThrowable).objectType);
-		screen += Shoot("-280 300");
+		screen += Shoot("10 300");
 		Assert.Contains("keys 1, shots left 13", Host.Run("board"));
 		Assert.Equal(4, BrameroLifeController.CurCountLife1);
 		Assert.DoesNotContain("exception", screen);
@@ -58,9 +58,9 @@ public class LevelTests
 	public void ThreeOfAColourPopAndUnlinkedPiecesFall()
 	{
 		StartLevel1();
-		Shoot("-150 600");
+		Shoot("140 600");
 		Assert.Contains("row 3: 87 RED, 145 GREEN key", Host.Run("board"));
-		Shoot("-90 600", "6");
+		Shoot("200 600", "6");
 		string board = Host.Run("board");
 		Assert.Contains("row 3: 203 BLUE, 261 BLUE key, 319 BLUE, 377 RED key", board);
 		Assert.Contains("row 1: 203 RED, 261 GREEN", board);
@@ -71,9 +71,9 @@ public class LevelTests
 	public void ThreeKeysWinSaveStarsAndUnlockTheNextLevel()
 	{
 		StartLevel1();
-		Shoot("116 600");
-		Shoot("-140 600");
-		string screen = Shoot("0 600", "9");
+		Shoot("406 600");
+		Shoot("150 600");
+		string screen = Shoot("290 600", "9");
 		Assert.Contains("window KeysMenu", screen);
 		Assert.Contains("text Attempts: 3", screen);
 		screen = Run("tap Key" + KeysMenu.randomNuber, "wait 3");
@@ -95,9 +95,9 @@ public class LevelTests
 		StartLevel1();
 		for (int win = 0; win < 2; win++)
 		{
-			Shoot("116 600");
-			Shoot("-140 600");
-			Shoot("0 600", "9");
+			Shoot("406 600");
+			Shoot("150 600");
+			Shoot("290 600", "9");
 			Host.Run("tap Key" + KeysMenu.randomNuber);
 			tk2dTextMesh label = WinMenu.Instance.transform.Find("ScoreLabel").GetComponent<tk2dTextMesh>();
 			List<string> shown = new List<string>();
@@ -112,8 +112,8 @@ public class LevelTests
 	{
 		StartLevel1();
 		Assert.True(Training.instance.traningPlane.activeSelf);
-		Assert.Equal(new Vector3(0, 380, -500), Training.instance.pointer.transform.position);
-		Shoot("116 600");
+		Assert.Equal(new Vector3(290, 380, -500), Training.instance.pointer.transform.position);
+		Shoot("406 600");
 		Assert.Contains("score 16, keys 1", Host.Run("board"));
 		Assert.False(Training.instance.pointer.gameObject.activeSelf);
 		Assert.False(Training.instance.traningPlane.activeSelf);
@@ -124,7 +124,7 @@ public class LevelTests
 	public void OutOfShotsShowsTheOfferThenTheLoss()
 	{
 		StartLevel1();
-		for (int i = 0; i < 15; i++) Shoot("-200 600", "7.5");
+		for (int i = 0; i < 15; i++) Shoot("90 600", "7.5");
 		string screen = Host.Run("wait 3");
 		Assert.Contains("text Info: Get 10 more burgers and finish the level!", screen);
 		Assert.Contains("window StorePopUp", Run("tap StorePopUp/Buy", "wait 1"));
@@ -145,13 +145,13 @@ public class LevelTests
 		Assert.Contains("window PauseMenu", Run("tap PauseButton", "wait 1.5"));
 		Run("tap PauseMenu/Continue", "wait 1.5");
 		Assert.DoesNotContain("window PauseMenu", Host.Run("show"));
-		Shoot("116 600");
+		Shoot("406 600");
 		string screen = Run("tap PauseButton", "wait 1.5", "tap PauseMenu/Repeat", "wait 1.5");
 		Assert.Contains("text UpText: Restart the level?", screen);
 		screen = Run("tap NoLifeWindow/Another", "wait 8");
 		Assert.Contains("text ScoreText: 0", screen);
 		Assert.Contains("row 3: 145 GREEN key, 203 BLUE, 261 BLUE key, 319 BLUE, 377 RED key", Host.Run("board"));
-		screen += Shoot("116 600");
+		screen += Shoot("406 600");
 		Assert.Contains("score 16, keys 1, shots left 14", Host.Run("board"));
 		Assert.Equal(3, BrameroLifeController.CurCountLife1);
 		Assert.DoesNotContain("exception", screen);
@@ -161,9 +161,9 @@ public class LevelTests
 	public void LastShotFiredWhileAPopEndsIsNoLoss()
 	{
 		StartLevel1();
-		for (int i = 0; i < 12; i++) Shoot("-200 600", "7.5");
-		Shoot("116 600");
-		Run("press -140 600", "release -140 600", "wait 1", "press 0 600", "release 0 600");
+		for (int i = 0; i < 12; i++) Shoot("90 600", "7.5");
+		Shoot("406 600");
+		Run("press 150 600", "release 150 600", "wait 1", "press 290 600", "release 290 600");
 		string screen = Host.Run("wait 8");
 		Assert.Contains("window KeysMenu", screen);
 		Assert.DoesNotContain("window StorePopUp", screen);

@@ -25,7 +25,7 @@ namespace BurgerGameObjects
         public void SplashSprite()
         {
             burgersToDestroy.Add(this);
-            Ray ray = new Ray(new Vector3(GameController.instance.rowsContainer.transform.position.x - WIDTH, transform.position.y), Vector3.right);
+            Ray ray = new Ray(new Vector3(0, transform.position.y), Vector3.right);
             RaycastHit[] cols = Physics.RaycastAll(ray, 580f);
             Collider[] colls = new Collider[cols.Length];
             for (int i = 0; i < cols.Length; i++)
