@@ -1,4 +1,4 @@
-// The host's builders for the level and queue editors, the old level list and the debug tools' scene, set up as the editor would have serialised them; art is a blank placeholder.
+// The host's builders for the level and queue editors, the old level list, the shop list and the debug tools' scene, set up as the editor would have serialised them; art is a blank placeholder.
 using System;
 using UnityEngine;
 
@@ -10,6 +10,7 @@ public static class EditorScenes
 		Engine.RegisterScene("QueueEditor", 7, BuildQueueEditor);
 		Engine.RegisterScene("Levels", 8, BuildLevels);
 		Engine.RegisterScene("Debug", 9, BuildDebug);
+		Engine.RegisterScene("Shop", 10, BuildShop);
 	}
 
 	static GameObject Obj(string name, Transform parent, float x, float y, params Type[] types)
@@ -115,5 +116,29 @@ public static class EditorScenes
 		Obj("Main Camera", null, 0, 0, typeof(Camera)).tag = "MainCamera";
 		Obj("Debug", null, 0, 0, typeof(Console), typeof(BrameroDebug), typeof(BrameroTesterDebug));
 		Obj("Test", null, 0, 0, typeof(testScr));
+	}
+
+	static void BuildShop()
+	{
+		Obj("Main Camera", null, 0, 0, typeof(Camera)).tag = "MainCamera";
+		GameObject go = Obj("Shop", null, 0, 0, typeof(BrameroShop));
+		BrameroShop shop = go.GetComponent<BrameroShop>();
+		shop.scrScrollableArea = Obj("ScrollArea", go.transform, 0, 0, typeof(tk2dUIScrollableArea)).GetComponent<tk2dUIScrollableArea>();
+		shop.tLines = Obj("Lines", go.transform, 0, 0).transform;
+		shop.scrFirstLine = ShopLine("FirstLine");
+		shop.scrLine = ShopLine("Line");
+		Button("Close", go.transform, 200, 400, go, "Close");
+	}
+
+	static BrameroShopLine ShopLine(string name)
+	{
+		GameObject go = Engine.NewPrefab(name);
+		BrameroShopLine line = go.AddComponent<BrameroShopLine>();
+		go.AddComponent<tk2dUILayout>();
+		line.tmName = Text("Name", go.transform, -150, 0);
+		line.tmOpisanie = Text("Description", go.transform, 0, 0);
+		line.tmCount = Text("Count", go.transform, 100, 0);
+		for (int i = 1; i <= 3; i++) Button("Buy" + i, go.transform, 100 + 60 * i, 0, go, "PrBtn" + i);
+		return line;
 	}
 }

@@ -5,8 +5,7 @@ public class BrameroShop : MonoBehaviour {
 	
 	
 	/// <summary>
-	/// Static, so entries persist across shop instances, and each SetParameters call appends 25
-	/// more.
+	/// Static; SetParameters empties it before adding the 25 rows of this shop.
 	/// </summary>
 	public static List<BrameroShopLine> lstLines=new List<BrameroShopLine>();
 	
@@ -23,6 +22,7 @@ public class BrameroShop : MonoBehaviour {
 	void SetParameters()
 	{
 		Vector3 v3OldScale = new Vector3(0.55f, 0.55f, 0.55f);
+		lstLines.Clear();
 		for(int i=0; i<25; i++)
 		{
 			BrameroShopLine _scrBrameroShopLine = null;

@@ -225,4 +225,15 @@ public class MenuTests
 		Assert.True(FB.IsLoggedIn);
 		Assert.Contains("text LivesCount: 6", Run("tap Post", "wait 2", "tap QuestInfo/Close", "wait 1.5", "tap Back", "wait 2"));
 	}
+
+	[Fact]
+	public void ShopListShowsItsRowsOnEveryVisitAndReportsTheirButtons()
+	{
+		Host.Boot();
+		Run("load Shop", "wait 0.1", "tap 3/Buy2");
+		Assert.Contains("_numLine 3 _numButton 2", Engine.Log);
+		string screen = Run("load Shop", "wait 0.1");
+		Assert.Equal(25, BrameroShop.lstLines.Count);
+		Assert.Contains("text Name: Name 24", screen);
+	}
 }
