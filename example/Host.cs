@@ -1,4 +1,4 @@
-// The host's command interface: boots the game and runs one typed command (tap, press, drag, release, key, wait, show, board, quit), returning what it prints.
+// The host's command interface: boots the game and runs one typed command (tap, press, drag, release, key, gui, load, wait, pause, show, board, quit), returning what it prints and what the stand-ins recorded meanwhile.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -14,6 +14,19 @@ public static class Host
 	static Dictionary<FieldInfo, object> firstStatics;
 	// An active object with one of these components is an open window.
 	static readonly Type[] windows = { typeof(BrameroScale), typeof(NarrativeController), typeof(BrameroBackLoadLevel), typeof(GateController), typeof(BrameroFailConnect) };
+	static int[] counts;
+	static int cancels;
+
+	// What the stand-ins record, an output line for each entry.
+	static IEnumerable<string>[] Records => new[]
+	{
+		Engine.OpenedUrls.Select(u => "url " + u),
+		Social.Reports.Select(r => "achievement " + r.id + " " + r.progress.ToString(CultureInfo.InvariantCulture)),
+		ELANManager.Scheduled.Select(n => "notification " + n.title + ": " + n.message + " in " + n.delay + " s"),
+		AndroidTwitterManager.instance.Posts.Select(t => "tweet " + t),
+		Chartboost.CBBinding.Interstitials.Select(l => "ad " + l),
+		IOSPurchase.Asked.Select(p => "purchase " + p + (IOSPurchase.Paid ? ": paid" : ": unpaid")),
+	};
 
 	public static void Boot()
 	{
@@ -51,6 +64,8 @@ public static class Host
 	{
 		string[] words = command.Trim().Split(' ', 2, StringSplitOptions.RemoveEmptyEntries);
 		string arg = words.Length > 1 ? words[1].Trim() : "";
+		counts = Records.Select(r => r.Count()).ToArray();
+		cancels = ELANManager.Cancels;
 		try
 		{
 			switch (words.Length > 0 ? words[0] : "")
@@ -75,6 +90,7 @@ public static class Host
 				case "gui": Engine.GuiClick = arg; Engine.Frame(); break;
 				case "load": Engine.LoadScene(arg); Engine.Frame(); break;
 				case "wait": Engine.Wait(float.Parse(arg, CultureInfo.InvariantCulture)); break;
+				case "pause": Engine.Pause(true); Engine.Frame(); Engine.Pause(false); break;
 				case "show": break;
 				case "board": return Flush(LevelScene.Board());
 				case "quit": Engine.Quit(); return Flush("quit");
@@ -115,6 +131,8 @@ public static class Host
 
 	static string Flush(string output)
 	{
+		if (ELANManager.Cancels != cancels) counts[2] = 0;
+		output += string.Concat(Records.SelectMany((r, i) => r.Skip(counts[i])).Select(l => "\n" + l));
 		if (exceptions.Count > 0) output += "\n" + string.Join("\n", exceptions);
 		exceptions.Clear();
 		return output;

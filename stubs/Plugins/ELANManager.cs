@@ -4,8 +4,13 @@ using System.Collections.Generic;
 public static class ELANManager
 {
 	public static readonly List<(string title, string message, long delay)> Scheduled = new List<(string, string, long)>();
+	public static int Cancels;
 
 	public static void SendNotification(string title, string message, long delay) => Scheduled.Add((title, message, delay));
 
-	public static void CancelAllNotifications() => Scheduled.Clear();
+	public static void CancelAllNotifications()
+	{
+		Scheduled.Clear();
+		Cancels++;
+	}
 }
