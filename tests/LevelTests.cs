@@ -180,7 +180,7 @@ public class LevelTests
 		Assert.Equal(4, below.row.number);
 		Assert.Equal(232, below.localPosition.x);
 		shot.transform.position = key.transform.position + new Vector3(20, -10, 0);
-		Assert.Equal(new Vector3(319, 0, 0), PositionFinder.FindPosition(shot, key).localPosition);
+		Assert.Equal(new Vector3(290, 0, 0), PositionFinder.FindPosition(shot, key).localPosition);
 		ColorBurger top = GameController.getRow(0).GetComponentInChildren<ColorBurger>();
 		shot.transform.position = top.transform.position + new Vector3(10, 40, 0);
 		Assert.Null(PositionFinder.FindPosition(shot, top).row);

@@ -22,8 +22,8 @@ namespace BurgerGameObjects
             ChipRow row = ((BurgersGameObject)target).transform.parent.GetComponent<ChipRow>();
 
             // Within the horizontal band, the throwable attaches beside the target, one slot of 58
-            // local units to the left or right.
-            if (Mathf.Abs(throwablePosition.y - targetPosition.y) - HORIZONTAL_SECTOR <= 0)
+            // local units to the left or right when no piece holds that slot.
+            if (Mathf.Abs(throwablePosition.y - targetPosition.y) - HORIZONTAL_SECTOR <= 0 && row.findByPosition(new Vector3(target.transform.localPosition.x + (throwablePosition.x < targetPosition.x ? -58 : 58), 0, 0)) == null)
             {
                 if (throwablePosition.x < targetPosition.x)
                 {
@@ -152,7 +152,7 @@ namespace BurgerGameObjects
             RaycastHit hit;
             Vector3 dir = throwable.throwDir;
             Ray ray = new Ray(throwable.gameObject.transform.position, dir);
-            if (Physics.Raycast(ray, out hit, float.PositiveInfinity, (int)Cannon.instance.reflectableLayer))
+            if (Physics.Raycast(ray, out hit, Mathf.Infinity, (int)Cannon.instance.reflectableLayer))
             {
                 MonoBehaviour.print("reflected"+hit.normal);
                 return hit.normal;
