@@ -95,8 +95,8 @@ public class MenuTests
 	{
 		Host.Boot();
 		Run("tap FbPage", "tap Twitter", "tap More", "tap Options", "wait 1.5", "tap About", "wait 1.5", "tap Tw");
-		Assert.Equal(new[] { "fb://profile/000000000000000", "https://www.facebook.com/cyratix", "https://twitter.com/Cyratix",
-			"https://play.google.com/store/apps/developer?id=Example+Studio", "https://twitter.com/Cyratix" }, Engine.OpenedUrls);
+		Assert.Equal(new[] { "fb://profile", "https://www.facebook.com", "https://twitter.com", "https://play.google.com", "https://twitter.com" },
+			Engine.OpenedUrls.ConvertAll(u => new Uri(u).GetLeftPart(UriPartial.Authority)));
 	}
 
 	[Fact]

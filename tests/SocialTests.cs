@@ -273,7 +273,7 @@ public class SocialTests : IDisposable
 		Click("Login");
 		Click("Post something");
 
-		Assert.Equal("Yay, I completed level 3 in Burger Bombs!", (string)FB.Graph["feed"][0]["name"]);
+		Assert.Contains("completed level 3, scored 13 600 points", (string)FB.Graph["feed"][0]["caption"]);
 		Click("Logout");
 		Assert.False(FB.IsLoggedIn);
 		Click("Alex Player");
