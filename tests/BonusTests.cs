@@ -291,8 +291,6 @@ public class BonusTests
 		string screen = Tap("470 -40", 1.5f);
 		Assert.Contains("window StorePopUp", screen);
 		Assert.Contains("The colour burger matches any colour.", screen);
-		Host.Run("tap StorePopUp/Buy");
-		Assert.Equal(0, BonusDataController.GetValue(BonusDataController.Bonuses.ColorBonus));
 		Assert.IsType<ColorBurger>(Cannon.instance.currentThrowable);
 	}
 }

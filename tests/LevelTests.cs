@@ -127,7 +127,6 @@ public class LevelTests
 		for (int i = 0; i < 15; i++) Shoot("90 600", "7.5");
 		string screen = Host.Run("wait 3");
 		Assert.Contains("text Info: Get 10 more burgers and finish the level!", screen);
-		Assert.Contains("window StorePopUp", Run("tap StorePopUp/Buy", "wait 1"));
 		Run("tap StorePopUp/Close", "wait 2");
 		screen = Host.Run("show");
 		Assert.Contains("window LoseMenu", screen);

@@ -217,16 +217,6 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void SharingOnFacebookCompletesTheShareQuest()
-	{
-		Returning();
-		Host.Boot();
-		Run("tap Play", "wait 2", "tap Progress", "wait 2", "tap Info2", "wait 1.5", "tap Post", "wait 2");
-		Assert.True(FB.IsLoggedIn);
-		Assert.Contains("text LivesCount: 6", Run("tap Post", "wait 2", "tap QuestInfo/Close", "wait 1.5", "tap Back", "wait 2"));
-	}
-
-	[Fact]
 	public void ShopListShowsItsRowsOnEveryVisitAndReportsTheirButtons()
 	{
 		Host.Boot();

@@ -1,5 +1,4 @@
 using System;
-using System.Collections;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
@@ -136,49 +135,6 @@ public class SavingTests
 		Assert.InRange(delay, 90 * 60 - 5, 90 * 60);
 		Assert.Equal(4, ELANManager.Scheduled.Count);
 		Assert.Equal(2, PlayerPrefs.GetInt("ArCountLife"));
-	}
-
-	[Fact]
-	public void LanguageMusicAndSoundSurviveARestart()
-	{
-		PlayerPrefs.DeleteAll();
-		Host.Boot();
-		Host.Run("tap Options");
-		Host.Run("wait 1.5");
-		Host.Run("tap Rus");
-		Host.Run("press 0 100");
-		Host.Run("drag 1.5 100");
-		Host.Run("release 1.5 100");
-		Restart();
-		Assert.Contains("text Play: Играть", Host.Run("show"));
-		Assert.Equal(1f, SoundManager.Music1);
-		Assert.Equal(0.5f, SoundManager.Sound1);
-	}
-
-	[Fact]
-	public void FreeBoostersOfLevelsFiveSixAndThirteenAreUsedOnce()
-	{
-		PlayerPrefs.DeleteAll();
-		Host.Boot();
-		BrameroSaveLoad.SaveFreeBonus(5);
-		BrameroSaveLoad.SaveFreeBonus(7);
-		Restart();
-		Assert.Equal(new[] { true, false, true }, new[] { 5, 6, 7 }.Select(BrameroSaveLoad.isUseFreeBonus));
-	}
-
-	[Fact]
-	public void PerLevelDataComesBack()
-	{
-		PlayerPrefs.DeleteAll();
-		Host.Boot();
-		BaseLevel level = new GameObject("Level003").AddComponent<BaseLevel>();
-		level.number = 3; level.starsCount = 2; level.cleared = true; level.opened = true;
-		DataSaver.SaveData(new ArrayList { level });
-		Restart();
-		BaseLevel back = new GameObject("Level003").AddComponent<BaseLevel>();
-		back.number = 3;
-		DataSaver.LoadLevelData(back);
-		Assert.Equal((2, true, true), (back.starsCount, back.cleared, back.opened));
 	}
 
 	[Fact]

@@ -241,6 +241,8 @@ public class SocialTests : IDisposable
 		OpenShareQuest();
 		Host.Run("tap Post");
 		Host.Run("wait 4");
+		Host.Run("tap Post");
+		Host.Run("wait 2");
 
 		Assert.Contains("I am freeing a whole town", (string)FB.Graph["feed"][0]["description"]);
 		Assert.True(BrameroProgress.Quest.GetThisQuest(BrameroProgress.eReward.chip).IsComplete1);
