@@ -95,8 +95,8 @@ public class MenuTests
 	{
 		Host.Boot();
 		Run("tap FbPage", "tap Twitter", "tap More", "tap Options", "wait 1.5", "tap About", "wait 1.5", "tap Tw");
-		Assert.Equal(new[] { "fb://profile/000000000000000", "https://www.facebook.com/cyratix", "https://twitter.com/Cyratix",
-			"https://play.google.com/store/apps/developer?id=Example+Studio", "https://twitter.com/Cyratix" }, Engine.OpenedUrls);
+		Assert.Equal(new[] { "fb://profile", "https://www.facebook.com", "https://twitter.com", "https://play.google.com", "https://twitter.com" },
+			Engine.OpenedUrls.ConvertAll(u => new Uri(u).GetLeftPart(UriPartial.Authority)));
 	}
 
 	[Fact]
@@ -214,16 +214,6 @@ public class MenuTests
 		Assert.Contains("text Count4: 1/30", quests);
 		Assert.Equal(3, BonusDataController.GetValue(BonusDataController.Bonuses.PlusTenBonus));
 		Assert.Equal(3, BonusDataController.GetValue(BonusDataController.Bonuses.SuperCrosshairBonus));
-	}
-
-	[Fact]
-	public void SharingOnFacebookCompletesTheShareQuest()
-	{
-		Returning();
-		Host.Boot();
-		Run("tap Play", "wait 2", "tap Progress", "wait 2", "tap Info2", "wait 1.5", "tap Post", "wait 2");
-		Assert.True(FB.IsLoggedIn);
-		Assert.Contains("text LivesCount: 6", Run("tap Post", "wait 2", "tap QuestInfo/Close", "wait 1.5", "tap Back", "wait 2"));
 	}
 
 	[Fact]

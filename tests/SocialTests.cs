@@ -241,6 +241,8 @@ public class SocialTests : IDisposable
 		OpenShareQuest();
 		Host.Run("tap Post");
 		Host.Run("wait 4");
+		Host.Run("tap Post");
+		Host.Run("wait 2");
 
 		Assert.Contains("I am freeing a whole town", (string)FB.Graph["feed"][0]["description"]);
 		Assert.True(BrameroProgress.Quest.GetThisQuest(BrameroProgress.eReward.chip).IsComplete1);
@@ -273,7 +275,7 @@ public class SocialTests : IDisposable
 		Click("Login");
 		Click("Post something");
 
-		Assert.Equal("Yay, I completed level 3 in Burger Bombs!", (string)FB.Graph["feed"][0]["name"]);
+		Assert.Contains("completed level 3, scored 13 600 points", (string)FB.Graph["feed"][0]["caption"]);
 		Click("Logout");
 		Assert.False(FB.IsLoggedIn);
 		Click("Alex Player");
