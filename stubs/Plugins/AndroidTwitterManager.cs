@@ -6,13 +6,11 @@ public class AndroidTwitterManager
 {
 	public static readonly AndroidTwitterManager instance = new AndroidTwitterManager();
 	public bool IsAuthed;
-	public int AuthRequests;
 	public readonly List<string> Posts = new List<string>();
 	public event Action<bool> OnPostingComplete;
 
 	public void AuthificateUser()
 	{
-		AuthRequests++;
 		IsAuthed = true;
 	}
 

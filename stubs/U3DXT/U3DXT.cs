@@ -1,6 +1,5 @@
 // Stand-in for the U3DXT iOS plug-in's social and core types (Twitter, DirectRequestService, PostCompletedEventArgs, U3DXTErrorEventArgs), written for this project's host; not the plug-in's code.
 using System;
-using System.Collections.Generic;
 
 namespace U3DXT.Core
 {
@@ -30,15 +29,5 @@ namespace U3DXT.iOS.Social
 		public U3DXT.iOS.Native.ACAccountType accountType = new U3DXT.iOS.Native.ACAccountType();
 	}
 
-	public class Twitter
-	{
-		public static readonly List<string> Posts = new List<string>();
-		public static event EventHandler<PostCompletedEventArgs> PostCompleted;
-
-		public static void Post(string text)
-		{
-			Posts.Add(text);
-			PostCompleted?.Invoke(null, new PostCompletedEventArgs { completed = true });
-		}
-	}
+	public class Twitter { }
 }

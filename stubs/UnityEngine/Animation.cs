@@ -102,7 +102,6 @@ namespace UnityEngine
 			st.plays++;
 			return true;
 		}
-		public void CrossFade(string name, float fadeLength = 0.3f, PlayMode mode = PlayMode.StopSameLayer) => Play(name, mode);
 		public void Stop() { foreach (AnimationState s in States) Stop(s); }
 		public void Stop(string name) { AnimationState s = this[name]; if (s != null) Stop(s); }
 		static void Stop(AnimationState s) { if (s.enabled) s.plays++; s.enabled = false; s.time = 0; }

@@ -10,7 +10,7 @@ namespace UnityEngine
 {
 	public static class Engine
 	{
-		internal class Invocation { public MonoBehaviour owner; public string name; public double due; public float rate; }
+		internal class Invocation { public MonoBehaviour owner; public string name; public double due; }
 		internal class Scene { public string name; public int index; public Action build; }
 
 		internal static List<GameObject> objects = new List<GameObject>();
@@ -91,7 +91,7 @@ namespace UnityEngine
 			{
 				if (i.owner.destroyed) { invokes.Remove(i); continue; }
 				if (!invokes.Contains(i) || Time.timeD < i.due - 1e-4) continue;
-				if (i.rate < 0) invokes.Remove(i); else i.due += i.rate;
+				invokes.Remove(i);
 				Call(i.owner, i.name, null, false);
 			}
 			foreach (Animation a in AllObjects().Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<Animation>().ToList()) if (!a.destroyed && a.enabled) a.Tick(Time.deltaTime);
@@ -410,7 +410,6 @@ namespace UnityEngine
 		public WaitForSeconds(float seconds) { this.seconds = seconds; }
 	}
 	public sealed class WaitForEndOfFrame : YieldInstruction { }
-	public sealed class WaitForFixedUpdate : YieldInstruction { }
 	public class AsyncOperation : YieldInstruction
 	{
 		public bool isDone { get; internal set; }

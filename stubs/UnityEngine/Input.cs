@@ -72,8 +72,7 @@ namespace UnityEngine
 
 	public sealed class Camera : Behaviour
 	{
-		public bool orthographic = true;
-		public float orthographicSize = 480, depth;
+		public float depth;
 		public static Camera main
 		{
 			get

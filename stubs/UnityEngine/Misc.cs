@@ -15,7 +15,6 @@ namespace UnityEngine
 		public static float fixedDeltaTime = 1f / 60;
 		public static float time => (float)timeD;
 		public static float deltaTime => timeScale / 60f;
-		public static float realtimeSinceStartup => (float)realD;
 		public static float timeSinceLevelLoad => (float)(timeD - levelStart);
 		public static int frameCount { get; private set; }
 		internal static void Advance() { frameCount++; timeD += deltaTime; realD += 1.0 / 60; }
@@ -44,11 +43,9 @@ namespace UnityEngine
 		public static void DrawRay(Vector3 start, Vector3 dir, Color color = default, float duration = 0) { }
 	}
 
-	public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13 }
 	public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
 	public enum SystemLanguage { Afrikaans, Arabic, Basque, Belarusian, Bulgarian, Catalan, Chinese, Czech, Danish, Dutch, English, Estonian, Faroese, Finnish, French, German, Greek, Hebrew, Hugarian, Icelandic, Indonesian, Italian, Japanese, Korean, Latvian, Lithuanian, Norwegian, Polish, Portuguese, Romanian, Russian, SerboCroatian, Slovak, Slovenian, Spanish, Swedish, Thai, Turkish, Ukrainian, Vietnamese, Unknown = 42 }
 	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
-	public enum Space { World, Self }
 
 	public static class Application
 	{
@@ -57,7 +54,6 @@ namespace UnityEngine
 		public static string loadedLevelName { get; internal set; } = "";
 		public static int loadedLevel { get; internal set; } = -1;
 		public static int targetFrameRate { get; set; } = -1;
-		public static RuntimePlatform platform => RuntimePlatform.Android;
 		public static SystemLanguage systemLanguage { get; set; } = SystemLanguage.English;
 		public static NetworkReachability internetReachability => Engine.NetworkOff ? NetworkReachability.NotReachable : NetworkReachability.ReachableViaLocalAreaNetwork;
 		// The editor project's Assets folder, beside the PlayerPrefs: its Resources start as a copy of the shipped ones; editors write there, Resources.Load reads there.

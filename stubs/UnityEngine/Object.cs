@@ -90,17 +90,8 @@ namespace UnityEngine
 		public Component GetComponentInChildren(Type type) => Engine.Tree(this, false).Select(g => g.GetComponent(type)).FirstOrDefault(c => c != null);
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) => GetComponentsInChildren(typeof(T), includeInactive).Cast<T>().ToArray();
 		public Component[] GetComponentsInChildren(Type type, bool includeInactive = false) => Engine.Tree(this, includeInactive).SelectMany(g => g.GetComponents(type)).ToArray();
-		public T GetComponentInParent<T>() => (T)(object)GetComponentInParent(typeof(T));
-		public Component GetComponentInParent(Type type)
-		{
-			for (Transform t = transform; t != null; t = t.parent) { Component c = t.gameObject.GetComponent(type); if (c != null) return c; }
-			return null;
-		}
 		public void SendMessage(string method, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) => Engine.Send(this, method, value, options);
 		public void SendMessage(string method, SendMessageOptions options) => Engine.Send(this, method, null, options);
-		public void BroadcastMessage(string method, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { foreach (GameObject g in Engine.Tree(this, false)) Engine.Send(g, method, value, SendMessageOptions.DontRequireReceiver); }
-		public void BroadcastMessage(string method, SendMessageOptions options) => BroadcastMessage(method, null, options);
-		public void SendMessageUpwards(string method, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { for (Transform t = transform; t != null; t = t.parent) Engine.Send(t.gameObject, method, value, SendMessageOptions.DontRequireReceiver); }
 		public static GameObject Find(string name)
 		{
 			if (name.Contains('/'))
@@ -110,7 +101,6 @@ namespace UnityEngine
 			}
 			return Engine.AllObjects().FirstOrDefault(g => g.name == name && g.activeInHierarchy);
 		}
-		public static GameObject FindWithTag(string tag) => Engine.AllObjects().FirstOrDefault(g => g.tag == tag && g.activeInHierarchy);
 		public static GameObject[] FindGameObjectsWithTag(string tag) => Engine.AllObjects().Where(g => g.tag == tag && g.activeInHierarchy).ToArray();
 		public Renderer renderer => GetComponent<Renderer>();
 		public Collider collider => GetComponent<Collider>();
@@ -133,13 +123,8 @@ namespace UnityEngine
 		public Component GetComponentInChildren(Type type) => gameObject.GetComponentInChildren(type);
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) => gameObject.GetComponentsInChildren<T>(includeInactive);
 		public Component[] GetComponentsInChildren(Type type, bool includeInactive = false) => gameObject.GetComponentsInChildren(type, includeInactive);
-		public T GetComponentInParent<T>() => gameObject.GetComponentInParent<T>();
-		public Component GetComponentInParent(Type type) => gameObject.GetComponentInParent(type);
 		public void SendMessage(string method, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) => gameObject.SendMessage(method, value, options);
 		public void SendMessage(string method, SendMessageOptions options) => gameObject.SendMessage(method, options);
-		public void BroadcastMessage(string method, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) => gameObject.BroadcastMessage(method, value, options);
-		public void BroadcastMessage(string method, SendMessageOptions options) => gameObject.BroadcastMessage(method, options);
-		public void SendMessageUpwards(string method, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) => gameObject.SendMessageUpwards(method, value, options);
 		public Renderer renderer => gameObject.renderer;
 		public Collider collider => gameObject.collider;
 		public Rigidbody rigidbody => gameObject.rigidbody;
@@ -166,12 +151,7 @@ namespace UnityEngine
 		public Coroutine StartCoroutine(string methodName, object value = null) => Engine.StartCoroutine(this, (IEnumerator)Engine.Call(this, methodName, value, value != null, false), methodName);
 		public void StopCoroutine(string methodName) { foreach (Coroutine c in Engine.coroutines) if (c.owner == this && c.name == methodName) c.done = true; }
 		public void StopAllCoroutines() { foreach (Coroutine c in Engine.coroutines) if (c.owner == this) c.done = true; }
-		public void Invoke(string methodName, float time) => Engine.invokes.Add(new Engine.Invocation { owner = this, name = methodName, due = Time.time + time, rate = -1 });
-		public void InvokeRepeating(string methodName, float time, float repeatRate) => Engine.invokes.Add(new Engine.Invocation { owner = this, name = methodName, due = Time.time + time, rate = repeatRate });
-		public void CancelInvoke() => Engine.invokes.RemoveAll(i => i.owner == this);
-		public void CancelInvoke(string methodName) => Engine.invokes.RemoveAll(i => i.owner == this && i.name == methodName);
-		public bool IsInvoking() => Engine.invokes.Any(i => i.owner == this);
-		public bool IsInvoking(string methodName) => Engine.invokes.Any(i => i.owner == this && i.name == methodName);
+		public void Invoke(string methodName, float time) => Engine.invokes.Add(new Engine.Invocation { owner = this, name = methodName, due = Time.time + time });
 	}
 
 	public class Transform : Component, IEnumerable
@@ -252,11 +232,5 @@ namespace UnityEngine
 		public Vector3 TransformDirection(Vector3 d) => rotation * d;
 		public void Translate(Vector3 d) => position += rotation * d;
 		public void Translate(float x, float y, float z) => Translate(new Vector3(x, y, z));
-		public void Rotate(Vector3 euler, Space space = Space.Self)
-		{
-			Quaternion q = Quaternion.Euler(euler);
-			if (space == Space.Self) localRotation = localRotation * q; else rotation = q * rotation;
-		}
-		public void LookAt(Vector3 target) { if (target != position) rotation = Quaternion.LookRotation(target - position); }
 	}
 }

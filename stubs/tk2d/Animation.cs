@@ -27,7 +27,6 @@ public class tk2dSpriteAnimation : UnityEngine.Object
 {
 	public tk2dSpriteAnimationClip[] clips = new tk2dSpriteAnimationClip[0];
 
-	public int GetClipIdByName(string name) => Array.FindIndex(clips, c => c.name == name);
 	public tk2dSpriteAnimationClip GetClipByName(string name) => Array.Find(clips, c => c.name == name);
 }
 
