@@ -3,7 +3,5 @@ using System.Collections.Generic;
 
 public static class Adjust
 {
-	public static readonly List<string> Events = new List<string>();
-
-	public static void trackEvent(string eventToken, Dictionary<string, string> parameters = null) => Events.Add(eventToken);
+	public static void trackEvent(string eventToken, Dictionary<string, string> parameters = null) { }
 }

@@ -1,6 +1,4 @@
 // Stand-in for the GameAnalytics plug-in (GA.API.Design), written for this project's host; not the plug-in's code.
-using System.Collections.Generic;
-
 public static class GA
 {
 	public static readonly GA_API API = new GA_API();
@@ -12,8 +10,6 @@ public static class GA
 
 	public class GA_Design
 	{
-		public readonly List<(string eventName, float value)> Events = new List<(string, float)>();
-
-		public void NewEvent(string eventName, float value) => Events.Add((eventName, value));
+		public void NewEvent(string eventName, float value) { }
 	}
 }

@@ -1,13 +1,11 @@
 // Stand-in for the Unity 4 engine's legacy animation (UnityEngine: Animation, AnimationState, AnimationClip, AnimationEvent), written for this project's host; not Unity's code.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 
 namespace UnityEngine
 {
 	public enum WrapMode { Default = 0, Once = 1, Clamp = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
-	public enum PlayMode { StopSameLayer = 0, StopAll = 4 }
 
 	public sealed class AnimationEvent
 	{
@@ -43,7 +41,6 @@ namespace UnityEngine
 		internal List<(string path, Type type, string property, AnimationCurve curve)> curves = new List<(string, Type, string, AnimationCurve)>();
 		public void SetCurve(string relativePath, Type type, string propertyName, AnimationCurve curve) => curves.Add((relativePath, type, propertyName, curve));
 		public float length { get; set; } = 1;
-		public float frameRate { get; set; } = 60;
 		public WrapMode wrapMode { get; set; }
 		public void AddEvent(AnimationEvent e) { events.Add(e); events.Sort((a, b) => a.time.CompareTo(b.time)); }
 	}
@@ -54,14 +51,14 @@ namespace UnityEngine
 		public AnimationClip clip { get; internal set; }
 		public string name { get; set; }
 		public bool enabled;
-		public float time, speed = 1, weight = 1;
+		public float time, speed = 1;
 		public int layer;
 		public WrapMode wrapMode;
 		public float length => clip.length;
 		public float normalizedTime { get => length > 0 ? time / length : 0; set => time = value * length; }
 	}
 
-	public sealed class Animation : Behaviour, IEnumerable
+	public sealed class Animation : Behaviour
 	{
 		public AnimationClip clip;
 		public bool playAutomatically = true;
@@ -79,7 +76,6 @@ namespace UnityEngine
 			}
 		}
 		public AnimationState this[string name] => States.FirstOrDefault(s => s.name == name);
-		public IEnumerator GetEnumerator() => States.ToList().GetEnumerator();
 		public void AddClip(AnimationClip c, string name)
 		{
 			if (c.name != name) { c = (AnimationClip)c.Copy(); c.name = name; }
@@ -91,8 +87,7 @@ namespace UnityEngine
 		public bool isPlaying => States.Any(s => s.enabled);
 		public bool IsPlaying(string name) => this[name]?.enabled == true;
 		public bool Play() => Play(clip?.name ?? "");
-		public bool Play(PlayMode mode) => Play();
-		public bool Play(string name, PlayMode mode = PlayMode.StopSameLayer)
+		public bool Play(string name)
 		{
 			AnimationState st = this[name];
 			if (st == null) { Debug.Log("The animation state " + name + " could not be played because it couldn't be found!"); return false; }

@@ -27,21 +27,19 @@ namespace UnityEngine
 
 		public static List<string> OpenedUrls = new List<string>();
 		public static List<string> Log = new List<string>();
-		public static bool Echo;
 		public static bool NetworkOff;
 		public static string GuiClick;
 		public static List<string> Gui = new List<string>();
 		public static Application.LogCallback HostLog;
-		public static Touch[] Touches = new Touch[0];
 
 		public static void Reset()
 		{
 			foreach (GameObject g in objects) { g.destroyed = true; foreach (Component c in g.components) c.destroyed = true; }
 			mouseTarget = tapped = null; objects.Clear(); behaviours.Clear(); coroutines.Clear(); invokes.Clear(); destroyQueue.Clear(); prefabs.Clear();
 			scenes.Clear(); contacts.Clear(); pendingOps.Clear(); pendingLoad = null; building = false;
-			OpenedUrls.Clear(); Log.Clear(); Social.Reports.Clear(); GuiClick = null; Touches = new Touch[0];
+			OpenedUrls.Clear(); Log.Clear(); Social.Reports.Clear(); GuiClick = null;
 			Time.Reset(); Input.Reset();
-			Application.loadedLevelName = ""; Application.loadedLevel = -1;
+			Application.loadedLevelName = "";
 		}
 
 		public static void RegisterScene(string name, int buildIndex, Action build) => scenes.Add(new Scene { name = name, index = buildIndex, build = build });
@@ -67,7 +65,7 @@ namespace UnityEngine
 		static void Load(Scene s)
 		{
 			foreach (GameObject g in objects.ToArray()) if (!g.destroyed && !g.asset && !g.keep && g.transform.parent == null) DestroyNow(g);
-			Application.loadedLevelName = s.name; Application.loadedLevel = s.index;
+			Application.loadedLevelName = s.name;
 			Time.levelStart = Time.timeD;
 			building = true;
 			try { s.build(); } finally { building = false; }
@@ -86,7 +84,7 @@ namespace UnityEngine
 			if (Time.timeScale > 0) foreach (MonoBehaviour mb in Live()) if (mb.started) Message(mb, "FixedUpdate");
 			Physics.Triggers(contacts);
 			foreach (MonoBehaviour mb in Live()) if (mb.started) Message(mb, "Update");
-			RunCoroutines(false);
+			RunCoroutines();
 			foreach (Invocation i in invokes.ToArray())
 			{
 				if (i.owner.destroyed) { invokes.Remove(i); continue; }
@@ -99,7 +97,6 @@ namespace UnityEngine
 			Gui.Clear();
 			foreach (MonoBehaviour mb in Live()) if (mb.started) Message(mb, "OnGUI");
 			GuiClick = null;
-			RunCoroutines(true);
 			foreach (var d in destroyQueue.ToArray()) if (d.due <= Time.timeD + 1e-4) { destroyQueue.Remove(d); DestroyNow(d.obj); }
 			if (pendingLoad != null)
 			{
@@ -244,14 +241,13 @@ namespace UnityEngine
 				return;
 			}
 		}
-		static void RunCoroutines(bool endOfFrame)
+		static void RunCoroutines()
 		{
 			foreach (Coroutine c in coroutines.ToArray())
 			{
 				if (c.owner.destroyed) c.done = true;
 				if (c.done) continue;
-				bool eof = c.wait is WaitForEndOfFrame;
-				if (endOfFrame ? eof : !eof && c.frame != Time.frameCount && Ready(c)) Step(c);
+				if (c.frame != Time.frameCount && Ready(c)) Step(c);
 			}
 			coroutines.RemoveAll(c => c.done);
 		}
@@ -409,7 +405,6 @@ namespace UnityEngine
 		internal float seconds;
 		public WaitForSeconds(float seconds) { this.seconds = seconds; }
 	}
-	public sealed class WaitForEndOfFrame : YieldInstruction { }
 	public class AsyncOperation : YieldInstruction
 	{
 		public bool isDone { get; internal set; }

@@ -34,8 +34,8 @@ namespace UnityEngine
 		public static bool GetKeyDown(KeyCode k) => Mouse(k) >= 0 ? down[Mouse(k)] : keysDown.Contains(k);
 		public static bool GetKeyUp(KeyCode k) => Mouse(k) >= 0 ? up[Mouse(k)] : keysUp.Contains(k);
 		public static float GetAxis(string name) => 0;
-		public static Touch[] touches => Engine.Touches;
-		public static int touchCount => Engine.Touches.Length;
+		public static Touch[] touches => new Touch[0];
+		public static int touchCount => 0;
 	}
 
 	public struct Touch

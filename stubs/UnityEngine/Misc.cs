@@ -29,7 +29,7 @@ namespace UnityEngine
 		{
 			string s = message?.ToString() ?? "Null";
 			Engine.Log.Add(s);
-			if (Engine.Echo || type == LogType.Exception) System.Console.Error.WriteLine((type == LogType.Log ? s : type + ": " + s) + (type == LogType.Exception ? "\n" + trace : ""));
+			if (type == LogType.Exception) System.Console.Error.WriteLine(type + ": " + s + "\n" + trace);
 			Application.logCallback?.Invoke(s, trace, type);
 			Engine.HostLog?.Invoke(s, trace, type);
 		}
@@ -52,7 +52,6 @@ namespace UnityEngine
 		public delegate void LogCallback(string condition, string stackTrace, LogType type);
 		internal static LogCallback logCallback;
 		public static string loadedLevelName { get; internal set; } = "";
-		public static int loadedLevel { get; internal set; } = -1;
 		public static int targetFrameRate { get; set; } = -1;
 		public static SystemLanguage systemLanguage { get; set; } = SystemLanguage.English;
 		public static NetworkReachability internetReachability => Engine.NetworkOff ? NetworkReachability.NotReachable : NetworkReachability.ReachableViaLocalAreaNetwork;

@@ -84,7 +84,6 @@ namespace UnityEngine
 		}
 		public T GetComponent<T>() => (T)(object)GetComponent(typeof(T));
 		public Component GetComponent(Type type) => components.FirstOrDefault(c => type.IsInstanceOfType(c) && !c.destroyed);
-		public T[] GetComponents<T>() => GetComponents(typeof(T)).Cast<T>().ToArray();
 		public Component[] GetComponents(Type type) => components.Where(c => type.IsInstanceOfType(c) && !c.destroyed).ToArray();
 		public T GetComponentInChildren<T>() => (T)(object)GetComponentInChildren(typeof(T));
 		public Component GetComponentInChildren(Type type) => Engine.Tree(this, false).Select(g => g.GetComponent(type)).FirstOrDefault(c => c != null);
@@ -117,8 +116,6 @@ namespace UnityEngine
 		public string tag { get => gameObject.tag; set => gameObject.tag = value; }
 		public T GetComponent<T>() => gameObject.GetComponent<T>();
 		public Component GetComponent(Type type) => gameObject.GetComponent(type);
-		public T[] GetComponents<T>() => gameObject.GetComponents<T>();
-		public Component[] GetComponents(Type type) => gameObject.GetComponents(type);
 		public T GetComponentInChildren<T>() => gameObject.GetComponentInChildren<T>();
 		public Component GetComponentInChildren(Type type) => gameObject.GetComponentInChildren(type);
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) => gameObject.GetComponentsInChildren<T>(includeInactive);
@@ -145,7 +142,6 @@ namespace UnityEngine
 	public class MonoBehaviour : Behaviour
 	{
 		internal bool awoken, started, onEnabled;
-		public bool useGUILayout = true;
 		public static void print(object message) => Debug.Log(message);
 		public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine, null);
 		public Coroutine StartCoroutine(string methodName, object value = null) => Engine.StartCoroutine(this, (IEnumerator)Engine.Call(this, methodName, value, value != null, false), methodName);

@@ -100,7 +100,6 @@ namespace UnityEngine
 
 	public class Rigidbody : Component
 	{
-		public Vector3 velocity;
 		public bool isKinematic, useGravity = true;
 		public RigidbodyConstraints constraints;
 		public void MovePosition(Vector3 p) => transform.position = p;
@@ -133,7 +132,7 @@ namespace UnityEngine
 
 	public static class Physics
 	{
-		public const int DefaultRaycastLayers = -5, AllLayers = -1, IgnoreRaycastLayer = 4;
+		public const int DefaultRaycastLayers = -5, AllLayers = -1;
 		static IEnumerable<Collider> Colliders(int mask) => Engine.AllObjects().Where(g => g.activeInHierarchy && (mask & 1 << g.layer) != 0)
 			.SelectMany(g => g.components).OfType<Collider>().Where(c => c.enabled && !c.destroyed).ToList();
 		public static RaycastHit[] RaycastAll(Ray ray, float distance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)

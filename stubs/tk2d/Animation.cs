@@ -7,9 +7,6 @@ public class tk2dSpriteAnimationFrame
 	public tk2dSpriteCollectionData spriteCollection;
 	public int spriteId;
 	public bool triggerEvent;
-	public string eventInfo = "";
-	public int eventInt;
-	public float eventFloat;
 }
 
 public class tk2dSpriteAnimationClip
