@@ -1,6 +1,7 @@
 // The host's builders for the level and queue editors, the old level list, the shop list and the debug tools' scene, set up as the editor would have serialised them; art is a blank placeholder.
 using System;
 using UnityEngine;
+using static MenuScenes;
 
 public static class EditorScenes
 {
@@ -13,39 +14,13 @@ public static class EditorScenes
 		Engine.RegisterScene("Shop", 10, BuildShop);
 	}
 
-	static GameObject Obj(string name, Transform parent, float x, float y, params Type[] types)
-	{
-		GameObject go = new GameObject(name);
-		go.transform.parent = parent;
-		go.transform.localPosition = new Vector3(x, y, parent == null ? 0 : -1);
-		foreach (Type t in types) go.AddComponent(t);
-		return go;
-	}
-
-	static tk2dTextMesh Text(string name, Transform parent, float x, float y, string text = "")
-	{
-		tk2dTextMesh t = Obj(name, parent, x, y, typeof(tk2dTextMesh)).GetComponent<tk2dTextMesh>();
-		t.text = text;
-		return t;
-	}
-
-	static GameObject Button(string name, Transform parent, float x, float y, GameObject target, string message)
-	{
-		GameObject go = Obj(name, parent, x, y, typeof(tk2dSprite), typeof(tk2dButton));
-		go.AddComponent<BoxCollider>().size = new Vector3(100, 40, 10);
-		go.GetComponent<tk2dButton>().targetObject = target;
-		go.GetComponent<tk2dButton>().messageName = message;
-		return go;
-	}
-
 	/// <summary>The camera (holding the editor script, as ChipRow looks it up there, and the editor's texts and buttons) and the rows' container at the origin, with its GameController.</summary>
 	static GameObject Editor(Type editor, out GameObject rows, params string[] buttons)
 	{
-		GameObject cam = Obj("Main Camera", null, 261, -300, typeof(Camera), editor, typeof(Console));
-		cam.tag = "MainCamera";
+		GameObject cam = MainCamera(261, -300, 0, editor, typeof(Console));
 		rows = Obj("RowsContainer", null, 0, 0);
-		Obj("GameController", null, 0, 0, typeof(GameController)).GetComponent<GameController>().rowsContainer = rows;
-		for (int i = 0; i < buttons.Length; i++) Button(buttons[i], cam.transform, 440, 300 - 50 * i, cam, "on" + buttons[i] + "Click");
+		Obj("GameController", null, 0, 0, 0, typeof(GameController)).GetComponent<GameController>().rowsContainer = rows;
+		for (int i = 0; i < buttons.Length; i++) Box(Button(buttons[i], cam.transform, 440, 300 - 50 * i, cam, "on" + buttons[i] + "Click").gameObject, 100, 40, 10);
 		Text("BallsCount", cam.transform, 440, 150);
 		Text("LevelCount", cam.transform, 440, 100);
 		return cam;
@@ -69,14 +44,14 @@ public static class EditorScenes
 		GameObject num = Engine.NewPrefab("Num");
 		e.numText = num.AddComponent<tk2dTextMesh>();
 		string[] queue = { "Plus1", "Minus1", "Plus10", "Minus10" };
-		for (int i = 0; i < 4; i++) Button(queue[i].Replace("Plus", "Queue+").Replace("Minus", "Queue-"), e.transform, 440, -50 * i, e.gameObject, "Button" + queue[i] + "Click");
-		e.scorePanel = Obj("ScorePanel", null, 700, -500, typeof(StarsTuner));
+		for (int i = 0; i < 4; i++) Box(Button(queue[i].Replace("Plus", "Queue+").Replace("Minus", "Queue-"), e.transform, 440, -50 * i, e.gameObject, "Button" + queue[i] + "Click").gameObject, 100, 40, 10);
+		e.scorePanel = Obj("ScorePanel", null, 700, -500, 0, typeof(StarsTuner));
 		e.starsTuner = e.scorePanel.GetComponent<StarsTuner>();
 		e.starsTuner.stars = new TunedStar[3];
 		TunedStar next = null;
 		for (int i = 2; i >= 0; i--)
 		{
-			TunedStar s = e.starsTuner.stars[i] = Obj("Star" + (i + 1), e.scorePanel.transform, new[] { 25.2f, 126, 252 }[i], 0, typeof(tk2dSprite), typeof(TunedStar)).GetComponent<TunedStar>();
+			TunedStar s = e.starsTuner.stars[i] = Obj("Star" + (i + 1), e.scorePanel.transform, new[] { 25.2f, 126, 252 }[i], 0, 0, typeof(tk2dSprite), typeof(TunedStar)).GetComponent<TunedStar>();
 			s.gameObject.AddComponent<BoxCollider>().size = new Vector3(20, 30, 10);
 			s.textMesh = Text("Score", s.transform, 0, -30);
 			s.number = i + 1;
@@ -85,49 +60,49 @@ public static class EditorScenes
 			next = s;
 		}
 		string[] score = { "Minus100", "Minus10", "Plus10", "Plus100" };
-		for (int i = 0; i < 4; i++) Button(score[i].Replace("Plus", "Score+").Replace("Minus", "Score-"), e.scorePanel.transform, -60 + 120 * i, -80, e.scorePanel, score[i]);
+		for (int i = 0; i < 4; i++) Box(Button(score[i].Replace("Plus", "Score+").Replace("Minus", "Score-"), e.scorePanel.transform, -60 + 120 * i, -80, e.scorePanel, score[i]).gameObject, 100, 40, 10);
 		e.scorePanel.SetActive(false);
 		e.ballsPerBonusPanel = Obj("BallsPerBonusPanel", null, 700, -700);
-		e.ballsPerBonusText = Text("BallsPerBonus", e.ballsPerBonusPanel.transform, 0, 0, "10");
-		Button("Bonus+1", e.ballsPerBonusPanel.transform, 120, 0, e.gameObject, "Plus1BallPerBonus");
-		Button("Bonus-1", e.ballsPerBonusPanel.transform, -120, 0, e.gameObject, "Minus1BallPerBonus");
+		e.ballsPerBonusText = Text("BallsPerBonus", e.ballsPerBonusPanel.transform, 0, 0, 0, "10");
+		Box(Button("Bonus+1", e.ballsPerBonusPanel.transform, 120, 0, e.gameObject, "Plus1BallPerBonus").gameObject, 100, 40, 10);
+		Box(Button("Bonus-1", e.ballsPerBonusPanel.transform, -120, 0, e.gameObject, "Minus1BallPerBonus").gameObject, 100, 40, 10);
 		e.ballsPerBonusPanel.SetActive(false);
 	}
 
 	/// <summary>The old level list: markers Level001..Level015 (three stars each), its LevelController, the old menu's Play and the map's Progress buttons.</summary>
 	static void BuildLevels()
 	{
-		Obj("Main Camera", null, 0, 0, typeof(Camera)).tag = "MainCamera";
-		Obj("LevelController", null, 0, 0, typeof(LevelController));
+		MainCamera();
+		Obj("LevelController", null, 0, 0, 0, typeof(LevelController));
 		for (int n = 1; n <= 15; n++)
 		{
-			GameObject level = Button("Level" + n.ToString("000"), null, -240 + 120 * ((n - 1) % 5), 300 - 150 * ((n - 1) / 5), null, "selectLevel");
-			level.GetComponent<tk2dButton>().targetObject = level;
+			GameObject level = Button("Level" + n.ToString("000"), null, -240 + 120 * ((n - 1) % 5), 300 - 150 * ((n - 1) / 5), null, "selectLevel").gameObject;
+			Box(level, 100, 40, 10);
 			level.AddComponent<BaseLevel>();
 			GameObject stars = Obj("stars", level.transform, 0, -40);
-			for (int i = 0; i < 3; i++) Obj("star" + i, stars.transform, -30 + 30 * i, 0, typeof(tk2dSprite));
+			for (int i = 0; i < 3; i++) Obj("star" + i, stars.transform, -30 + 30 * i, 0, 0, typeof(tk2dSprite));
 		}
-		Button("Play", null, -100, -300, Obj("Menu", null, 0, 0, typeof(MenuController)), "OnPlayClick");
-		Button("Progress", null, 100, -300, Obj("MapDelegate", null, 0, 0, typeof(BrameroMapDelegate)), "PresProgress");
+		Box(Button("Play", null, -100, -300, Obj("Menu", null, 0, 0, 0, typeof(MenuController)), "OnPlayClick").gameObject, 100, 40, 10);
+		Box(Button("Progress", null, 100, -300, Obj("MapDelegate", null, 0, 0, 0, typeof(BrameroMapDelegate)), "PresProgress").gameObject, 100, 40, 10);
 	}
 
 	static void BuildDebug()
 	{
-		Obj("Main Camera", null, 0, 0, typeof(Camera)).tag = "MainCamera";
-		Obj("Debug", null, 0, 0, typeof(Console), typeof(BrameroDebug), typeof(BrameroTesterDebug));
-		Obj("Test", null, 0, 0, typeof(testScr));
+		MainCamera();
+		Obj("Debug", null, 0, 0, 0, typeof(Console), typeof(BrameroDebug), typeof(BrameroTesterDebug));
+		Obj("Test", null, 0, 0, 0, typeof(testScr));
 	}
 
 	static void BuildShop()
 	{
-		Obj("Main Camera", null, 0, 0, typeof(Camera)).tag = "MainCamera";
-		GameObject go = Obj("Shop", null, 0, 0, typeof(BrameroShop));
+		MainCamera();
+		GameObject go = Obj("Shop", null, 0, 0, 0, typeof(BrameroShop));
 		BrameroShop shop = go.GetComponent<BrameroShop>();
-		shop.scrScrollableArea = Obj("ScrollArea", go.transform, 0, 0, typeof(tk2dUIScrollableArea)).GetComponent<tk2dUIScrollableArea>();
+		shop.scrScrollableArea = Obj("ScrollArea", go.transform, 0, 0, 0, typeof(tk2dUIScrollableArea)).GetComponent<tk2dUIScrollableArea>();
 		shop.tLines = Obj("Lines", go.transform, 0, 0).transform;
 		shop.scrFirstLine = ShopLine("FirstLine");
 		shop.scrLine = ShopLine("Line");
-		Button("Close", go.transform, 200, 400, go, "Close");
+		Box(Button("Close", go.transform, 200, 400, go, "Close").gameObject, 100, 40, 10);
 	}
 
 	static BrameroShopLine ShopLine(string name)
@@ -138,7 +113,7 @@ public static class EditorScenes
 		line.tmName = Text("Name", go.transform, -150, 0);
 		line.tmOpisanie = Text("Description", go.transform, 0, 0);
 		line.tmCount = Text("Count", go.transform, 100, 0);
-		for (int i = 1; i <= 3; i++) Button("Buy" + i, go.transform, 100 + 60 * i, 0, go, "PrBtn" + i);
+		for (int i = 1; i <= 3; i++) Box(Button("Buy" + i, go.transform, 100 + 60 * i, 0, go, "PrBtn" + i).gameObject, 100, 40, 10);
 		return line;
 	}
 }

@@ -7,6 +7,7 @@ using BurgerGameObjects;
 using UnityEngine;
 using SWrap = tk2dSpriteAnimationClip.WrapMode;
 using DT = BurgerGameObjects.DifficultObject.ObjectType;
+using static MenuScenes;
 
 public static class LevelScene
 {
@@ -23,9 +24,9 @@ public static class LevelScene
 		foreach (var (t, id) in new[] { (typeof(LockBall), DT.LOCK_RED), (typeof(SteelBall), DT.STEEL),
 			(typeof(Spikes), DT.SPIKES), (typeof(RoboBall), DT.ROBO), (typeof(ColorBurger).Assembly.GetType("BurgerGameObjects.Mine"), DT.MINE) })
 			Difficult(t, id, 30);
-		Box(Difficult(typeof(RectTrampoline), DT.RECT_TRAMPOLINE, 0, Reflecting), 58, 16, 100).isTrigger = true;
-		GameObject tri = Difficult(typeof(TriangleTrampoline), DT.TRIANGLE_TRAMPOLINE, 0, Reflecting);
-		Box(tri, 58, 49, 100).isTrigger = true;
+		Box(Difficult(typeof(RectTrampoline), DT.RECT_TRAMPOLINE, 0), 58, 16, 100, Reflecting).isTrigger = true;
+		GameObject tri = Difficult(typeof(TriangleTrampoline), DT.TRIANGLE_TRAMPOLINE, 0);
+		Box(tri, 58, 49, 100, Reflecting).isTrigger = true;
 		Anim(tri, true, Curve(Clip("TriangleRotation", 2, WrapMode.Loop), typeof(Transform), "localEulerAngles.z", new Keyframe(0, 0, 180, 180), new Keyframe(2, 360, 180, 180)));
 		GameObject core = Difficult(typeof(CoreCannon), DT.CORE_CANNON, 0);
 		core.tag = "coreCannon";
@@ -49,14 +50,15 @@ public static class LevelScene
 		GameObject pic = Obj("Photo", photo.transform, 0, 0, -1, typeof(tk2dSpriteFromTexture));
 		pic.tag = "FriendFoto";
 		ph.scr = pic.GetComponent<tk2dSpriteFromTexture>();
-		Button("Btn", photo.transform, 0, -70, photo, "PressAddChip");
+		Box(Button("Btn", photo.transform, 0, -70, photo, "PressAddChip").gameObject, 120, 60, 10);
 
 		Engine.RegisterScene("lvl_01_test", 2, Build);
 	}
 
 	static void Build()
 	{
-		Obj("Main Camera", null, 0, 400, -500, typeof(Camera), typeof(tk2dCamera)).tag = "MainCamera";
+		List<GameObject> kept = Engine.AllObjects().ToList();
+		MainCamera(0, 400, -500);
 		GameController gc = Obj("GameController", null, 0, 0, 0, typeof(GameController)).GetComponent<GameController>();
 		GameObject game = Obj("Game", null, 0, 0, 0, typeof(GameResources), typeof(GameRules));
 		GameRules gr = game.GetComponent<GameRules>();
@@ -66,9 +68,9 @@ public static class LevelScene
 		rc.enabled = false;
 		gc.bottomBound = Obj("BottomBound", null, 0, 300, 0);
 		gc.topBound = Obj("TopBound", null, 0, 840, 0);
-		gr.background = Sprite("Background", null, 0, 400, 100).GetComponent<tk2dSprite>();
-		gr.topPanel = Sprite("TopPanel", null, 0, 860, -100).GetComponent<tk2dSprite>();
-		gr.cell = Sprite("Cell", null, -200, 120, -5).GetComponent<tk2dSprite>();
+		gr.background = Sprite("Background", null, 0, 400, 100);
+		gr.topPanel = Sprite("TopPanel", null, 0, 860, -100);
+		gr.cell = Sprite("Cell", null, -200, 120, -5);
 		gr.leftWall = WallAt("LeftWall", -355);
 		gr.rightWall = WallAt("RightWall", 355);
 
@@ -80,21 +82,21 @@ public static class LevelScene
 		Cannon cannon = cg.GetComponent<Cannon>();
 		cannon.speed = 50;
 		cannon.reflectableLayer = 1 << Reflecting;
-		Animator(Sprite("ShootAnimation", cg.transform, 0, 420, -5), TClip("Shoot", 8, 30, SWrap.Once));
-		cannon.lever = Sprite("Lever", gun.transform, 40, -20, -2);
-		cannon.underSupports = Sprite("UnderSupports", gun.transform, 0, -40, -1);
-		cannon.lowerMask = Sprite("LowerMask", gun.transform, 0, -40, -3);
+		Animator(Sprite("ShootAnimation", cg.transform, 0, 420, -5).gameObject, TClip("Shoot", 8, 30, SWrap.Once));
+		cannon.lever = Sprite("Lever", gun.transform, 40, -20, -2).gameObject;
+		cannon.underSupports = Sprite("UnderSupports", gun.transform, 0, -40, -1).gameObject;
+		cannon.lowerMask = Sprite("LowerMask", gun.transform, 0, -40, -3).gameObject;
 		cannon.plusTenText = Obj("PlusTenText", gun.transform, 0, 120, -20, typeof(PlusTen));
 		Anim(cannon.plusTenText, false, Clip("FadeText", 1, WrapMode.Once, (1, "OnAnimationCompleted")));
-		GameObject colorFx = Sprite("ColorBonusEffect", gun.transform, 0, 5, -20);
+		GameObject colorFx = Sprite("ColorBonusEffect", gun.transform, 0, 5, -20).gameObject;
 		cannon.colorSpriteAnimator = Animator(colorFx, TClip("ColorClip", 10, 20, SWrap.Once));
 		Anim(colorFx, false, Clip("ColorBonus", 0.5f, WrapMode.Once, (0, "Play:ColorClip")));
-		Anim(Sprite("Support_0000", null, 0, -30, 2), false, Clip("Support", 0.3f, WrapMode.Once));
+		Anim(Sprite("Support_0000", null, 0, -30, 2).gameObject, false, Clip("Support", 0.3f, WrapMode.Once));
 		GameObject ch = Obj("Crosshair", null, 0, 0, -8, typeof(PointLineRenderer), typeof(Crosshair));
 		ch.GetComponent<PointLineRenderer>().pointPrefab = point;
 		cannon.crosshair = ch.GetComponent<Crosshair>();
 		cannon.crosshair.pointLineRenderer = ch.GetComponent<PointLineRenderer>();
-		gr.krepaAnimator = Animator(Sprite("Krepa", null, 220, 120, -5), TClip("Idle", 8, 10, SWrap.Loop),
+		gr.krepaAnimator = Animator(Sprite("Krepa", null, 220, 120, -5).gameObject, TClip("Idle", 8, 10, SWrap.Loop),
 			TClip("Pool", 14, 30, SWrap.Once, 5, 7, 11), TClip("Pool_R", 6, 30, SWrap.Once), TClip("Win", 20, 15, SWrap.Once), TClip("Lose", 20, 15, SWrap.Once));
 
 		BonusReceiver br = Obj("BonusReceiver", null, 0, 0, 0, typeof(BonusReceiver)).GetComponent<BonusReceiver>();
@@ -120,7 +122,7 @@ public static class LevelScene
 		gc.keyBoxes = new GameObject[3];
 		for (int i = 0; i < 3; i++)
 		{
-			gc.keyBoxes[i] = Sprite("KeyBox" + (i + 1), null, 100 + 60 * i, 860, -150);
+			gc.keyBoxes[i] = Sprite("KeyBox" + (i + 1), null, 100 + 60 * i, 860, -150).gameObject;
 			KeyBox kb = gc.keyBoxes[i].AddComponent<KeyBox>();
 			kb.number = i + 1;
 			kb.light = Obj("KeyLight" + (i + 1), null, 100 + 60 * i, 860, -151, typeof(tk2dSprite), typeof(Renderer)).GetComponent<tk2dSprite>();
@@ -138,12 +140,13 @@ public static class LevelScene
 		lg.tFlame = Obj("Flame", lgo.transform, 0, -50, -1, typeof(ParticleSystem)).transform;
 		Training tr = Obj("Training", null, 0, 0, 0, typeof(Training)).GetComponent<Training>();
 		tr.pointer = Obj("Pointer", tr.transform, 0, 0, -500, typeof(tk2dSprite), typeof(Pointer)).GetComponent<Pointer>();
-		tr.traningPlane = Sprite("TrainingPlane", tr.transform, 0, 400, -450);
+		tr.traningPlane = Sprite("TrainingPlane", tr.transform, 0, 400, -450).gameObject;
 		Box(tr.traningPlane, 640, 960, 10);
 		tr.traningPlane.SetActive(false);
 		tr.trainingMaps = Obj("TrainingMaps", tr.transform, 0, 0, 0);
 
-		GameObject pause = Button("PauseButton", null, 280, 860, null, "InputButtonPause");
+		GameObject pause = Button("PauseButton", null, 280, 860, null, "InputButtonPause").gameObject;
+		Box(pause, 120, 60, 10).center = new Vector3(0, 0, -150);
 		PauseController pc = pause.AddComponent<PauseController>();
 		pc.plane = plane;
 		GameObject pm = Window("PauseMenu", typeof(PauseMenu), "Continue:InputButtonContinue", "Repeat:InputButtonRepeate", "Map:InputMap", "Settings:InputButtonSettings");
@@ -157,9 +160,9 @@ public static class LevelScene
 		NoLifeController nl = Window("NoLifeWindow", typeof(NoLifeController), "Continue:ButtonContinue", "Another:InputAnotherButton").GetComponent<NoLifeController>();
 		nl.plane = plane;
 		nl.icon = Sprite("Icon", nl.transform, 0, 120, -5).transform;
-		nl.tText = Label("Text", nl.transform, 0, 60);
-		nl._upText = Label("UpText", nl.transform, 0, 220);
-		nl._middleText = Label("MiddleText", nl.transform, 0, 180);
+		nl.tText = Label("Text", nl.transform, 0, 0, 60).transform;
+		nl._upText = Label("UpText", nl.transform, 0, 0, 220).transform;
+		nl._middleText = Label("MiddleText", nl.transform, 0, 0, 180).transform;
 
 		KeyController kc = Window("KeysMenu", typeof(KeyController)).GetComponent<KeyController>();
 		kc.plane = plane;
@@ -172,7 +175,8 @@ public static class LevelScene
 		Transform[] keys = new Transform[3], mid = new Transform[3], up = new Transform[3];
 		for (int i = 0; i < 3; i++)
 		{
-			GameObject k = Button("Key" + (i + 1), kc.transform, -140 + 140 * i, 57, null, "MouseUp");
+			GameObject k = Button("Key" + (i + 1), kc.transform, -140 + 140 * i, 57, null, "MouseUp").gameObject;
+			Box(k, 120, 60, 10);
 			k.AddComponent<KeysMenu>().keysWeAreChoise = (KeysMenu.keys)(i + 1);
 			AnimEvent ae = k.AddComponent<AnimEvent>();
 			keys[i] = k.transform;
@@ -195,8 +199,7 @@ public static class LevelScene
 		map.clickableByTraningObjects[0].needToRelocate = true;
 		map.invokers = new List<TrainingEventInvoker> { gc.gameObject.AddComponent<TrainingEventInvoker>() };
 		GameObject spot = Obj("GunSpot", map.transform, 0, 380, -500);
-		spot.layer = 2;
-		map.replacedBoxColliders = new List<BoxCollider> { Box(spot, 580, 920, 10) };
+		map.replacedBoxColliders = new List<BoxCollider> { Box(spot, 580, 920, 10, 2) };
 		st = Stars(w.transform);
 		w.tStar1 = st[0]; w.tStar2 = st[1]; w.tStar3 = st[2];
 		w.tStar1nonAct = st[3]; w.tStar2nonAct = st[4]; w.tStar3nonAct = st[5];
@@ -204,9 +207,9 @@ public static class LevelScene
 		w.tLockSprite = Sprite("LockSprite", w.transform, 0, -170, -5).transform;
 		w.tFreePers = Obj("FreePers", w.transform, 0, -170, -5).transform;
 		w.tFreePersSprite = Sprite("Sprite", w.tFreePers, 0, 0, -1).transform;
-		w.tText = Label("Text", w.tFreePers, 0, -40);
+		w.tText = Label("Text", w.tFreePers, 0, 0, -40).transform;
 		w.tFreePers.gameObject.SetActive(false);
-		w.postButton = Sprite("Post", w.transform, 180, -250, -5);
+		w.postButton = Sprite("Post", w.transform, 180, -250, -5).gameObject;
 		GameObject panel = Obj("FriendPanel", null, 0, 70, -295, typeof(BrameroFriendPanel));
 		BrameroPlayWindowScrollArea area = Obj("ScrollArea", panel.transform, 0, 0, -1, typeof(tk2dUIScrollableArea), typeof(BrameroPlayWindowScrollArea)).GetComponent<BrameroPlayWindowScrollArea>();
 		area.scrScrollableArea = area.GetComponent<tk2dUIScrollableArea>();
@@ -216,6 +219,7 @@ public static class LevelScene
 		w.scrFriendPanel.scrScrolArea = area;
 		Window("LoseMenu", typeof(LoseMenu), "Restart:InputButtonResetWhenLose", "Map:PressMapWhenLose").GetComponent<LoseMenu>().plane = plane;
 		Window("BuyMenu", typeof(BuyMenu), "Buy:InputButtonBuy", "Restart:InputButtonReset", "Map:PressMapWhenLose").GetComponent<BuyMenu>().plane = plane;
+		foreach (GameObject g in Engine.AllObjects().Except(kept)) if (g.transform.parent == null) g.transform.localPosition += new Vector3(CenterX, 0, 0);
 	}
 
 	/// <summary>The pieces row by row, then score, keys and shots left.</summary>
@@ -231,33 +235,6 @@ public static class LevelScene
 
 	static string Kind(BurgersGameObject p) => p is ColorBurger c ? c.objectType + (c.containsKey ? " key" : "") : p.GetType().Name + " " + p.GetId();
 
-	static GameObject Obj(string name, Transform parent, float x, float y, float z, params Type[] types)
-	{
-		GameObject go = new GameObject(name);
-		go.transform.parent = parent;
-		go.transform.localPosition = new Vector3(parent == null ? x + CenterX : x, y, z);
-		foreach (Type t in types) go.AddComponent(t);
-		return go;
-	}
-
-	static GameObject Sprite(string name, Transform parent, float x, float y, float z) => Obj(name, parent, x, y, z, typeof(tk2dSprite));
-
-	static tk2dTextMesh Text(string name, Transform parent, float x, float y, float z, string text)
-	{
-		tk2dTextMesh t = Obj(name, parent, x, y, z, typeof(tk2dTextMesh)).GetComponent<tk2dTextMesh>();
-		t.text = text;
-		return t;
-	}
-
-	static Transform Label(string name, Transform parent, float x, float y) => Obj(name, parent, x, y, -5, typeof(tk2dTextMesh), typeof(GetText)).transform;
-
-	static BoxCollider Box(GameObject go, float w, float h, float d)
-	{
-		BoxCollider b = go.AddComponent<BoxCollider>();
-		b.size = new Vector3(w, h, d);
-		return b;
-	}
-
 	static void Sphere(GameObject go, float r)
 	{
 		SphereCollider s = go.AddComponent<SphereCollider>();
@@ -265,10 +242,9 @@ public static class LevelScene
 		s.isTrigger = true;
 	}
 
-	static GameObject Prefab(string path, Type piece, float radius, int layer = 0)
+	static GameObject Prefab(string path, Type piece, float radius)
 	{
 		GameObject go = Engine.NewPrefab(path.Substring(path.LastIndexOf('/') + 1));
-		go.layer = layer;
 		go.AddComponent(piece);
 		go.AddComponent<tk2dSprite>();
 		go.AddComponent<Renderer>();
@@ -277,9 +253,9 @@ public static class LevelScene
 		return go;
 	}
 
-	static GameObject Difficult(Type t, DT id, float radius, int layer = 0)
+	static GameObject Difficult(Type t, DT id, float radius)
 	{
-		GameObject go = Prefab("Difficults/" + t.Name, t, radius, layer);
+		GameObject go = Prefab("Difficults/" + t.Name, t, radius);
 		go.GetComponent<DifficultObject>().objectType = id;
 		return go;
 	}
@@ -287,19 +263,8 @@ public static class LevelScene
 	static tk2dSprite WallAt(string name, float x)
 	{
 		GameObject w = Obj(name, null, x, 400, 0, typeof(tk2dSprite), typeof(Wall));
-		w.layer = Reflecting;
-		Box(w, 130, 1400, 200).isTrigger = true;
+		Box(w, 130, 1400, 200, Reflecting).isTrigger = true;
 		return w.GetComponent<tk2dSprite>();
-	}
-
-	static GameObject Button(string name, Transform parent, float x, float y, GameObject target, string message)
-	{
-		GameObject go = Obj(name, parent, x, y, parent == null ? -150 : -10, typeof(tk2dSprite), typeof(tk2dButton));
-		Box(go, 120, 60, 10);
-		tk2dButton b = go.GetComponent<tk2dButton>();
-		b.targetObject = target ?? go;
-		b.messageName = message;
-		return go;
 	}
 
 	/// <summary>A window in front of the board, scaled in and out, with buttons "Name:Message" sent to its own script.</summary>
@@ -307,13 +272,13 @@ public static class LevelScene
 	{
 		GameObject go = Obj(name, null, 0, 400, -300, typeof(tk2dSprite), typeof(BrameroScale), script);
 		for (int i = 0; i < buttons.Length; i++)
-			Button(buttons[i].Split(':')[0], go.transform, 0, -100 - 70 * i, go, buttons[i].Split(':')[1]);
+			Box(Button(buttons[i].Split(':')[0], go.transform, 0, -100 - 70 * i, go, buttons[i].Split(':')[1]).gameObject, 120, 60, 10);
 		return go;
 	}
 
 	/// <summary>Three lit stars, then three unlit ones, each with the clip that grows it.</summary>
 	static Transform[] Stars(Transform parent) => Enumerable.Range(0, 6)
-		.Select(i => Anim(Sprite(i < 3 ? "Star" + (i + 1) : "StarOff" + (i - 2), parent, -110 + 110 * (i % 3), 80, i < 3 ? -6 : -5), false, Clip("Star", 0.5f, WrapMode.Once)).transform).ToArray();
+		.Select(i => Anim(Sprite(i < 3 ? "Star" + (i + 1) : "StarOff" + (i - 2), parent, -110 + 110 * (i % 3), 80, i < 3 ? -6 : -5).gameObject, false, Clip("Star", 0.5f, WrapMode.Once)).transform).ToArray();
 
 	static BonusButton BonusBtn(string name, Transform parent, BonusType type)
 	{
@@ -323,7 +288,7 @@ public static class LevelScene
 		b.bonusType = type;
 		b.buttonSprite = go.GetComponent<tk2dSprite>();
 		b.iconSprite = Obj("Icon", go.transform, 0, 0, -1, typeof(tk2dClippedSprite)).GetComponent<tk2dClippedSprite>();
-		b.light = Sprite("Light", go.transform, 0, 0, -2).GetComponent<tk2dSprite>();
+		b.light = Sprite("Light", go.transform, 0, 0, -2);
 		return b;
 	}
 
@@ -333,7 +298,7 @@ public static class LevelScene
 		Box(go, 60, 60, 10);
 		PurchasedBonusButton b = go.GetComponent<PurchasedBonusButton>();
 		b.bonusType = type;
-		b.buttonSprite = Sprite("Icon", go.transform, 0, 0, -1).GetComponent<tk2dSprite>();
+		b.buttonSprite = Sprite("Icon", go.transform, 0, 0, -1);
 		b.counterText = Text(name.Replace("Button", "Count"), go.transform, 20, -20, -2, "0");
 		b.activeSprite = icon + "_active";
 		b.inactiveSprite = icon;
@@ -347,29 +312,11 @@ public static class LevelScene
 		return r.GetComponent<RoadAnimation>();
 	}
 
-	/// <summary>A legacy clip; an event "Function:text" passes text as its string parameter.</summary>
-	static AnimationClip Clip(string name, float length, WrapMode wrap, params (float time, string call)[] events)
-	{
-		AnimationClip c = new AnimationClip { name = name, length = length, wrapMode = wrap };
-		foreach (var e in events)
-			c.AddEvent(new AnimationEvent { time = e.time, functionName = e.call.Split(':')[0], stringParameter = e.call.Split(':').ElementAtOrDefault(1) });
-		return c;
-	}
-
 	/// <summary>The clip with a curve that moves a member ("field" or "field.x") of the animated object's component.</summary>
 	static AnimationClip Curve(AnimationClip c, Type type, string member, params Keyframe[] keys)
 	{
 		c.SetCurve("", type, member, new AnimationCurve(keys));
 		return c;
-	}
-
-	static GameObject Anim(GameObject go, bool auto, params AnimationClip[] clips)
-	{
-		Animation a = go.AddComponent<Animation>();
-		a.clips.AddRange(clips);
-		a.clip = clips[0];
-		a.playAutomatically = auto;
-		return go;
 	}
 
 	/// <summary>A sprite clip of blank frames; the listed frames raise AnimationEventTriggered.</summary>
