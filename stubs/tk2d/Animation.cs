@@ -7,9 +7,6 @@ public class tk2dSpriteAnimationFrame
 	public tk2dSpriteCollectionData spriteCollection;
 	public int spriteId;
 	public bool triggerEvent;
-	public string eventInfo = "";
-	public int eventInt;
-	public float eventFloat;
 }
 
 public class tk2dSpriteAnimationClip
@@ -27,7 +24,6 @@ public class tk2dSpriteAnimation : UnityEngine.Object
 {
 	public tk2dSpriteAnimationClip[] clips = new tk2dSpriteAnimationClip[0];
 
-	public int GetClipIdByName(string name) => Array.FindIndex(clips, c => c.name == name);
 	public tk2dSpriteAnimationClip GetClipByName(string name) => Array.Find(clips, c => c.name == name);
 }
 
