@@ -50,6 +50,7 @@ public class BrameroSecondOptions : MonoBehaviour
 	}
 	void PressMore()
 	{
+		Application.OpenURL("https://play.google.com/store/apps/developer?id=Example+Studio");
 		Debug.Log ("PressTMore + NeedAndroid");
 	}
 	void PressFb()

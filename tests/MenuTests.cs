@@ -100,6 +100,15 @@ public class MenuTests
 	}
 
 	[Fact]
+	public void AboutMoreGamesOpensTheMenuMorePage()
+	{
+		Host.Boot();
+		Run("tap More", "tap Options", "wait 1.5", "tap About", "wait 1.5", "tap MoreGames");
+		Assert.Equal(2, Engine.OpenedUrls.Count);
+		Assert.Equal(Engine.OpenedUrls[0], Engine.OpenedUrls[1]);
+	}
+
+	[Fact]
 	public void MapShowsStarsAndWalksToANewChapter()
 	{
 		Returning(10);
