@@ -76,9 +76,9 @@ public class BrameroPhoto : MonoBehaviour
 	/// </summary>
 	private void StopRun()
 	{
+		StaticMethods.PhotoRunToCheck	= false;
 		if(StaticMethods.AutoOpenlevel)
 		{
-			StaticMethods.PhotoRunToCheck	= false;
 			int	NumLevelEnd	= NumLevel % 10;
 			
 			StaticMethods.AutoOpenlevel = false;

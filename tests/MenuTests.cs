@@ -123,6 +123,16 @@ public class MenuTests
 	}
 
 	[Fact]
+	public void MapTakesTapsAfterAWalkThatOpensNothing()
+	{
+		Returning(10);
+		Host.Boot();
+		for (int i = 1; i <= 11; i++) Open(i, i % 11);
+		StaticMethods.AutoOpenlevel = false;
+		Assert.Contains("text LevelTitle: Level 3", Run("tap Play", "wait 3", "press -52 -8", "release -52 -8", "wait 1.5"));
+	}
+
+	[Fact]
 	public void PlayWindowGivesTheFreeBoosterOnceThenLoadsTheLevel()
 	{
 		Returning(4);
