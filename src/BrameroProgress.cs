@@ -29,7 +29,7 @@ public class BrameroProgress : MonoBehaviour
 	public static int NumRequest;
 	/// <summary>
 	/// Holds pending social requests. Each successful post callback removes the first match for its
-	/// network, so several pending posts are each credited once.
+	/// network (a tweet: for the request it posted), so several pending posts are each credited once.
 	/// </summary>
 	private List<int> lstNumRequests=new List<int>();
 
@@ -125,7 +125,7 @@ public class BrameroProgress : MonoBehaviour
 		{
 			for(int i=0;i<lstNumRequests.Count;i++)
 			{
-				if(lstNumRequests[i]==1)
+				if(lstNumRequests[i]==1&&NumRequest==1)
 				{
 					if(!Quest.GetThisQuest(eReward.chip).IsComplete1)
 					{
@@ -134,7 +134,7 @@ public class BrameroProgress : MonoBehaviour
 					lstNumRequests.Remove(lstNumRequests[i]);
 					break;
 				}
-				else if(lstNumRequests[i]==3)
+				else if(lstNumRequests[i]==3&&NumRequest==3)
 				{
 					if(!Quest.GetThisQuest(eReward.pizza).IsComplete1)
 					{

@@ -259,6 +259,16 @@ public class SocialTests : IDisposable
 		Assert.True(BrameroProgress.Quest.GetThisQuest(BrameroProgress.eReward.chip).IsComplete1);
 	}
 
+	[Fact]
+	public void ATweetAfterASignInCreditsTheQuestItWasPostedFor()
+	{
+		Boot(false);
+		AndroidTwitterManager.instance.IsAuthed = false;
+		ToMap();
+		foreach (string c in new[] { "tap Progress", "wait 2", "tap Info5", "wait 1.5", "tap Tweet", "tap Tweet", "tap Close", "wait 1.5", "tap Info2", "wait 1.5", "tap Tweet" }) Host.Run(c);
+		Assert.True(BrameroProgress.Quest.GetThisQuest(BrameroProgress.eReward.chip).IsComplete1);
+	}
+
 	static void Click(string label)
 	{
 		Engine.GuiClick = label;
