@@ -166,6 +166,7 @@ public class FacebookTestGUI : MonoBehaviour
 		
 		if(GUILayout.Button("Post Score", GUILayout.MinHeight(buttonHeight), GUILayout.MaxWidth(mainWindowWidth / 3)))
 		{
+			FacebookManager.Instance.Player.CustomProperties.Objects.PostNewObject((eFacebookKeys.Score).ToString() + level, score.ToString());
 		}
 		
 		GUILayout.EndHorizontal();

@@ -291,4 +291,15 @@ public class SocialTests : IDisposable
 		Assert.Single(FacebookManager.Instance.RequestsManager.Gifts);
 		Assert.Single(FacebookManager.Instance.RequestsManager.Requests);
 	}
+
+	[Fact]
+	public void TheDebugPanelPostsAScoreThatGetScoresShows()
+	{
+		Boot(false);
+		Host.Run("key D");
+		Click("Login");
+		Click("Post Score");
+		Click("Get scores");
+		Assert.Contains("gui Score12\ngui 100", Host.Run("show"));
+	}
 }
