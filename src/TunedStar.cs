@@ -70,6 +70,7 @@ public class TunedStar : MonoBehaviour {
 	public void UpdatePositionByValue(int value){
 		// The inverse of the mapping in Update: with SCORE 1000, a value of 500 gives x 126.
 		transform.localPosition = new Vector3(value*(float)StarsTuner.BAR_WIDTH/StarsTuner.SCORE, transform.localPosition.y, transform.localPosition.z);
+		scoreValue = value;
 	}
 
 

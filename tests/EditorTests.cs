@@ -170,6 +170,14 @@ public class EditorTests : IDisposable
 	}
 
 	[Fact]
+	public void SavingAnOpenedLevelKeepsItsStarScoresWithThePanelHidden()
+	{
+		Run("load QueueEditor", "tap Open", "wait 1", "tap Save");
+		Level level = LevelSerializer.Deserialize(Prefs("LevelPrefs1"), typeof(Level));
+		Assert.Equal((46, 89, 101), (level.firstStarScore, level.secondStarScore, level.thirdStarScore));
+	}
+
+	[Fact]
 	public void F3ReportsAnUntunedLevelInTheConsole()
 	{
 		Run("load QueueEditor", "tap Save", "key F3");
