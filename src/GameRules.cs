@@ -398,8 +398,11 @@ public class GameRules : MonoBehaviour {
             if (Key.levelComplete) {
                 return;
             }
-            foreach (ColorBurger b in FindObjectsOfType<ColorBurger>())
-                if (b.isThrowing || b.isAttaching) return;
+            foreach (ColorBurger b in FindObjectsOfType<ColorBurger>()) {
+                if (b.isThrowing || b.isAttaching) {
+                    return;
+                }
+            }
             print("game over");
             OnGameOver();
         }

@@ -616,7 +616,8 @@ public class LevelEditor : MonoBehaviour {
     public void onOpenClick()
     {
         RemoveChilds(rowsContainer.transform);
-        StartCoroutine(PlaceEntities(OpenLevel(currentLevelPath = Application.dataPath + "/Resources/Levels/Level" + currentLevel + ".xml")));
+        currentLevelPath = Application.dataPath + "/Resources/Levels/Level" + currentLevel + ".xml";
+        StartCoroutine(PlaceEntities(OpenLevel(currentLevelPath)));
     }
 
     IEnumerator PlaceEntities(LevelObjectsEntity levelObjects)
@@ -630,7 +631,8 @@ public class LevelEditor : MonoBehaviour {
 
     public void onSaveClick()
     {
-        SaveLevel(currentLevelPath = Application.dataPath + "/Resources/Levels/Level" + currentLevel + ".xml");
+        currentLevelPath = Application.dataPath + "/Resources/Levels/Level" + currentLevel + ".xml";
+        SaveLevel(currentLevelPath);
     }
 
     public void SaveLevel(string path)

@@ -560,10 +560,12 @@ public class QueueEditor: MonoBehaviour {
 	}
  
 	public void onOpenClick(){
-		Level level = OpenLevel(currentLevelPath = Application.dataPath + "/Resources/Levels/LevelPrefs" + currentLevel + ".xml");
+		currentLevelPath = Application.dataPath + "/Resources/Levels/LevelPrefs" + currentLevel + ".xml";
+		Level level = OpenLevel(currentLevelPath);
 		RemoveChilds(rowsContainer.transform);
 		QUEUE_SIZE = level.queue.Length;
-		ballsPerBonusText.text = (BALLS_PER_BONUS = level.ballsCountForBonus) + "";
+		BALLS_PER_BONUS = level.ballsCountForBonus;
+		ballsPerBonusText.text = BALLS_PER_BONUS+"";
 		starsTuner.Init(new int[]{level.firstStarScore, level.secondStarScore, level.thirdStarScore});
 		StartCoroutine(PlaceEntities(level.queue));
 	}
