@@ -100,6 +100,15 @@ public class MenuTests
 	}
 
 	[Fact]
+	public void AboutMoreGamesOpensTheMenuMorePage()
+	{
+		Host.Boot();
+		Run("tap More", "tap Options", "wait 1.5", "tap About", "wait 1.5", "tap MoreGames");
+		Assert.Equal(2, Engine.OpenedUrls.Count);
+		Assert.Equal(Engine.OpenedUrls[0], Engine.OpenedUrls[1]);
+	}
+
+	[Fact]
 	public void MapShowsStarsAndWalksToANewChapter()
 	{
 		Returning(10);
@@ -111,6 +120,16 @@ public class MenuTests
 		Assert.True(Vector3.Distance(marker, lock11 + new Vector3(-0.3f, 0.85f, -10)) < 0.2f);
 		Assert.Equal(2, Array.FindAll(LevelsAdmin.myThis.arLocks[0].arStars, s => s.CurrentSprite.name == "star_active").Length);
 		Assert.Equal("lock-small-ready", LevelsAdmin.myThis.arLocks[11].mySprite.CurrentSprite.name);
+	}
+
+	[Fact]
+	public void MapTakesTapsAfterAWalkThatOpensNothing()
+	{
+		Returning(10);
+		Host.Boot();
+		for (int i = 1; i <= 11; i++) Open(i, i % 11);
+		StaticMethods.AutoOpenlevel = false;
+		Assert.Contains("text LevelTitle: Level 3", Run("tap Play", "wait 3", "press -52 -8", "release -52 -8", "wait 1.5"));
 	}
 
 	[Fact]

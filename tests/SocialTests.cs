@@ -261,6 +261,16 @@ public class SocialTests : IDisposable
 		Assert.True(BrameroProgress.Quest.GetThisQuest(BrameroProgress.eReward.chip).IsComplete1);
 	}
 
+	[Fact]
+	public void ATweetAfterASignInCreditsTheQuestItWasPostedFor()
+	{
+		Boot(false);
+		AndroidTwitterManager.instance.IsAuthed = false;
+		ToMap();
+		foreach (string c in new[] { "tap Progress", "wait 2", "tap Info5", "wait 1.5", "tap Tweet", "tap Tweet", "tap Close", "wait 1.5", "tap Info2", "wait 1.5", "tap Tweet" }) Host.Run(c);
+		Assert.True(BrameroProgress.Quest.GetThisQuest(BrameroProgress.eReward.chip).IsComplete1);
+	}
+
 	static void Click(string label)
 	{
 		Engine.GuiClick = label;
@@ -282,5 +292,16 @@ public class SocialTests : IDisposable
 		Assert.True(FB.IsLoggedIn);
 		Assert.Single(FacebookManager.Instance.RequestsManager.Gifts);
 		Assert.Single(FacebookManager.Instance.RequestsManager.Requests);
+	}
+
+	[Fact]
+	public void TheDebugPanelPostsAScoreThatGetScoresShows()
+	{
+		Boot(false);
+		Host.Run("key D");
+		Click("Login");
+		Click("Post Score");
+		Click("Get scores");
+		Assert.Contains("gui Score12\ngui 100", Host.Run("show"));
 	}
 }
