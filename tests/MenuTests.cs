@@ -94,18 +94,10 @@ public class MenuTests
 	public void LinksOpenTheirPages()
 	{
 		Host.Boot();
-		Run("tap FbPage", "tap Twitter", "tap More", "tap Options", "wait 1.5", "tap About", "wait 1.5", "tap Tw");
-		Assert.Equal(new[] { "fb://profile", "https://www.facebook.com", "https://twitter.com", "https://play.google.com", "https://twitter.com" },
+		Run("tap FbPage", "tap Twitter", "tap More", "tap Options", "wait 1.5", "tap About", "wait 1.5", "tap Tw", "tap MoreGames");
+		Assert.Equal(new[] { "fb://profile", "https://www.facebook.com", "https://twitter.com", "https://play.google.com", "https://twitter.com", "https://play.google.com" },
 			Engine.OpenedUrls.ConvertAll(u => new Uri(u).GetLeftPart(UriPartial.Authority)));
-	}
-
-	[Fact]
-	public void AboutMoreGamesOpensTheMenuMorePage()
-	{
-		Host.Boot();
-		Run("tap More", "tap Options", "wait 1.5", "tap About", "wait 1.5", "tap MoreGames");
-		Assert.Equal(2, Engine.OpenedUrls.Count);
-		Assert.Equal(Engine.OpenedUrls[0], Engine.OpenedUrls[1]);
+		Assert.Equal(Engine.OpenedUrls[3], Engine.OpenedUrls[5]);
 	}
 
 	[Fact]
