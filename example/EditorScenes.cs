@@ -20,7 +20,7 @@ public static class EditorScenes
 		GameObject cam = MainCamera(261, -300, 0, editor, typeof(Console));
 		rows = Obj("RowsContainer", null, 0, 0);
 		Obj("GameController", null, 0, 0, 0, typeof(GameController)).GetComponent<GameController>().rowsContainer = rows;
-		for (int i = 0; i < buttons.Length; i++) Box(Button(buttons[i], cam.transform, 440, 300 - 50 * i, cam, "on" + buttons[i] + "Click").gameObject, 100, 40, 10);
+		for (int i = 0; i < buttons.Length; i++) PressableButton(buttons[i], cam.transform, 440, 300 - 50 * i, cam, "on" + buttons[i] + "Click");
 		Text("BallsCount", cam.transform, 440, 150);
 		Text("LevelCount", cam.transform, 440, 100);
 		return cam;
@@ -44,7 +44,7 @@ public static class EditorScenes
 		GameObject num = Engine.NewPrefab("Num");
 		e.numText = num.AddComponent<tk2dTextMesh>();
 		string[] queue = { "Plus1", "Minus1", "Plus10", "Minus10" };
-		for (int i = 0; i < 4; i++) Box(Button(queue[i].Replace("Plus", "Queue+").Replace("Minus", "Queue-"), e.transform, 440, -50 * i, e.gameObject, "Button" + queue[i] + "Click").gameObject, 100, 40, 10);
+		for (int i = 0; i < 4; i++) PressableButton(queue[i].Replace("Plus", "Queue+").Replace("Minus", "Queue-"), e.transform, 440, -50 * i, e.gameObject, "Button" + queue[i] + "Click");
 		e.scorePanel = Obj("ScorePanel", null, 700, -500, 0, typeof(StarsTuner));
 		e.starsTuner = e.scorePanel.GetComponent<StarsTuner>();
 		e.starsTuner.stars = new TunedStar[3];
@@ -60,12 +60,12 @@ public static class EditorScenes
 			next = s;
 		}
 		string[] score = { "Minus100", "Minus10", "Plus10", "Plus100" };
-		for (int i = 0; i < 4; i++) Box(Button(score[i].Replace("Plus", "Score+").Replace("Minus", "Score-"), e.scorePanel.transform, -60 + 120 * i, -80, e.scorePanel, score[i]).gameObject, 100, 40, 10);
+		for (int i = 0; i < 4; i++) PressableButton(score[i].Replace("Plus", "Score+").Replace("Minus", "Score-"), e.scorePanel.transform, -60 + 120 * i, -80, e.scorePanel, score[i]);
 		e.scorePanel.SetActive(false);
 		e.ballsPerBonusPanel = Obj("BallsPerBonusPanel", null, 700, -700);
 		e.ballsPerBonusText = Text("BallsPerBonus", e.ballsPerBonusPanel.transform, 0, 0, 0, "10");
-		Box(Button("Bonus+1", e.ballsPerBonusPanel.transform, 120, 0, e.gameObject, "Plus1BallPerBonus").gameObject, 100, 40, 10);
-		Box(Button("Bonus-1", e.ballsPerBonusPanel.transform, -120, 0, e.gameObject, "Minus1BallPerBonus").gameObject, 100, 40, 10);
+		PressableButton("Bonus+1", e.ballsPerBonusPanel.transform, 120, 0, e.gameObject, "Plus1BallPerBonus");
+		PressableButton("Bonus-1", e.ballsPerBonusPanel.transform, -120, 0, e.gameObject, "Minus1BallPerBonus");
 		e.ballsPerBonusPanel.SetActive(false);
 	}
 
@@ -76,14 +76,13 @@ public static class EditorScenes
 		Obj("LevelController", null, 0, 0, 0, typeof(LevelController));
 		for (int n = 1; n <= 15; n++)
 		{
-			GameObject level = Button("Level" + n.ToString("000"), null, -240 + 120 * ((n - 1) % 5), 300 - 150 * ((n - 1) / 5), null, "selectLevel").gameObject;
-			Box(level, 100, 40, 10);
+			GameObject level = PressableButton("Level" + n.ToString("000"), null, -240 + 120 * ((n - 1) % 5), 300 - 150 * ((n - 1) / 5), null, "selectLevel");
 			level.AddComponent<BaseLevel>();
 			GameObject stars = Obj("stars", level.transform, 0, -40);
 			for (int i = 0; i < 3; i++) Obj("star" + i, stars.transform, -30 + 30 * i, 0, 0, typeof(tk2dSprite));
 		}
-		Box(Button("Play", null, -100, -300, Obj("Menu", null, 0, 0, 0, typeof(MenuController)), "OnPlayClick").gameObject, 100, 40, 10);
-		Box(Button("Progress", null, 100, -300, Obj("MapDelegate", null, 0, 0, 0, typeof(BrameroMapDelegate)), "PresProgress").gameObject, 100, 40, 10);
+		PressableButton("Play", null, -100, -300, Obj("Menu", null, 0, 0, 0, typeof(MenuController)), "OnPlayClick");
+		PressableButton("Progress", null, 100, -300, Obj("MapDelegate", null, 0, 0, 0, typeof(BrameroMapDelegate)), "PresProgress");
 	}
 
 	static void BuildDebug()
@@ -102,7 +101,7 @@ public static class EditorScenes
 		shop.tLines = Obj("Lines", go.transform, 0, 0).transform;
 		shop.scrFirstLine = ShopLine("FirstLine");
 		shop.scrLine = ShopLine("Line");
-		Box(Button("Close", go.transform, 200, 400, go, "Close").gameObject, 100, 40, 10);
+		PressableButton("Close", go.transform, 200, 400, go, "Close");
 	}
 
 	static BrameroShopLine ShopLine(string name)
@@ -113,7 +112,7 @@ public static class EditorScenes
 		line.tmName = Text("Name", go.transform, -150, 0);
 		line.tmOpisanie = Text("Description", go.transform, 0, 0);
 		line.tmCount = Text("Count", go.transform, 100, 0);
-		for (int i = 1; i <= 3; i++) Box(Button("Buy" + i, go.transform, 100 + 60 * i, 0, go, "PrBtn" + i).gameObject, 100, 40, 10);
+		for (int i = 1; i <= 3; i++) PressableButton("Buy" + i, go.transform, 100 + 60 * i, 0, go, "PrBtn" + i);
 		return line;
 	}
 }

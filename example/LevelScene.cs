@@ -50,7 +50,7 @@ public static class LevelScene
 		GameObject pic = Obj("Photo", photo.transform, 0, 0, -1, typeof(tk2dSpriteFromTexture));
 		pic.tag = "FriendFoto";
 		ph.scr = pic.GetComponent<tk2dSpriteFromTexture>();
-		Box(Button("Btn", photo.transform, 0, -70, photo, "PressAddChip").gameObject, 120, 60, 10);
+		PressableButton("Btn", photo.transform, 0, -70, photo, "PressAddChip", 120, 60);
 
 		Engine.RegisterScene("lvl_01_test", 2, Build);
 	}
@@ -145,8 +145,8 @@ public static class LevelScene
 		tr.traningPlane.SetActive(false);
 		tr.trainingMaps = Obj("TrainingMaps", tr.transform, 0, 0, 0);
 
-		GameObject pause = Button("PauseButton", null, 280, 860, null, "InputButtonPause").gameObject;
-		Box(pause, 120, 60, 10).center = new Vector3(0, 0, -150);
+		GameObject pause = PressableButton("PauseButton", null, 280, 860, null, "InputButtonPause", 120, 60);
+		pause.GetComponent<BoxCollider>().center = new Vector3(0, 0, -150);
 		PauseController pc = pause.AddComponent<PauseController>();
 		pc.plane = plane;
 		GameObject pm = Window("PauseMenu", typeof(PauseMenu), "Continue:InputButtonContinue", "Repeat:InputButtonRepeate", "Map:InputMap", "Settings:InputButtonSettings");
@@ -175,8 +175,7 @@ public static class LevelScene
 		Transform[] keys = new Transform[3], mid = new Transform[3], up = new Transform[3];
 		for (int i = 0; i < 3; i++)
 		{
-			GameObject k = Button("Key" + (i + 1), kc.transform, -140 + 140 * i, 57, null, "MouseUp").gameObject;
-			Box(k, 120, 60, 10);
+			GameObject k = PressableButton("Key" + (i + 1), kc.transform, -140 + 140 * i, 57, null, "MouseUp", 120, 60);
 			k.AddComponent<KeysMenu>().keysWeAreChoise = (KeysMenu.keys)(i + 1);
 			AnimEvent ae = k.AddComponent<AnimEvent>();
 			keys[i] = k.transform;
@@ -272,7 +271,7 @@ public static class LevelScene
 	{
 		GameObject go = Obj(name, null, 0, 400, -300, typeof(tk2dSprite), typeof(BrameroScale), script);
 		for (int i = 0; i < buttons.Length; i++)
-			Box(Button(buttons[i].Split(':')[0], go.transform, 0, -100 - 70 * i, go, buttons[i].Split(':')[1]).gameObject, 120, 60, 10);
+			PressableButton(buttons[i].Split(':')[0], go.transform, 0, -100 - 70 * i, go, buttons[i].Split(':')[1], 120, 60);
 		return go;
 	}
 

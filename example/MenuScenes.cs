@@ -69,6 +69,14 @@ public static class MenuScenes
 		return button;
 	}
 
+	// A button that mouse presses reach, through a box w by h and 10 deep.
+	internal static GameObject PressableButton(string name, Transform parent, float x, float y, GameObject target, string message, float w = 100, float h = 40)
+	{
+		GameObject go = Button(name, parent, x, y, target, message).gameObject;
+		Box(go, w, h, 10);
+		return go;
+	}
+
 	internal static BoxCollider Box(GameObject go, float w, float h, float d = Deep, int layer = 0)
 	{
 		go.layer = layer;
