@@ -130,10 +130,13 @@ public class SavingTests
 		PlayerPrefs.DeleteAll();
 		Host.Boot();
 		BrameroLifeController.CurCountLife1 = 2;
-		Engine.Pause(true);
+		Host.Run("pause");
+		string screen = Host.Run("pause");
 		long delay = ELANManager.Scheduled.Single(n => n.message == LangXML.GetText(44)).delay;
 		Assert.InRange(delay, 90 * 60 - 5, 90 * 60);
 		Assert.Equal(4, ELANManager.Scheduled.Count);
+		Assert.Equal(4, screen.Split('\n').Count(l => l.StartsWith("notification ")));
+		Assert.EndsWith(LangXML.GetText(44) + " in " + delay + " s", screen);
 		Assert.Equal(2, PlayerPrefs.GetInt("ArCountLife"));
 	}
 
