@@ -23,7 +23,7 @@ namespace BurgerGameObjects
 
             // Within the horizontal band, the throwable attaches beside the target, one slot of 58
             // local units to the left or right when no piece holds that slot.
-            if (Mathf.Abs(throwablePosition.y - targetPosition.y) - HORIZONTAL_SECTOR <= 0 && row.findByPosition(new Vector3(target.transform.localPosition.x + (throwablePosition.x < targetPosition.x ? -58 : 58), 0, 0)) == null)
+            if (Mathf.Abs(throwablePosition.y - targetPosition.y) - HORIZONTAL_SECTOR <= 0 && row.findByPosition((throwablePosition.x < targetPosition.x ? AttachToLeft(target, row) : AttachToRight(target, row)).localPosition) == null)
             {
                 if (throwablePosition.x < targetPosition.x)
                 {
