@@ -302,7 +302,7 @@ public class LevelEditor : MonoBehaviour {
             GameObject obj = DifficultObject.Create<CoreCannon>().gameObject;
             ReplaceWith(obj, selectedBall);
         }
-        DestroyReplaced();
+        unselectBalls();
     }
     private void PlaceLockBall()
     {

@@ -100,12 +100,15 @@ public class EditorTests : IDisposable
 	}
 
 	[Fact]
-	public void CoreCannonOnSeveralPiecesLeavesNoStrayCannon()
+	public void CoreCannonThatDoesNotFitLeavesThePiecesAndNoStrayCannon()
 	{
 		Run("load LevelEditor", "key A");
 		Click(0, 0);
 		Run("key LeftControl+click 58 0", "key C", "wait 0.1");
 		Assert.Empty(UnityEngine.Object.FindObjectsOfType<CoreCannon>());
+		Click(116, 0);
+		Run("key C", "wait 0.1");
+		Assert.Matches(@"^row 0: 0 \w+, 58 \w+, 116 \w+, 174 ", Row(0));
 		Click(0, 0);
 	}
 
