@@ -438,6 +438,9 @@ public class QueueEditor: MonoBehaviour {
 		int restCount = getAllTextMeshesInChildCount (row.transform);
 		while(restCount>0 && counts < 0 && safeRangeIterations>0){
 			safeRangeIterations --;
+			foreach(BurgersGameObject ball in row.transform.GetChild(restCount-1).GetComponentsInChildren<BurgersGameObject>()){
+				unselectBall(ball, false);
+			}
 			Destroy(row.transform.GetChild(restCount-1).gameObject);
 			restCount--;
 			counts++;

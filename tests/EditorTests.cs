@@ -150,6 +150,10 @@ public class EditorTests : IDisposable
 		Assert.Equal(10, Slots(Run("tap Queue-1", "wait 0.1")));
 		Assert.Equal(10, Slots(Run("tap Queue-10", "wait 0.1")));
 		Assert.Equal(12, Slots(Run("tap Queue+1", "tap Queue+1", "tap Queue+10", "tap Queue-10", "wait 0.1")));
+		Run("key P+click 87 0");
+		Click(87, 0);
+		Assert.Equal(11, Slots(Run("tap Queue-1", "wait 0.1")));
+		Click(800, 800);
 	}
 
 	[Fact]
