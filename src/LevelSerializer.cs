@@ -18,9 +18,12 @@ public class LevelSerializer {
             }
         }
         else {
-            // A resource that is not there gives null here, not FileNotFoundException, so the game
-            // build fails with a null reference.
+            // A resource that is not there gives null here, reported as the editor reports a missing
+            // file.
             var textAsset = UnityEngine.Resources.Load("Levels/" + levelName) as UnityEngine.TextAsset;
+            if (textAsset == null) {
+                throw new FileNotFoundException("Levels/" + levelName);
+            }
             TextReader textReader = new StringReader(textAsset.text);
             obj = (Level)serializer.Deserialize(textReader);
         }

@@ -185,6 +185,9 @@ public class EditorTests : IDisposable
 	}
 
 	[Fact]
+	public void TheGameScansTheLevelsUpToTheLastOne() => Assert.Equal(100, LevelSerializer.GetAllLevels(101).Count);
+
+	[Fact]
 	public void F3ReportsAnUntunedLevelInTheConsole()
 	{
 		Run("load QueueEditor", "tap Save", "key F3");
