@@ -7,30 +7,31 @@ using UnityEngine;
 public class RecordsSerializer
 {
 	/// <summary>
-	/// A missing "records" resource gives an empty list instead of an error.
+	/// Reads the records Serialize saved, else the "records" resource; with neither, an empty list.
 	/// </summary>
 	public static ArrayList Deserialize()
 	{
 		ArrayList tRecords = new ArrayList();
 
 		XmlSerializer xmlSerializer = new XmlSerializer(typeof(ArrayList), new System.Type[]{typeof(RecordModel)});
+		string path = Application.persistentDataPath + "/records.xml";
 		TextAsset asset = (TextAsset) Resources.Load("records");
-		if (asset == null)
+		if (asset == null && !File.Exists(path))
 		{
 			return tRecords;
 		}
-		TextReader reader = new StringReader(asset.text);
+		TextReader reader = new StringReader(File.Exists(path) ? File.ReadAllText(path) : asset.text);
 		tRecords = (ArrayList)xmlSerializer.Deserialize(reader);
 		return tRecords;
 	}
 
 	/// <summary>
-	/// Writes under Assets/Resources, a path that only exists inside the project folder.
+	/// Writes to the player's persistent data folder, which Deserialize reads before the resource.
 	/// </summary>
 	public static void Serialize(ArrayList records)
 	{
 		XmlSerializer xmlSerializer = new XmlSerializer(typeof(ArrayList), new System.Type[]{typeof(RecordModel)});
-		string path = "Assets/Resources/";
+		string path = Application.persistentDataPath + "/";
 		TextWriter writer = new StreamWriter(path + "records.xml");
 
 		xmlSerializer.Serialize(writer, records);

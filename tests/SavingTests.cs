@@ -141,12 +141,15 @@ public class SavingTests
 	}
 
 	[Fact]
-	public void RecordsLoadFromTheResources()
+	public void RecordsLoadFromTheResourcesAndSavedOnesComeBack()
 	{
 		RecordsManager records = new RecordsManager();
 		Assert.Equal(3, records.GetAllRecords().Count);
 		Assert.Equal(950, records.GetRecordByName("Anna").Score);
 		Assert.Null(records.GetRecordByName("Nobody").Name);
+		records.AddRecord(new RecordModel { Name = "Bob", Score = 10 });
+		records.SaveRecords();
+		Assert.Equal(10, new RecordsManager().GetRecordByName("Bob").Score);
 	}
 
 	// What the class's static constructor does when a new run first touches it.

@@ -70,6 +70,8 @@ namespace UnityEngine
 				return dir;
 			}
 		}
+		// The player's writable data folder: the PlayerPrefs folder.
+		public static string persistentDataPath => Directory.CreateDirectory(PlayerPrefs.Folder).FullName;
 		public static void LoadLevel(string name) => Engine.RequestLoad(Engine.FindScene(name), name);
 		public static void LoadLevel(int index) => Engine.RequestLoad(Engine.FindScene(index), index.ToString());
 		public static AsyncOperation LoadLevelAsync(string name) => Engine.RequestLoad(Engine.FindScene(name), name);
