@@ -76,7 +76,7 @@ public class RowConstructor : MonoBehaviour {
 		int allrows = GetRowsCount ();
 		for(int i=0; i<allrows; i++){
 			if(GetRow(i) == null){
-				DeposeRows(GetAllRows().GetRange(i+1, allrows-i-1), -1);
+				DeposeRows(GetAllRows().FindAll(row => row.number > i), -1);
 
 			}
 		}
