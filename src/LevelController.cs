@@ -36,6 +36,7 @@ public class LevelController : MonoBehaviour {
 	}
 	
 	private void initAllLevels() {
+		levels.Clear();
 		for(int i = 1; i <= LEVELS_COUNT; i++) {
 			levels.Add(findLevel(i));
 		}
