@@ -596,6 +596,8 @@ public class LevelEditor : MonoBehaviour {
         foreach (RaycastHit raycastHit in raycastAll)
         {
             GameObject go = raycastHit.collider.gameObject;
+            if (go.GetComponent<BurgersGameObject>() == null && go.transform.parent != null)
+                go = go.transform.parent.gameObject;
             if ((go.GetComponent<BurgersGameObject>() != null))
             {
                 balls.Add(go.GetComponent<BurgersGameObject>());

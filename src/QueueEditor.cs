@@ -525,6 +525,9 @@ public class QueueEditor: MonoBehaviour {
 		Ray ray = new Ray(fromBall.transform.position, direction.normalized);
 		foreach(RaycastHit hit in Physics.RaycastAll(ray, Vector3.Distance(fromBall.transform.position, toBall.transform.position))){
 			GameObject go = hit.collider.gameObject;
+			if(go.GetComponent<BurgersGameObject>()==null && go.transform.parent!=null){
+				go = go.transform.parent.gameObject;
+			}
 			if(go.GetComponent<BurgersGameObject>()!=null){
 				selectedObjects.Add(go.GetComponent<BurgersGameObject>());
 			}
