@@ -100,12 +100,15 @@ public class EditorTests : IDisposable
 	}
 
 	[Fact]
-	public void CoreCannonOnSeveralPiecesLeavesNoStrayCannon()
+	public void CoreCannonThatDoesNotFitLeavesThePiecesAndNoStrayCannon()
 	{
 		Run("load LevelEditor", "key A");
 		Click(0, 0);
 		Run("key LeftControl+click 58 0", "key C", "wait 0.1");
 		Assert.Empty(UnityEngine.Object.FindObjectsOfType<CoreCannon>());
+		Click(116, 0);
+		Run("key C", "wait 0.1");
+		Assert.Matches(@"^row 0: 0 \w+, 58 \w+, 116 \w+, 174 ", Row(0));
 		Click(0, 0);
 	}
 
@@ -147,6 +150,10 @@ public class EditorTests : IDisposable
 		Assert.Equal(10, Slots(Run("tap Queue-1", "wait 0.1")));
 		Assert.Equal(10, Slots(Run("tap Queue-10", "wait 0.1")));
 		Assert.Equal(12, Slots(Run("tap Queue+1", "tap Queue+1", "tap Queue+10", "tap Queue-10", "wait 0.1")));
+		Run("key P+click 87 0");
+		Click(87, 0);
+		Assert.Equal(11, Slots(Run("tap Queue-1", "wait 0.1")));
+		Click(800, 800);
 	}
 
 	[Fact]
@@ -176,6 +183,9 @@ public class EditorTests : IDisposable
 		Level level = LevelSerializer.Deserialize(Prefs("LevelPrefs1"), typeof(Level));
 		Assert.Equal((46, 89, 101), (level.firstStarScore, level.secondStarScore, level.thirdStarScore));
 	}
+
+	[Fact]
+	public void TheGameScansTheLevelsUpToTheLastOne() => Assert.Equal(100, LevelSerializer.GetAllLevels(101).Count);
 
 	[Fact]
 	public void F3ReportsAnUntunedLevelInTheConsole()
