@@ -237,6 +237,7 @@ public class FacebookManager : MonoBehaviour
 	  else 
 	  {
          Player = new FacebookUser("me", isMainUser:true);
+         RequestsManager = new RequestsManager();
          RequestsManager.GetRequests();
          State = FacebookStates.LoggedIn;
       }

@@ -292,6 +292,10 @@ public class SocialTests : IDisposable
 		Assert.True(FB.IsLoggedIn);
 		Assert.Single(FacebookManager.Instance.RequestsManager.Gifts);
 		Assert.Single(FacebookManager.Instance.RequestsManager.Requests);
+		FacebookManager.Instance.CancelLoading();
+		Click("Logout");
+		Click("Login");
+		Assert.Equal(FacebookStates.LoggedIn, FacebookManager.Instance.State);
 	}
 
 	[Fact]
