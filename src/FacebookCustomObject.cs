@@ -102,8 +102,11 @@ public class FacebookCustomObject
 		if (data.ContainsKey("data"))
 		{
 			var dataObj = data["data"] as Dictionary<string, object>;
-			obj.Key = dataObj[FacebookManager.Instance.CustomTypeKeyFieldName].ToString();
-			obj.Value = dataObj[FacebookManager.Instance.CustomTypeValueFieldName].ToString();
+			if (dataObj.ContainsKey(FacebookManager.Instance.CustomTypeKeyFieldName) && dataObj.ContainsKey(FacebookManager.Instance.CustomTypeValueFieldName))
+			{
+				obj.Key = dataObj[FacebookManager.Instance.CustomTypeKeyFieldName].ToString();
+				obj.Value = dataObj[FacebookManager.Instance.CustomTypeValueFieldName].ToString();
+			}
 		}
 		
 		obj.IsLoaded = true;

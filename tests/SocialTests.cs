@@ -82,6 +82,8 @@ public class SocialTests : IDisposable
 	[Fact]
 	public void ConnectPullsTheProfileWhenItIsAhead()
 	{
+		AddObject("1000", "Score4", "4000");
+		Mine("Score4")[0]["data"].AsObject().Remove("value");
 		AddObject("1000", "2", "3");
 		for (int i = 1; i <= 3; i++)
 		{
