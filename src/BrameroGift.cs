@@ -33,6 +33,7 @@ public class BrameroGift : MonoBehaviour
 			myThis.ScrScale1.Init(true, null, 2f, StaticMethods.myThis.tBrameroBlack);
 			StaticMethods.isOpenMenu	= true;
 		}
+		if(myThis == null) return;
 		
 		// Only slots below _GiftRec.Length that hold a record are shown.
 		for (int i = 0; i < myThis.arScrSlots.Length; i++) 

@@ -200,6 +200,19 @@ public class SocialTests : IDisposable
 	}
 
 	[Fact]
+	public void GiftsTappedUnderAnotherWindowOpenOnceItIsClosed()
+	{
+		Boot(true);
+		ToMap();
+		Host.Run("tap Lives");
+		Host.Run("wait 1.5");
+		Assert.DoesNotContain("exception", Host.Run("tap Gifts"));
+		Host.Run("tap Close");
+		Host.Run("wait 1.5");
+		Assert.Contains("window GiftWindow", Host.Run("tap Gifts"));
+	}
+
+	[Fact]
 	public void AnAnsweredHelpRequestSendsALifeBack()
 	{
 		string screen = Inbox("Slot1");
