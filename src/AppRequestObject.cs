@@ -34,8 +34,8 @@ public class AppRequestObject
 
     public void SendGiftForThisRequest(string message, string title)
     {
-        // Acts only when no delete is pending or finished. After ErrorDeleting it may run again,
-        // but a second call cannot answer the same request twice.
+        // Acts only when no delete is pending or finished, so it may run again until the gift is
+        // sent and after ErrorDeleting.
         if (State != States.None && State != States.ErrorDeleting)
         {
             return;
@@ -44,15 +44,12 @@ public class AppRequestObject
         var data = AppRequestObject.GetDataForGift(GiftType);
 
         FB.AppRequest(message, filters: string.Empty, maxRecipients: null, data: data, title: title, to: new string[] { SenderId }, callback: SendGiftCallback);
-        // The delete starts right after the gift dialog opens, without waiting for
-        // SendGiftCallback.
-        DeleteObject();
 	}
 
 	private void SendGiftCallback(FBResult result)
 	{
-        FacebookUtils.CheckForErrors(result);
-        
+        if (!FacebookUtils.CheckForErrors(result) && !result.Text.Contains("cancelled"))
+            DeleteObject();
 	}
 
     public void DeleteObject()
