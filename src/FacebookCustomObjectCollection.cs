@@ -73,7 +73,7 @@ public class FacebookCustomObjectCollection : List<FacebookCustomObject>
 			obj.DeleteObject();
 		}
 		
-		this.Clear();
+		ClearObjects();
 	}
 	
 	
