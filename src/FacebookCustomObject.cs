@@ -18,6 +18,7 @@ public class FacebookCustomObject
 		Title = String.Empty;
 		Key = String.Empty;
 		Value = String.Empty;
+		Description = String.Empty;
 		Privacy = FacebookPrivacy.Friends;
 	}
 	
