@@ -186,7 +186,7 @@ public class FacebookCustomObject
 		jsonDict.Add(FacebookManager.Instance.CustomTypeKeyFieldName, Key);
 		jsonDict.Add(FacebookManager.Instance.CustomTypeValueFieldName, Value);
 		
-		string miniDict = GetDictionaryJSON(jsonDict);
+		string miniDict = Json.Serialize(jsonDict);
 	
 		
 		// Continue preparing the final json dict and string
@@ -211,7 +211,7 @@ public class FacebookCustomObject
 	/// </summary>
 	private void Post(string request, string objectName, FacebookDelegate callback, Dictionary<string, string> customValues)
 	{
-		string miniDict = GetDictionaryJSON(customValues);
+		string miniDict = Json.Serialize(customValues);
 	
 		var jsonDict = new Dictionary<string, string>();
 		jsonDict.Add("title", Title);
@@ -270,8 +270,8 @@ public class FacebookCustomObject
 	
 	
 	/// <summary>
-	/// Values starting with "{" are embedded raw as nested JSON; all others are quoted without
-	/// escaping. An empty dictionary makes Substring take length -1 and throw.
+	/// Values starting with "{" are embedded raw as nested JSON; all others are quoted and
+	/// escaped. An empty dictionary makes Substring take length -1 and throw.
 	/// </summary>
 	private static string GetDictionaryJSON(Dictionary<string, string> dictionary)
 	{
@@ -285,7 +285,7 @@ public class FacebookCustomObject
 			}
 			else
 			{
-				jsonStr += "\"" + kvp.Value + "\",";
+				jsonStr += Json.Serialize(kvp.Value) + ",";
 			}
 		}
 		// Drops the trailing comma left by the loop.
