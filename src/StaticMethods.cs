@@ -522,6 +522,7 @@ public class StaticMethods : MonoBehaviour
 		Debug.Log("Гружу данные с фейсбука " + Time.time);
 		if (FacebookManager.Instance.IsLoaded)
 		{
+			TimeEndFacebookLoad = null;
 			isGoodLoading = true;
 			InvisFaceebookButtons();
 			BrameroFBConnectBtn.Sleep();
