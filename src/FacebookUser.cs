@@ -231,7 +231,10 @@ public class FacebookUser
 	
 	private void UserPictureUrlCallback(FBResult result)
 	{
-		// This path has no error check; a response without data.url throws here.
+		if(FacebookUtils.CheckForErrors(result))
+			return;
+		
+		// A response without data.url throws here.
 		var serialized = Json.Deserialize(result.Text) as Dictionary<string, object>;
 		var data = serialized["data"] as Dictionary<string, object>;
 		
