@@ -18,6 +18,7 @@ public class FacebookCustomObject
 		Title = String.Empty;
 		Key = String.Empty;
 		Value = String.Empty;
+		Description = String.Empty;
 		Privacy = FacebookPrivacy.Friends;
 	}
 	
@@ -102,8 +103,11 @@ public class FacebookCustomObject
 		if (data.ContainsKey("data"))
 		{
 			var dataObj = data["data"] as Dictionary<string, object>;
-			obj.Key = dataObj[FacebookManager.Instance.CustomTypeKeyFieldName].ToString();
-			obj.Value = dataObj[FacebookManager.Instance.CustomTypeValueFieldName].ToString();
+			if (dataObj.ContainsKey(FacebookManager.Instance.CustomTypeKeyFieldName) && dataObj.ContainsKey(FacebookManager.Instance.CustomTypeValueFieldName))
+			{
+				obj.Key = dataObj[FacebookManager.Instance.CustomTypeKeyFieldName].ToString();
+				obj.Value = dataObj[FacebookManager.Instance.CustomTypeValueFieldName].ToString();
+			}
 		}
 		
 		obj.IsLoaded = true;
@@ -182,7 +186,7 @@ public class FacebookCustomObject
 		jsonDict.Add(FacebookManager.Instance.CustomTypeKeyFieldName, Key);
 		jsonDict.Add(FacebookManager.Instance.CustomTypeValueFieldName, Value);
 		
-		string miniDict = GetDictionaryJSON(jsonDict);
+		string miniDict = Json.Serialize(jsonDict);
 	
 		
 		// Continue preparing the final json dict and string
@@ -207,7 +211,7 @@ public class FacebookCustomObject
 	/// </summary>
 	private void Post(string request, string objectName, FacebookDelegate callback, Dictionary<string, string> customValues)
 	{
-		string miniDict = GetDictionaryJSON(customValues);
+		string miniDict = Json.Serialize(customValues);
 	
 		var jsonDict = new Dictionary<string, string>();
 		jsonDict.Add("title", Title);
@@ -266,8 +270,8 @@ public class FacebookCustomObject
 	
 	
 	/// <summary>
-	/// Values starting with "{" are embedded raw as nested JSON; all others are quoted without
-	/// escaping. An empty dictionary makes Substring take length -1 and throw.
+	/// Values starting with "{" are embedded raw as nested JSON; all others are quoted and
+	/// escaped. An empty dictionary makes Substring take length -1 and throw.
 	/// </summary>
 	private static string GetDictionaryJSON(Dictionary<string, string> dictionary)
 	{
@@ -281,7 +285,7 @@ public class FacebookCustomObject
 			}
 			else
 			{
-				jsonStr += "\"" + kvp.Value + "\",";
+				jsonStr += Json.Serialize(kvp.Value) + ",";
 			}
 		}
 		// Drops the trailing comma left by the loop.

@@ -82,6 +82,8 @@ public class SocialTests : IDisposable
 	[Fact]
 	public void ConnectPullsTheProfileWhenItIsAhead()
 	{
+		AddObject("1000", "Score4", "4000");
+		Mine("Score4")[0]["data"].AsObject().Remove("value");
 		AddObject("1000", "2", "3");
 		for (int i = 1; i <= 3; i++)
 		{
@@ -198,6 +200,19 @@ public class SocialTests : IDisposable
 	}
 
 	[Fact]
+	public void GiftsTappedUnderAnotherWindowOpenOnceItIsClosed()
+	{
+		Boot(true);
+		ToMap();
+		Host.Run("tap Lives");
+		Host.Run("wait 1.5");
+		Assert.DoesNotContain("exception", Host.Run("tap Gifts"));
+		Host.Run("tap Close");
+		Host.Run("wait 1.5");
+		Assert.Contains("window GiftWindow", Host.Run("tap Gifts"));
+	}
+
+	[Fact]
 	public void AnAnsweredHelpRequestSendsALifeBack()
 	{
 		string screen = Inbox("Slot1");
@@ -292,6 +307,10 @@ public class SocialTests : IDisposable
 		Assert.True(FB.IsLoggedIn);
 		Assert.Single(FacebookManager.Instance.RequestsManager.Gifts);
 		Assert.Single(FacebookManager.Instance.RequestsManager.Requests);
+		FacebookManager.Instance.CancelLoading();
+		Click("Logout");
+		Click("Login");
+		Assert.Equal(FacebookStates.LoggedIn, FacebookManager.Instance.State);
 	}
 
 	[Fact]
