@@ -101,8 +101,9 @@ public class SoundManager : MonoBehaviour
                 }
             }
         }
+        LastMusicIndex = -1;
     }
-    private static int LastMusicIndex;
+    private static int LastMusicIndex = -1;
     public static void SetSound(int _index,bool _isMusic = false)
     {
         if(myThis!=null)
