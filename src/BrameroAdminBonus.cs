@@ -40,7 +40,6 @@ public class BrameroAdminBonus : MonoBehaviour
 	private void Sleep()
 	{
 		BrameroMainMenu.myThis.BlackCollider.SetActive(false);
-		StaticMethods.myThis.scrBonus = null;
 		Destroy(gameObject);
 	}
 }

@@ -41,10 +41,9 @@ public class StaticMethods : MonoBehaviour
 
 	public static void InstAdmBonus()
 	{
-		// Replaces the prefab reference with the spawned copy; the bonus window later sets this
-		// field back to null when it closes.
-		myThis.scrBonus = (BrameroAdminBonus)Instantiate(myThis.scrBonus);
-		myThis.scrBonus.Init();
+		// scrBonus stays the prefab, so a later visit can spawn the window again.
+		BrameroAdminBonus scrNewBonus = (BrameroAdminBonus)Instantiate(myThis.scrBonus);
+		scrNewBonus.Init();
 	}
 
 	/// <summary>
@@ -149,7 +148,6 @@ public class StaticMethods : MonoBehaviour
 		}
 		else
 		{
-			myThis.scrBonus = null;
 			Debug.LogError("InstAsdaasdasdasdasdasddmBonus ");
 		}
 	}

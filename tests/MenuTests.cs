@@ -202,10 +202,14 @@ public class MenuTests
 		Host.Boot();
 		Assert.DoesNotContain("AdminBonus", Run("show"));
 		Quit(DateTime.Now.AddDays(-7), 5);
+		Engine.LoadScene("BrameroMainMenu");
+		Assert.Contains("window AdminBonus", Run("wait 1.5"));
 		Host.Boot();
 		Assert.Contains("window AdminBonus", Run("wait 1.5"));
 		Assert.DoesNotContain("AdminBonus", Run("tap Take", "wait 1.5"));
 		Assert.Equal(1, BonusDataController.GetValue(BonusDataController.Bonuses.ColorBonus));
+		Engine.LoadScene("BrameroMainMenu");
+		Assert.Contains("window AdminBonus", Run("wait 1.5"));
 	}
 
 	[Fact]
