@@ -24,11 +24,11 @@ public class GateController : MonoBehaviour {
 			NameNextScene = _NameNextScene;
 		}
 		LoadEmpty = _LoadEmpty;
+		gameObject.SetActive(true);
 		// The gate animates only when an empty scene is loaded; otherwise the load still waits the
 		// same 0.5 s.
 		if(_LoadEmpty)
 		{
-			gameObject.SetActive(true);
 			goLights.SetActive(false);
 			animation["GateAnim"].time = 0.01f;
 			animation["GateAnim"].speed = 1.0f;

@@ -101,6 +101,16 @@ public class MenuTests
 	}
 
 	[Fact]
+	public void TheGateLoadsTheSceneItIsAskedFor()
+	{
+		Host.Boot();
+		GateController.Instance.Show("BrameroMap", false);
+		string map = Run("wait 2");
+		Assert.StartsWith("scene BrameroMap", map);
+		Assert.DoesNotContain("window Gate", map);
+	}
+
+	[Fact]
 	public void MapShowsStarsAndWalksToANewChapter()
 	{
 		Returning(10);
