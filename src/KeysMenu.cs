@@ -107,7 +107,7 @@ public class KeysMenu : MonoBehaviour {
 		gameObject.transform.localScale = new Vector3(1,1,1);
         if (touch)
 		{
-			StartCoroutine(Move(transform.localPosition, 2.0f, gameObject.transform));
+			StartCoroutine(Move(new Vector3(80, -134, -8), 2.0f, gameObject.transform));
 			OnPressedKey();
 		}
 	}
@@ -129,11 +129,11 @@ public class KeysMenu : MonoBehaviour {
 	
     private IEnumerator Move(Vector3 newPos, float time, Transform target)
 	{   
-        // Speed comes from the distance to the position passed in, but the loop then aims at a
-        // fixed point.
-        float speed = (target.position - newPos).magnitude / time;
-		// Loops until the world position equals the target, then stops.
-		while (target.position != newPos)
+        // Speed comes from the distance to the local position passed in, so the key gets there in
+        // the given time.
+        float speed = (target.localPosition - newPos).magnitude / time;
+		// Loops until the local position equals the target, then stops.
+		while (target.localPosition != newPos)
 		{
             touch = false;
 			newPos = new Vector3(80, -134, -8);

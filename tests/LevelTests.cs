@@ -76,7 +76,11 @@ public class LevelTests
 		string screen = Shoot("290 600", "9");
 		Assert.Contains("window KeysMenu", screen);
 		Assert.Contains("text Attempts: 3", screen);
-		screen = Run("tap Key" + KeysMenu.randomNuber, "wait 3");
+		Transform key = KeyController.Instance.transform.Find("Key" + KeysMenu.randomNuber);
+		Vector3 halfway = (key.localPosition + new Vector3(80, -134, -8)) / 2;
+		Run("tap Key" + KeysMenu.randomNuber, "wait 1");
+		Assert.True(Vector3.Distance(halfway, key.localPosition) < 3);
+		screen = Run("wait 2");
 		Assert.Contains("window WinMenu", screen);
 		Assert.Contains("text ScoreLabel: 113", screen);
 		List<LevelProgressModel> saved = Saved();
