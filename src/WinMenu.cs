@@ -194,16 +194,16 @@ public class WinMenu : ParentMenu
             case 1:
                 Adjust.trackEvent("s2wbvn");
                 GameCenter.Instance.OpenAchivment("pervii_kluch", 100);
-                break;
+                goto default;
             case 2:
 				Adjust.trackEvent("ikq1kq");
-                break;
+                goto default;
             case 3:
 				Adjust.trackEvent("efb512");
-                break;
+                goto default;
             case 5:
 				Adjust.trackEvent("c10x0l");
-                break;
+                goto default;
             case 10:
                 Adjust.trackEvent("c4n5zd");
                 GameCenter.Instance.OpenAchivment("pers1", 100);
@@ -213,7 +213,7 @@ public class WinMenu : ParentMenu
                 break;
             case 15:
 				Adjust.trackEvent("dgetz6");
-                break;
+                goto default;
             case 20:
                 Adjust.trackEvent("oebvgy");
                 GameCenter.Instance.OpenAchivment("pers2", 100);
@@ -279,8 +279,7 @@ public class WinMenu : ParentMenu
                 HappyFaceController();
                 ((tText).GetComponent<GetText>()).id = 25;
                 break;
-            // This also covers levels 1-5 and 15, which send events but leave the panel state
-            // unchanged.
+            // Levels 1, 2, 3, 5 and 15 come here after their events, so they show the lock too.
             default:
                 tLockSprite.gameObject.SetActive(true);
                 tFreePers.gameObject.SetActive(false);
