@@ -40,9 +40,10 @@ public class BrameroOptions : MonoBehaviour {
 		SetSlidValue(tBurgUp,Up1);
 		SetSlidValue(tBurgDown,Down1);
 
-		// Moves each slider knob to match the stored volume, shifted from the middle value of 0.5.
-		tBurgUp.Translate((Up1-0.5f)/(DistX*2),0,0);
-		tBurgDown.Translate((Down1-0.5f)/(DistX*2),0,0);
+		// Moves each slider knob to match the stored volume, shifted from the middle value of 0.5,
+		// in the panel's own units, since Start runs while the panel is still scaling in.
+		tBurgUp.localPosition += new Vector3((Up1-0.5f)*(DistX*2),0,0);
+		tBurgDown.localPosition += new Vector3((Down1-0.5f)*(DistX*2),0,0);
 	}
 	public void WakeUp()
 	{

@@ -88,6 +88,8 @@ public class MenuTests
 		Run("quit");
 		Host.Boot();
 		Assert.Equal((0f, 1f), (SoundManager.Music1, SoundManager.Sound1));
+		Run("tap Options", "wait 1.5");
+		Assert.Equal((-1.5f, 1.5f), (BrameroOptions.myThis.tBurgUp.localPosition.x, BrameroOptions.myThis.tBurgDown.localPosition.x));
 	}
 
 	[Fact]
