@@ -44,11 +44,11 @@ public class BrameroPhoto : MonoBehaviour
 	{
 		if(RunOn)
 		{
-			// Turns to face the next point and moves forward, so the speed stays at Speed units
-			// per second.
+			// Turns to face the next point and moves toward it at Speed units per second, stopping
+			// on it rather than passing it.
 			Vector3 Dir = NextPos - t.position;
 			if (Dir !=  Vector3.zero) t.rotation = Quaternion.LookRotation(Dir);
-			t.position += t.forward * Speed * Time.deltaTime;
+			t.position = Vector3.MoveTowards(t.position, NextPos, Speed * Time.deltaTime);
 			tPhoto.position = t.position;
 			if(Vector3.Distance(t.position, NextPos) < 0.1f)
 			{
