@@ -114,12 +114,12 @@ public class KeyController : MonoBehaviour {
 		key2.localPosition = new Vector3(0,57,-5);
 		key3.localPosition = new Vector3(140,57,-5);
 		
-		midle1.transform.localRotation = new Quaternion(0,0,0,0);
-		midle2.transform.localRotation = new Quaternion(0,0,0,0);
-		midle3.transform.localRotation = new Quaternion(0,0,0,0);
-		up1.transform.localRotation = new Quaternion(0,0,0,0);
-		up2.transform.localRotation = new Quaternion(0,0,0,0);
-		up3.transform.localRotation = new Quaternion(0,0,0,0);
+		midle1.transform.localRotation = Quaternion.identity;
+		midle2.transform.localRotation = Quaternion.identity;
+		midle3.transform.localRotation = Quaternion.identity;
+		up1.transform.localRotation = Quaternion.identity;
+		up2.transform.localRotation = Quaternion.identity;
+		up3.transform.localRotation = Quaternion.identity;
 		// Keys start turned 180 degrees about Y, unlike the zero-rotation middle and upper parts.
 		key1.transform.localRotation = new Quaternion(0,180,0,0);
 		key2.transform.localRotation = new Quaternion(0,180,0,0);
