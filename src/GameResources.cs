@@ -32,18 +32,18 @@ public class GameResources : MonoBehaviour
     }
 
     /// <summary>
-    /// Unloading runs before the statics are nulled, so those assets are still referenced during
-    /// this unload.
+    /// The statics are nulled before unloading, so those assets are no longer referenced and can be
+    /// freed.
     /// </summary>
     public static void UnloadResources()
     {
         print("RESOURCES UNLOAD");
-        Resources.UnloadUnusedAssets();
         effectsAnimation = null;
         effectsCollectionData = null;
         colorChipsCollectionData = null;
         backgroundCollectionData = null;
         headerWallCollectionData = null;
+        Resources.UnloadUnusedAssets();
 
     }
 
