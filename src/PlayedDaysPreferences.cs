@@ -34,6 +34,11 @@ public class PlayedDaysPreferences
 		// A gap of one day extends the streak, a bigger gap resets it to 1, and a replay on the
 		// same day keeps it unchanged.
 		int diffBetween = today - lastPlayedDay;
+		// A last day late in the year before counts on from the end of that year.
+		if (diffBetween < -1)
+		{
+			diffBetween += DateTime.IsLeapYear(DateTime.Now.Year - 1) ? 366 : 365;
+		}
 		if (diffBetween == 1)
 		{
 			totalPlayedDays++;
