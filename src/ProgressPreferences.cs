@@ -25,11 +25,11 @@ public class ProgressPreferences
     {
         levelsProgressList = XMLSerializator.XMLDeserializeObject<List<LevelProgressModel>>(PlayerPrefs.GetString(PROGRESS_KEY));
         // Saved data with a different number of levels is copied into a fresh list of LEVELS_COUNT
-        // entries. Saved data longer than the new list would throw here.
+        // entries. Saved data longer than the new list keeps only its first LEVELS_COUNT levels.
         if (levelsProgressList != null && levelsProgressList.Count != LEVELS_COUNT)
         {
             List<LevelProgressModel> list = ConstructPreferences();
-            for (int i = 0; i < levelsProgressList.Count; i++)
+            for (int i = 0; i < levelsProgressList.Count && i < LEVELS_COUNT; i++)
             {
                 list[i] = levelsProgressList[i];
             }
