@@ -68,6 +68,11 @@ public class Console : MonoBehaviour
 		Application.RegisterLogCallback(HandleLog);
 	}
 
+	private void OnDisable ()
+	{
+		Application.RegisterLogCallback(null);
+	}
+
 	private void HandleLog (string logString, string stackTrace, LogType type)
 	{
 		_output += string.Format("{0}: {1}{2}", type, logString, System.Environment.NewLine);
