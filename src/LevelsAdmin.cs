@@ -208,13 +208,13 @@ public class LevelsAdmin : MonoBehaviour {
     }
    /// <summary>
    /// Moves a map point 10 units toward the camera and above its lock. Every tenth point (index 9,
-   /// 19, ...) gets a larger lift, while index 0 always uses the normal one.
+   /// 19, ...) gets a larger lift, while index 0 and the start point (-1) always use the normal one.
    /// </summary>
    public Vector3 AddDisplacement(Vector3 vInput, int _NumPoint)
    {
        Vector3 v = vInput;
        v.z -= 10;
-       if (_NumPoint == 0 || (_NumPoint + 1) % 10 != 0)
+       if (_NumPoint <= 0 || (_NumPoint + 1) % 10 != 0)
        {
            v.x -= 0.3f;
            v.y += 0.85f;
