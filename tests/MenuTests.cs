@@ -88,6 +88,8 @@ public class MenuTests
 		Run("quit");
 		Host.Boot();
 		Assert.Equal((0f, 1f), (SoundManager.Music1, SoundManager.Sound1));
+		Run("tap Options", "wait 1.5");
+		Assert.Equal((-1.5f, 1.5f), (BrameroOptions.myThis.tBurgUp.localPosition.x, BrameroOptions.myThis.tBurgDown.localPosition.x));
 	}
 
 	[Fact]
@@ -98,6 +100,16 @@ public class MenuTests
 		Assert.Equal(new[] { "fb://profile", "https://www.facebook.com", "https://twitter.com", "https://play.google.com", "https://twitter.com", "https://play.google.com" },
 			Engine.OpenedUrls.ConvertAll(u => new Uri(u).GetLeftPart(UriPartial.Authority)));
 		Assert.Equal(Engine.OpenedUrls[3], Engine.OpenedUrls[5]);
+	}
+
+	[Fact]
+	public void TheGateLoadsTheSceneItIsAskedFor()
+	{
+		Host.Boot();
+		GateController.Instance.Show("BrameroMap", false);
+		string map = Run("wait 2");
+		Assert.StartsWith("scene BrameroMap", map);
+		Assert.DoesNotContain("window Gate", map);
 	}
 
 	[Fact]
@@ -202,10 +214,14 @@ public class MenuTests
 		Host.Boot();
 		Assert.DoesNotContain("AdminBonus", Run("show"));
 		Quit(DateTime.Now.AddDays(-7), 5);
+		Engine.LoadScene("BrameroMainMenu");
+		Assert.Contains("window AdminBonus", Run("wait 1.5"));
 		Host.Boot();
 		Assert.Contains("window AdminBonus", Run("wait 1.5"));
 		Assert.DoesNotContain("AdminBonus", Run("tap Take", "wait 1.5"));
 		Assert.Equal(1, BonusDataController.GetValue(BonusDataController.Bonuses.ColorBonus));
+		Engine.LoadScene("BrameroMainMenu");
+		Assert.Contains("window AdminBonus", Run("wait 1.5"));
 	}
 
 	[Fact]
