@@ -555,10 +555,9 @@ namespace BurgerGameObjects
             {
                 SoundManager.SetSound(41);
                 GameObject destroyingContainer = new GameObject("destroying coroutine");
-                // The coroutine runs on a temporary object so it outlives this ball, which is
+                // The coroutine runs on the game controller so it outlives this ball, which is
                 // pooled during the loop.
-                destroyingContainer.AddComponent<MonoBehaviour>();
-                destroyingContainer.GetComponent<MonoBehaviour>().StartCoroutine(DestroyBalls(burgersToDestroy, destroyingContainer));
+                GameController.instance.StartCoroutine(DestroyBalls(burgersToDestroy, destroyingContainer));
 
             }
             else

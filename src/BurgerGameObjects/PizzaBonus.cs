@@ -53,10 +53,9 @@ namespace BurgerGameObjects
             burgersToDestroy.Add(this);
             
             GameObject goForCoroutine = new GameObject("destroying coroutine");
-            // The coroutine runs on a separate object so it keeps going after this pizza is
+            // The coroutine runs on the game controller so it keeps going after this pizza is
             // destroyed at the end of its animation.
-            goForCoroutine.AddComponent<MonoBehaviour>();
-            goForCoroutine.GetComponent<MonoBehaviour>().StartCoroutine(DestroyBallsInOrder(balls, goForCoroutine));      
+            GameController.instance.StartCoroutine(DestroyBallsInOrder(balls, goForCoroutine));      
             
             natPosition = transform.localPosition;
             this.animation.Play("PizzaAnim");

@@ -75,6 +75,7 @@ namespace UnityEngine
 		public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
 		public Component AddComponent(Type type)
 		{
+			if (type.IsAbstract || type == typeof(MonoBehaviour)) { Debug.LogError("Cannot add component of type '" + type.Name + "': add a type that derives from it instead."); return null; }
 			Component c = (Component)Activator.CreateInstance(type, true);
 			c.gameObject = this;
 			components.Add(c);
