@@ -133,6 +133,15 @@ public class BonusTests
 	}
 
 	[Fact]
+	public void HeavyBallPassesThroughARectTrampolineInItsRow()
+	{
+		Play(63);
+		Transform core = Object.FindObjectOfType<CoreCannon>().transform;
+		core.position = new Vector3(core.position.x, Object.FindObjectOfType<RectTrampoline>().transform.position.y, core.position.z);
+		Assert.DoesNotContain("exception", Host.Run("wait 3"));
+	}
+
+	[Fact]
 	public void ShotGrazingATrampolineCornerFliesOnToTheBoard()
 	{
 		Play(30);

@@ -35,7 +35,7 @@ namespace BurgerGameObjects
         {
             // Only the throwable this trampoline last reflected gets its flag cleared on exit, so
             // it can be reflected again by the next obstacle.
-            if (collider.GetComponent<BurgersGameObject>() as Throwable == enteredThrowable)
+            if (enteredThrowable != null && collider.GetComponent<BurgersGameObject>() as Throwable == enteredThrowable)
             {
                 enteredThrowable.isInReflectionProcess = false;
                 enteredThrowable = null;

@@ -34,7 +34,7 @@ namespace BurgerGameObjects
         /// </summary>
         private void OnTriggerExit(Collider collider)
         {
-            if (collider.GetComponent<BurgersGameObject>() as Throwable == enteredThrowable)
+            if (enteredThrowable != null && collider.GetComponent<BurgersGameObject>() as Throwable == enteredThrowable)
             {
                 enteredThrowable.isInReflectionProcess = false;
                 enteredThrowable = null;
