@@ -148,15 +148,12 @@ public class GameController : MonoBehaviour {
     }
 
     private void OnOverViewEnd() {
-        // Called before the final position is set, so the shift target is computed from the
-        // overshot position and then animated from the snapped one.
-        CheckIsShiftNeeded();
-
         isLevelOverViewing = false;
         overviewSpeed = 250;
 
         float endPos = bottomBound.transform.position.y + (getRowsCount() - 1)*OFFSET_HEIGHT;
         instance.rowsContainer.transform.position = new Vector3(instance.rowsContainer.transform.position.x, endPos, instance.rowsContainer.transform.position.z);
+        CheckIsShiftNeeded();
         Cannon.instance.lowerMask.SetActive(false);
         Cannon.instance.underSupports.SetActive(true);
         Cannon.UnLock();

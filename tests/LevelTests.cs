@@ -1,5 +1,7 @@
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
+using System.Reflection;
 using BurgerGameObjects;
 using Serialization;
 using UnityEngine;
@@ -118,6 +120,20 @@ public class LevelTests
 		Assert.False(Training.instance.pointer.gameObject.activeSelf);
 		Assert.False(Training.instance.traningPlane.activeSelf);
 		Assert.Equal(1, PlayerPrefs.GetInt(Training.TRAINING_PREFS_KEY + 1));
+	}
+
+	[Fact]
+	public void OverviewOfThirteenRowsEndsOnTheRowGrid()
+	{
+		string file = Application.dataPath + "/Resources/Levels/Level100.xml";
+		File.WriteAllText(file, "<LevelObjectsEntity><entities>" + string.Concat(Enumerable.Range(0, 13).Select(r =>
+			"<ObjectEntity><lPos><x>" + (r % 2 == 0 ? 116 : 87) + "</x><y>" + -49 * r + "</y><z>-10</z></lPos><oId>0</oId></ObjectEntity>")) + "</entities></LevelObjectsEntity>");
+		PlayerPrefs.DeleteAll();
+		Host.Boot();
+		typeof(StaticMethods).GetMethod("PlayLevel", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { 100 });
+		Host.Run("wait 6");
+		File.Delete(file);
+		Assert.Equal(300, GameController.getRow(12).transform.position.y);
 	}
 
 	[Fact]
