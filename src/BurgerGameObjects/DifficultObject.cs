@@ -45,7 +45,7 @@ namespace BurgerGameObjects
             gameObject.name = typeof(T).ToString();
             gameObject.transform.localPosition = localPosition;
             gameObject.transform.parent = row.transform;
-            gameObject.GetComponent<T>().Init();
+            gameObject.SendMessage("Init");
             return gameObject.GetComponent<T>();
         }
 
@@ -53,7 +53,7 @@ namespace BurgerGameObjects
         {
             GameObject gameObject = Instantiate(LoadPrefab(typeof(T))) as GameObject;
             gameObject.name = typeof(T).ToString();
-            gameObject.GetComponent<T>().Init();
+            gameObject.SendMessage("Init");
             return gameObject.GetComponent<T>();
         }
 
