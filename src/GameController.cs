@@ -100,12 +100,11 @@ public class GameController : MonoBehaviour {
             }
         }
         if(!LevelEditor.isEditor) {
-            InitShift(1, false);
+            InitShift(-1, false);
         }
         if(shiftNumbers && !LevelEditor.isEditor) {
-            // Moves the collider centre up by one row, the same as ShiftDown; both overloads add
-            // to it.
-            instance.rowsContainer.GetComponent<BoxCollider>().center += new Vector3(0, 1*OFFSET_HEIGHT, 0);
+            // Moves the collider centre down by one row, the opposite of ShiftDown.
+            instance.rowsContainer.GetComponent<BoxCollider>().center -= new Vector3(0, 1*OFFSET_HEIGHT, 0);
         }
     }
 
