@@ -126,9 +126,8 @@ namespace BurgerGameObjects
                 {
                     Cannon.Lock();
                 }
-                // The distance is always 10 after normalising, unless the direction was zero, so
-                // the piece turns back on the first frame it moves out.
-                if (transform.position == bounceTo || Math.Round(Vector3.Distance(nativePosition, bounceTo),1) == 10.0)
+                // The piece turns back once it is 10 units out.
+                if (transform.position == bounceTo || Math.Round(Vector3.Distance(nativePosition, transform.position),1) == 10.0)
                 {
                     revert = true;
 
