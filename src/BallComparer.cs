@@ -4,15 +4,15 @@ using BurgerGameObjects;
 public class BallComparer : IComparer {
 
     /// <summary>
-    /// Orders by local x from left to right; it never returns 0, so equal x values have no fixed
-    /// order.
+    /// Orders by local x from left to right.
     /// </summary>
     public int Compare(object x, object y) {
         if (((BurgersGameObject)x).transform.localPosition.x > ((BurgersGameObject)y).transform.localPosition.x) {
             return 1;
         }
-        else {
+        else if (((BurgersGameObject)x).transform.localPosition.x < ((BurgersGameObject)y).transform.localPosition.x) {
             return -1;
         }
+        return 0;
     }
 }

@@ -12,14 +12,10 @@ internal class Polar2d
     public float fi { get; set; }
 
 
-    /// <summary>
-    /// Atan(y/x) returns only -90..90 degrees and loses the quadrant. When x is 0, the division
-    /// gives infinity.
-    /// </summary>
     public static Polar2d FromVector(float x, float y)
     {
         float r = Mathf.Sqrt(x*x + y*y);
-        float fi = Mathf.Atan(y / x)*Mathf.Rad2Deg;
+        float fi = Mathf.Atan2(y, x)*Mathf.Rad2Deg;
         return new Polar2d(r, fi);
     }
 

@@ -2,15 +2,15 @@ using System.Collections.Generic;
 
 public class RowComparer : IComparer<ChipRow> {
     /// <summary>
-    /// Sorts by number from highest to lowest; it never returns 0, so equal numbers have no fixed
-    /// order.
+    /// Sorts by number from highest to lowest.
     /// </summary>
     public int Compare(ChipRow x, ChipRow y) {
         if (x.number > y.number) {
             return -1;
         }
-        else {
+        else if (x.number < y.number) {
             return 1;
         }
+        return 0;
     }
 }
