@@ -100,12 +100,11 @@ public class GameController : MonoBehaviour {
             }
         }
         if(!LevelEditor.isEditor) {
-            InitShift(1, false);
+            InitShift(-1, false);
         }
         if(shiftNumbers && !LevelEditor.isEditor) {
-            // Moves the collider centre up by one row, the same as ShiftDown; both overloads add
-            // to it.
-            instance.rowsContainer.GetComponent<BoxCollider>().center += new Vector3(0, 1*OFFSET_HEIGHT, 0);
+            // Moves the collider centre down by one row, the opposite of ShiftDown.
+            instance.rowsContainer.GetComponent<BoxCollider>().center -= new Vector3(0, 1*OFFSET_HEIGHT, 0);
         }
     }
 
@@ -148,15 +147,12 @@ public class GameController : MonoBehaviour {
     }
 
     private void OnOverViewEnd() {
-        // Called before the final position is set, so the shift target is computed from the
-        // overshot position and then animated from the snapped one.
-        CheckIsShiftNeeded();
-
         isLevelOverViewing = false;
         overviewSpeed = 250;
 
         float endPos = bottomBound.transform.position.y + (getRowsCount() - 1)*OFFSET_HEIGHT;
         instance.rowsContainer.transform.position = new Vector3(instance.rowsContainer.transform.position.x, endPos, instance.rowsContainer.transform.position.z);
+        CheckIsShiftNeeded();
         Cannon.instance.lowerMask.SetActive(false);
         Cannon.instance.underSupports.SetActive(true);
         Cannon.UnLock();
