@@ -76,14 +76,6 @@ namespace UnityEngine
 			}
 		}
 		public AnimationState this[string name] => States.FirstOrDefault(s => s.name == name);
-		public void AddClip(AnimationClip c, string name)
-		{
-			if (c.name != name) { c = (AnimationClip)c.Copy(); c.name = name; }
-			clips.RemoveAll(x => x.name == name);
-			clips.Add(c);
-			States.RemoveAll(s => s.name == name);
-			States.Add(new AnimationState { clip = c, name = name });
-		}
 		public bool isPlaying => States.Any(s => s.enabled);
 		public bool IsPlaying(string name) => this[name]?.enabled == true;
 		public bool Play() => Play(clip?.name ?? "");
