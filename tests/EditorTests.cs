@@ -44,7 +44,7 @@ public class EditorTests : IDisposable
 
 	static int Slots(string screen) => Regex.Matches(screen, @"^text (\d+): \1$", RegexOptions.Multiline).Count;
 
-	static string Prefs(string file) => Application.dataPath + "/Resources/Levels/" + file + ".xml";
+	static string LevelFile(string file) => Application.dataPath + "/Resources/Levels/" + file + ".xml";
 
 	[Fact]
 	public void LevelEditorSelectsByClickCtrlShiftAndRow()
@@ -122,7 +122,7 @@ public class EditorTests : IDisposable
 		Run("key R", "key LeftControl+click 58 -49", "key Z");
 		string layout = Rows();
 		Run("tap Save");
-		Assert.Contains("<oId>208</oId>", File.ReadAllText(Prefs("Level1")));
+		Assert.Contains("<oId>208</oId>", File.ReadAllText(LevelFile("Level1")));
 		Run("key A");
 		Assert.NotEqual(layout, Rows());
 		Click(701, 0);
@@ -164,23 +164,23 @@ public class EditorTests : IDisposable
 		Run("key L");
 		Click(0, 0);
 		Run("key B", "key F1", "press 826 -500", "drag 876 -500", "release 876 -500", "tap Score+100", "key F2", "tap Bonus-1", "tap Save");
-		Level level = LevelSerializer.Deserialize(Prefs("LevelPrefs1"), typeof(Level));
+		Level level = LevelSerializer.Deserialize(LevelFile("LevelPrefs1"), typeof(Level));
 		Assert.Equal(new[] { 100, 49, 49, 49, 49, 49, 49, 49, 49, 2 }, level.queue);
 		Assert.Equal((110, 768, 1100, 9), (level.firstStarScore, level.secondStarScore, level.thirdStarScore, level.ballsCountForBonus));
-		string saved = File.ReadAllText(Prefs("LevelPrefs1"));
+		string saved = File.ReadAllText(LevelFile("LevelPrefs1"));
 		string screen = Run("tap Queue+10", "tap Bonus-1", "tap Score+100", "press 701 0", "release 701 0", "wait 0.2");
 		Assert.Equal(10, Slots(screen));
 		Assert.Contains("text BallsPerBonus: 9", screen);
 		Assert.Contains("text Score: 768", screen);
 		Run("tap Save");
-		Assert.Equal(saved, File.ReadAllText(Prefs("LevelPrefs1")));
+		Assert.Equal(saved, File.ReadAllText(LevelFile("LevelPrefs1")));
 	}
 
 	[Fact]
 	public void SavingAnOpenedLevelKeepsItsStarScoresWithThePanelHidden()
 	{
 		Run("load QueueEditor", "tap Open", "wait 1", "tap Save");
-		Level level = LevelSerializer.Deserialize(Prefs("LevelPrefs1"), typeof(Level));
+		Level level = LevelSerializer.Deserialize(LevelFile("LevelPrefs1"), typeof(Level));
 		Assert.Equal((46, 89, 101), (level.firstStarScore, level.secondStarScore, level.thirdStarScore));
 	}
 
@@ -201,7 +201,7 @@ public class EditorTests : IDisposable
 		Run("load QueueEditor", "tap Queue+10", "key P+click 29 -49", "key P+click 87 -49");
 		Assert.Contains("text BallsCount: 2", Run("key I+click 29 -49"));
 		Run("key H", "tap Save");
-		Assert.Equal(new[] { 102, 102, 49 }, LevelSerializer.Deserialize(Prefs("LevelPrefs1"), typeof(Level)).queue.Take(3));
+		Assert.Equal(new[] { 102, 102, 49 }, LevelSerializer.Deserialize(LevelFile("LevelPrefs1"), typeof(Level)).queue.Take(3));
 	}
 
 	static string Star(int level, int i) => GameObject.Find("Level" + level.ToString("000")).transform.Find("stars").GetChild(i).GetComponent<tk2dSprite>().CurrentSprite.name;
