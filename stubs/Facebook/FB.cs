@@ -139,7 +139,7 @@ public static class FB
 		string[] path = parts[0].Split('/');
 		string args = parts.Length > 1 ? parts[1] : "";
 		string id = path[0] == "me" ? user : path[0];
-		string ns = path.Length > 1 && path[1].Contains(':') ? path[1].Substring(path[1].IndexOf(':') + 1) : null;
+		string action = path.Length > 1 && path[1].Contains(':') ? path[1].Substring(path[1].IndexOf(':') + 1) : null;
 		IEnumerable<JsonObject> owned = List("objects").OfType<JsonObject>().Where(o => (string)o["owner"] == id);
 
 		if (path.Length == 1)
@@ -181,20 +181,20 @@ public static class FB
 			string type = path[2].Substring(path[2].IndexOf(':') + 1);
 			return Ok(Data(owned.Where(o => (string)o["type"] == type).Select(o => new JsonObject { ["id"] = o["id"].DeepClone(), ["data"] = o["data"]?.DeepClone() })));
 		}
-		else if (method == HttpMethod.GET && ns != null)
-			return Ok(Data(owned.Where(o => (string)o["action"] == ns).Select(o => new JsonObject
+		else if (method == HttpMethod.GET && action != null)
+			return Ok(Data(owned.Where(o => (string)o["action"] == action).Select(o => new JsonObject
 			{
 				["id"] = "action_" + (string)o["id"],
 				["data"] = new JsonObject { [(string)o["type"]] = new JsonObject { ["id"] = o["id"].DeepClone() } }
 			})));
-		else if (method == HttpMethod.POST && ns != null && form != null)
+		else if (method == HttpMethod.POST && action != null && form != null)
 		{
 			string type = form.Keys.First(k => k != "privacy" && k != "fb:explicitly_shared");
 			JsonNode posted = Json.Parse(form[type]);
 			string newId = (nextId++).ToString();
 			List("objects").Add(new JsonObject
 			{
-				["id"] = newId, ["owner"] = id, ["type"] = type, ["action"] = ns,
+				["id"] = newId, ["owner"] = id, ["type"] = type, ["action"] = action,
 				["title"] = posted?["title"]?.DeepClone(), ["data"] = posted?["data"]?.DeepClone() ?? new JsonObject()
 			});
 			return Ok(new JsonObject { ["id"] = newId });
