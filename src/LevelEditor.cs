@@ -353,7 +353,7 @@ public class LevelEditor : MonoBehaviour {
                 Destroy(placedObj);
                 return;
             }
-            ChipRow row = ((BurgersGameObject) selectedObj).transform.parent.GetComponent<ChipRow>();
+            ChipRow row = selectedObj.transform.parent.GetComponent<ChipRow>();
             // The cannon sits against a wall, so it is valid only on the first or last ball of a
             // row. On any other ball the new object is destroyed at the end of this branch.
             if (row.GetNumberOfBall(selectedObj) == 0)
@@ -372,7 +372,7 @@ public class LevelEditor : MonoBehaviour {
             }
             else if (row.GetNumberOfBall(selectedObj) == row.ballsCount - 1)
             {
-                Transform parent = ((BurgersGameObject)selectedObj).transform.parent;
+                Transform parent = selectedObj.transform.parent;
                 for (int i = 0; i < 4; i++)
                 {
                     // Mirrors the first-slot case from the row's far end. With ballsCount 10 this
@@ -399,7 +399,7 @@ public class LevelEditor : MonoBehaviour {
                 // A lock takes the colour of the ball it replaces, so recolouring the row first
                 // and then pressing D keeps each colour. A non-colour ball leaves the lock at its
                 // default colour.
-                ColorBurger colorBurger = ((BurgersGameObject)selectedObj).GetComponent<ColorBurger>();
+                ColorBurger colorBurger = selectedObj.GetComponent<ColorBurger>();
                 if (colorBurger != null)
                 {
                     switch (colorBurger.objectType)
@@ -646,8 +646,7 @@ public class LevelEditor : MonoBehaviour {
 
     public LevelObjectsEntity OpenLevel(string path)
     {
-        return (LevelObjectsEntity)
-        LevelObjectsSerializer.Deserialize(path, typeof(LevelObjectsEntity));
+        return LevelObjectsSerializer.Deserialize(path, typeof(LevelObjectsEntity));
     }
 
     public List<ObjectEntity> CollectLevelObjects()

@@ -702,7 +702,7 @@ public class QueueEditor: MonoBehaviour {
 
 	public Level OpenLevel(string path){
 
-		return (Level)LevelSerializer.Deserialize(path, typeof(Level));
+		return LevelSerializer.Deserialize(path, typeof(Level));
 	}
 
 
