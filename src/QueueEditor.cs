@@ -550,7 +550,7 @@ public class QueueEditor: MonoBehaviour {
 						queue.Add((int)ball.GetChild(0).GetComponent<BonusObject>().objectType);
 					}
 				}else{
-					queue.Add (49);
+					queue.Add (BurgerIDColor.RANDOM);
 				}
 
 			}
@@ -616,37 +616,37 @@ public class QueueEditor: MonoBehaviour {
 			// Codes 0–3 are colour burgers and 100–103 are bonuses; any other code, such as 49,
 			// leaves the slot empty.
 			switch(code){
-			case 2:
+			case BurgerIDColor.BLUE:
 				ColorBurger.Create(Vector3.zero, text.transform, ColorBurger.ObjectType.BLUE);
 				break;
-			case 1:
+			case BurgerIDColor.GREEN:
 				ColorBurger.Create(Vector3.zero, text.transform, ColorBurger.ObjectType.GREEN);
 				break;
-			case 0:
+			case BurgerIDColor.RED:
 				ColorBurger.Create(Vector3.zero, text.transform, ColorBurger.ObjectType.RED);
 				break;
-			case 3:
+			case BurgerIDColor.YELLOW:
 				ColorBurger.Create(Vector3.zero, text.transform, ColorBurger.ObjectType.YELLOW);
 				break;
 
-			case 103:
+			case BurgerIDColor.KETCHUP:
 				KetchupBonus ketchup = BonusObject.Create<KetchupBonus>(Vector3.zero, row);
 				ketchup.transform.parent = text.transform;
 				ketchup.transform.localPosition = Vector3.zero;
 				break;
-			case 100:
+			case BurgerIDColor.PIZZA:
 				PizzaBonus pizza = BonusObject.Create<PizzaBonus>(Vector3.zero, row);
 				pizza.transform.parent = text.transform;
 				pizza.transform.localPosition = Vector3.zero;
 				break;
 				
-			case 102:
+			case BurgerIDColor.HOT_BURGER:
 				
 				HotBurgerBonus hotburger = BonusObject.Create<HotBurgerBonus>(Vector3.zero, row);
 				hotburger.transform.parent = text.transform;
 				hotburger.transform.localPosition = Vector3.zero;
 				break;
-			case 101:
+			case BurgerIDColor.SPRITE:
 				
 				SpriteBonus sprite = BonusObject.Create<SpriteBonus>(Vector3.zero, row);
 				sprite.transform.parent = text.transform;
@@ -690,7 +690,7 @@ public class QueueEditor: MonoBehaviour {
 			level.thirdStarScore = 1000;
 			int[] empty = new int[69];
 			for(int j=0;j<empty.Length; j++){
-				empty[j] = 49;
+				empty[j] = BurgerIDColor.RANDOM;
 			}
 			level.queue = empty;
 
