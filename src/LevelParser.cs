@@ -116,10 +116,10 @@ public class LevelParser : MonoBehaviour
 				burger = BurgerGameObjects.DifficultObject.Create<BurgerGameObjects.SteelBall>().gameObject;
 				break;
 			case BurgerIDColor.TRIAN_TRAMPO:
-				BurgerGameObjects.TriangleTrampoline tessss = BurgerGameObjects.DifficultObject.Create<BurgerGameObjects.TriangleTrampoline>();
-				burger = tessss.gameObject;
-				tessss.speed = objEntity.aOffs;
-				tessss.Init();
+				BurgerGameObjects.TriangleTrampoline trampoline = BurgerGameObjects.DifficultObject.Create<BurgerGameObjects.TriangleTrampoline>();
+				burger = trampoline.gameObject;
+				trampoline.speed = objEntity.aOffs;
+				trampoline.Init();
 				break;
 			case BurgerIDColor.GREEN:
 				burger = BurgerGameObjects.ColorBurger.Create(RELATIVE_POSITION, row.transform, BurgerGameObjects.ColorBurger.ObjectType.GREEN).gameObject;
