@@ -41,7 +41,7 @@ public class LevelEditor : MonoBehaviour {
             // The collider spans the whole row so the I+click row selection and the raycast can
             // hit it. Each ball is 58 units wide, and the 261 centre is half of 522, the row width
             // also used for cannon placement.
-            boxCollider.size = new Vector3(58f * row.ballsCount, 40, 0);
+            boxCollider.size = new Vector3(ChipRow.WIDTH_OFFSET * row.ballsCount, 40, 0);
             boxCollider.center = new Vector3(261f, 0, 0);
             UpdateUI();
 

@@ -16,7 +16,7 @@ public class LevelParser : MonoBehaviour
 			BoxCollider bc = row.gameObject.AddComponent<BoxCollider>();
 			// Width covers every slot at 58 units each, e.g. 10 slots give 580 and 9 slots give
 			// 522.
-			bc.size = new Vector3(58 * row.ballsCount, 40, 0);
+			bc.size = new Vector3(ChipRow.WIDTH_OFFSET * row.ballsCount, 40, 0);
 			// The centre is fixed at 261 whatever the row parity, so the collider is not
 			// re-centred for 9-slot rows.
 			bc.center = new Vector3(261, 0, 0);
@@ -36,7 +36,7 @@ public class LevelParser : MonoBehaviour
 		
 		// Even rows put pieces on multiples of 58, while odd rows are shifted by 29, so x alone
 		// tells the parity.
-		bool isEvenObject = objEntity.lPos.x % 58 == 0;
+		bool isEvenObject = objEntity.lPos.x % ChipRow.WIDTH_OFFSET == 0;
 		
 		ChipRow row = CreateOrFindRow(rowNumber, isEvenObject);
 		// The saved position is stored in container space; subtracting the row offset turns it

@@ -487,7 +487,7 @@ public class QueueEditor: MonoBehaviour {
 		BoxCollider collider = row.gameObject.AddComponent<BoxCollider>();
 		// The collider is 58 units wide per slot so clicks across the whole row register; a 9-slot
 		// row is 522 wide.
-		collider.size = new Vector3(58*row.ballsCount, 40, 0);
+		collider.size = new Vector3(ChipRow.WIDTH_OFFSET*row.ballsCount, 40, 0);
 		collider.center = new Vector3(261, 0, 0);
 			
 	}
