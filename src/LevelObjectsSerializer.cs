@@ -17,11 +17,11 @@ public class LevelObjectsSerializer
     public static LevelObjectsEntity Deserialize(string levelName, Type type)
     {
         XmlSerializer serializer = new XmlSerializer(type);
-        string levelPath = LevelEditor.isEditor ? string.Empty : ".xml";
+        string extension = LevelEditor.isEditor ? string.Empty : ".xml";
         LevelObjectsEntity level;
         if (LevelEditor.isEditor)
         {
-            using (FileStream fileStream = new FileStream(levelName + levelPath, FileMode.Open))
+            using (FileStream fileStream = new FileStream(levelName + extension, FileMode.Open))
             {
                 level = (LevelObjectsEntity)serializer.Deserialize(fileStream);
             }

@@ -11,9 +11,9 @@ public class LevelSerializer {
         Level obj;
         // The editor opens the file path as given, with no extension; the game loads a TextAsset
         // from Resources/Levels.
-        string tmpPath = LevelEditor.isEditor ? string.Empty : ".xml";
+        string extension = LevelEditor.isEditor ? string.Empty : ".xml";
         if (LevelEditor.isEditor) {
-            using (FileStream fs = new FileStream(levelName + tmpPath, FileMode.Open)) {
+            using (FileStream fs = new FileStream(levelName + extension, FileMode.Open)) {
                 obj = (Level)serializer.Deserialize(fs);
             }
         }
