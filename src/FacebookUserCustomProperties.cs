@@ -83,7 +83,7 @@ public class FacebookUserCustomProperties
 	
 	public BrameroFacebook.Level GetData(int _NumLevel)
 	{
-		return new BrameroFacebook.Level((int)_NumLevel, GetIntValue((eFacebookKeys.Score).ToString() + _NumLevel), GetIntValue((eFacebookKeys.Star).ToString() + _NumLevel));
+		return new BrameroFacebook.Level(_NumLevel, GetIntValue((eFacebookKeys.Score).ToString() + _NumLevel), GetIntValue((eFacebookKeys.Star).ToString() + _NumLevel));
 	}
 	
 	public int GetData(eFacebookKeys _key)
