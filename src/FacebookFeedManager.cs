@@ -39,12 +39,9 @@ public class FacebookFeedManager
 		}
 
 		
-		string image = customImage;
-		
-		FacebookDelegate callbackX = PostCallback;
-		FB.Feed(toId, link, title, caption, description, image, string.Empty, string.Empty, string.Empty, 
+		FB.Feed(toId, link, title, caption, description, customImage, string.Empty, string.Empty, string.Empty, 
 				string.Empty, null, 
-				callbackX);
+				PostCallback);
 	}
 	
 	/// <summary>
