@@ -12,17 +12,17 @@ public class Friend
 	public static List<Friend> lstFriends = new List<Friend>(); 
 	public int NumClock;
 	public Texture2D texture;
-	public tk2dSprite scr;
+	public tk2dSprite photo;
 	public string UserId;
 	public string name;
 
-	public Friend (Texture2D _PlayerTexture, int _NumClock, tk2dSprite _scr, string _UserId, string _name)
+	public Friend (Texture2D _PlayerTexture, int _NumClock, tk2dSprite _photo, string _UserId, string _name)
 	{
 		name = _name;
 		UserId = _UserId;
 		texture = _PlayerTexture;
 		NumClock = _NumClock;
-		scr = _scr;
+		photo = _photo;
 		lstFriends.Add(this);
 	}
 
@@ -40,11 +40,11 @@ public class Friend
 			// friends already on clock 3 the result is 3, giving offsets x +0.9 and z +0.03.
 			int CountInThisPos = GetCountPhotoInThisClock(_NumClock); // Кол-во областатей на координате
 			
-			tk2dSprite scr =  (tk2dSprite)UnityEngine.Object.Instantiate(BrameroFacebook.myThis.scrPhotoFriend);
-			Friend Curfriend = new Friend(_PlayerTexture, _NumClock, scr, _userId, _name);
-			scr.transform.position = GetPos(_NumClock, CountInThisPos);
+			tk2dSprite photo =  (tk2dSprite)UnityEngine.Object.Instantiate(BrameroFacebook.myThis.scrPhotoFriend);
+			Friend Curfriend = new Friend(_PlayerTexture, _NumClock, photo, _userId, _name);
+			photo.transform.position = GetPos(_NumClock, CountInThisPos);
 			
-			scr.transform.FindChild("PhChild").GetComponent<tk2dSpriteFromTexture>().Create(tk2dSpriteCollectionSize.ForTk2dCamera(Camera.main.GetComponent<tk2dCamera>()), _PlayerTexture, tk2dBaseSprite.Anchor.MiddleCenter);	
+			photo.transform.FindChild("PhChild").GetComponent<tk2dSpriteFromTexture>().Create(tk2dSpriteCollectionSize.ForTk2dCamera(Camera.main.GetComponent<tk2dCamera>()), _PlayerTexture, tk2dBaseSprite.Anchor.MiddleCenter);	
 		}
 		else
 		{
