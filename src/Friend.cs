@@ -41,7 +41,7 @@ public class Friend
 			int CountInThisPos = GetCountPhotoInThisClock(_NumClock); // Кол-во областатей на координате
 			
 			tk2dSprite photo =  (tk2dSprite)UnityEngine.Object.Instantiate(BrameroFacebook.myThis.scrPhotoFriend);
-			Friend Curfriend = new Friend(_PlayerTexture, _NumClock, photo, _userId, _name);
+			new Friend(_PlayerTexture, _NumClock, photo, _userId, _name);
 			photo.transform.position = GetPos(_NumClock, CountInThisPos);
 			
 			photo.transform.FindChild("PhChild").GetComponent<tk2dSpriteFromTexture>().Create(tk2dSpriteCollectionSize.ForTk2dCamera(Camera.main.GetComponent<tk2dCamera>()), _PlayerTexture, tk2dBaseSprite.Anchor.MiddleCenter);	

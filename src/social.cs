@@ -55,7 +55,6 @@ public class social : MonoBehaviour
 	
     static void OnDirectServiceInit( object sender, EventArgs e )
     {
-        DirectRequestService service = sender as DirectRequestService;
         print( "twitter init" );
     }
 	
