@@ -29,13 +29,13 @@ public class PushNatification : MonoBehaviour {
 		ELANManager.CancelAllNotifications ();
 	}
 	
-	public void BrameroCreatePurchase(System.TimeSpan _TimeSpan)
+	public void BrameroCreateNotification(System.TimeSpan _TimeSpan)
 	{
 		ELANManager.SendNotification  ("BurgerBombs", LangXML.GetText(44), (long)_TimeSpan.TotalSeconds);
 	}
 	
 	
-	public void CreatePurchase(natificationType type)
+	public void CreateNotification(natificationType type)
 	{
 		switch(type)
 		{

@@ -403,9 +403,9 @@ public class StaticMethods : MonoBehaviour
 		#region ChangeLife
 		// The pool is emptied first so reminders from an earlier pause are not queued twice.
 		PushNatification.instance.ClearPool();
-		PushNatification.instance.CreatePurchase(PushNatification.natificationType.helpUsTwoDays);
-		PushNatification.instance.CreatePurchase(PushNatification.natificationType.newBonus);
-		PushNatification.instance.CreatePurchase(PushNatification.natificationType.helpMe);
+		PushNatification.instance.CreateNotification(PushNatification.natificationType.helpUsTwoDays);
+		PushNatification.instance.CreateNotification(PushNatification.natificationType.newBonus);
+		PushNatification.instance.CreateNotification(PushNatification.natificationType.helpMe);
 		if (BrameroLifeController.CurCountLife1 < BrameroLifeController.MaxCountLife1)
 		{
 			int CurCount = BrameroLifeController.MaxCountLife1 - BrameroLifeController.CurCountLife1;
@@ -415,7 +415,7 @@ public class StaticMethods : MonoBehaviour
 			{
 				newTime += BrameroLifeController.interval;
 			}
-			PushNatification.instance.BrameroCreatePurchase(newTime);
+			PushNatification.instance.BrameroCreateNotification(newTime);
 		}
 		#endregion
 	}
