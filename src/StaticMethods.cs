@@ -234,10 +234,10 @@ public class StaticMethods : MonoBehaviour
 	}
 
 	//Отключает черный фон
-	public void BlackOn(bool _bool)
+	public void BlackOn(bool _On)
 	{
 		// Only switches the backdrop off; passing true does nothing.
-		if (!_bool && tBrameroBlack.gameObject.activeSelf)
+		if (!_On && tBrameroBlack.gameObject.activeSelf)
 		{
 			tBrameroBlack.gameObject.SetActive(false);
 		}
