@@ -199,10 +199,10 @@ public class BrameroPlayWindow : MonoBehaviour
 			{
 				HelpArrow.SetActive(true);
 				
-				Vector3 gowno = arMyButtons[5].transform.localPosition;
-				gowno.z = -2f;
+				Vector3 locPos = arMyButtons[5].transform.localPosition;
+				locPos.z = -2f;
 				
-				arMyButtons[5].transform.localPosition = gowno;
+				arMyButtons[5].transform.localPosition = locPos;
 				SetPosArrow(arMyButtons[5]);
 			}
 			break;
@@ -212,10 +212,10 @@ public class BrameroPlayWindow : MonoBehaviour
 			{
 				HelpArrow.SetActive(true);
 				
-				Vector3 gowno = arMyButtons[3].transform.localPosition;
-				gowno.z = -2f;
+				Vector3 locPos = arMyButtons[3].transform.localPosition;
+				locPos.z = -2f;
 				
-				arMyButtons[3].transform.localPosition = gowno;
+				arMyButtons[3].transform.localPosition = locPos;
 				SetPosArrow(arMyButtons[3]);
 			}
 			break;
@@ -225,10 +225,10 @@ public class BrameroPlayWindow : MonoBehaviour
 			{
 				HelpArrow.SetActive(true);
 				
-				Vector3 gowno = arMyButtons[4].transform.localPosition;
-				gowno.z = -2f;
+				Vector3 locPos = arMyButtons[4].transform.localPosition;
+				locPos.z = -2f;
 				
-				arMyButtons[4].transform.localPosition = gowno;
+				arMyButtons[4].transform.localPosition = locPos;
 				SetPosArrow(arMyButtons[4]);
 			}
 			break;
