@@ -47,7 +47,7 @@ public class BrameroSecondMenu : MonoBehaviour {
 		goBtnActivated.SetActive(false);
 		// The pizza reward reuses the "burger" sprite. Every other reward needs a sprite named
 		// exactly like its enum member.
-		if((int)_CurReward!=(int)BrameroProgress.eReward.pizza)sprIco.SetSprite(_CurReward.ToString());
+		if(_CurReward!=BrameroProgress.eReward.pizza)sprIco.SetSprite(_CurReward.ToString());
 		else sprIco.SetSprite("burger");
 		SetText(_CurReward);	
 	}
@@ -68,14 +68,14 @@ public class BrameroSecondMenu : MonoBehaviour {
 			Rect _rect=scrSlider.ClipRect;
         	// The clip width is the filled fraction, e.g. 3/4 gives 0.75. MaxCount must be
         	// nonzero.
-        	_rect.width = ((float)CurCount/(float)MaxCount);
+        	_rect.width = CurCount/MaxCount;
         	scrSlider.ClipRect=_rect;
 		}else{
 			goBtnActivated.SetActive(true);
 			goSlider.SetActive(false);
 		}
 		
-		if((int)_CurReward!=(int)BrameroProgress.eReward.pizza)sprIco.SetSprite(_CurReward.ToString());
+		if(_CurReward!=BrameroProgress.eReward.pizza)sprIco.SetSprite(_CurReward.ToString());
 		else sprIco.SetSprite("burger");
 		SetText(_CurReward);
 	}

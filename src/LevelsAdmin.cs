@@ -108,7 +108,7 @@ public class LevelsAdmin : MonoBehaviour {
             scrPhoto.SetDestination(new Vector3[]{(GameObject.Find("Finish")).transform.position});
 		}
 		//Дороги и куска
-		int cRoads=(int)((float)(_arStart.Length-1)*0.1f)+1;
+		int cRoads=(int)((_arStart.Length-1)*0.1f)+1;
         // Number of lock slots left to fill the current group of ten: 23 levels give 7, and an
         // exact multiple of ten gives 0.
         int CountFakeLvl = 10-(_arStart.Length%10);
