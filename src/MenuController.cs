@@ -5,7 +5,7 @@ public class MenuController : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 			// Built when the main menu starts; the reference is not kept.
-			var sas = new RecordsManager();
+			new RecordsManager();
 	}
 	
 	public void OnPlayClick()
