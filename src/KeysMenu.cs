@@ -56,7 +56,7 @@ public class KeysMenu : MonoBehaviour {
 		controller.GenerateAttempts();
 		BrameroLifeController.CurCountLife1 ++;
 		// Level 100 is last: lower levels unlock their successor, level 100 finishes the game.
-		if(GameRules.level.number < 100)
+		if(GameRules.level.number < ProgressPreferences.LEVELS_COUNT)
 		{
 			// An already unlocked next level is left alone.
 			if (ProgressPreferences.instance.GetLevel(GameRules.level.number + 1).locked)
@@ -68,7 +68,7 @@ public class KeysMenu : MonoBehaviour {
 				ProgressPreferences.instance.UpdatePreferences();
 			}
 		}
-		if (GameRules.level.number == 100)
+		if (GameRules.level.number == ProgressPreferences.LEVELS_COUNT)
 		{
 			GameRules.OnFullGameComplete();
 		}

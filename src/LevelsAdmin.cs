@@ -32,7 +32,7 @@ public class LevelsAdmin : MonoBehaviour {
 		ProgressPreferences.instance.Init();
 
 		List<int> lstStarsCount = new List<int>();
-		int cLevel=100, lvl;
+		int cLevel=ProgressPreferences.LEVELS_COUNT, lvl;
 		LevelProgressModel level;
 		BrameroDebug.mes="LevelCount "+cLevel;
 		// Levels are counted from 1 and the scan stops at the first locked level, so the list
@@ -89,7 +89,7 @@ public class LevelsAdmin : MonoBehaviour {
 		// Each step advances iLastCompleted, so points follow the locks in level order.
 		for (int i = 1; i < points.Length; i++) 
 		{
-			if (iLastCompleted < 100) 
+			if (iLastCompleted < ProgressPreferences.LEVELS_COUNT) 
 			{
 				points[i]=AddDisplacement(arLocks[iLastCompleted].transform.position, iLastCompleted);
 				iLastCompleted++;

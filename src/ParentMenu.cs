@@ -90,7 +90,7 @@ public class ParentMenu : MonoBehaviour
 	public void InputButtonNext()
 	{
 		// After level 100 the final comic loads from Resources in place of the map.
-		if(GameRules.level.number == 100)
+		if(GameRules.level.number == ProgressPreferences.LEVELS_COUNT)
 		{
 			gameObject.GetComponent<BrameroScale>().Init(false, Sleep);
 			Invoke("InvokeToMap", 0.3f);		
