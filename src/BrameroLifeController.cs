@@ -87,7 +87,7 @@ public class BrameroLifeController : MonoBehaviour {
 			Ostatok = BrameroSaveLoad.GetOstatok();
 			// A saved remainder above one interval cannot come from a normal countdown, so lives
 			// are simply refilled.
-			if (Ostatok > new TimeSpan (0, 0, 30, 0)) {
+			if (Ostatok > interval) {
 				Ostatok = TimeSpan.Zero;
 				CurCountLife1 = MaxCountLife1;
 				Debug.LogError ("!");
