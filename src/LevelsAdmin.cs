@@ -32,7 +32,7 @@ public class LevelsAdmin : MonoBehaviour {
 		ProgressPreferences.instance.Init();
 
 		List<int> lstStarsCount = new List<int>();
-		int cLevel=100, lvl;
+		int cLevel=ProgressPreferences.LEVELS_COUNT, lvl;
 		LevelProgressModel level;
 		BrameroDebug.mes="LevelCount "+cLevel;
 		// Levels are counted from 1 and the scan stops at the first locked level, so the list
@@ -89,7 +89,7 @@ public class LevelsAdmin : MonoBehaviour {
 		// Each step advances iLastCompleted, so points follow the locks in level order.
 		for (int i = 1; i < points.Length; i++) 
 		{
-			if (iLastCompleted < 100) 
+			if (iLastCompleted < ProgressPreferences.LEVELS_COUNT) 
 			{
 				points[i]=AddDisplacement(arLocks[iLastCompleted].transform.position, iLastCompleted);
 				iLastCompleted++;
@@ -108,7 +108,7 @@ public class LevelsAdmin : MonoBehaviour {
             scrPhoto.SetDestination(new Vector3[]{(GameObject.Find("Finish")).transform.position});
 		}
 		//Дороги и куска
-		int cRoads=(int)((float)(_arStart.Length-1)*0.1f)+1;
+		int cRoads=(int)((_arStart.Length-1)*0.1f)+1;
         // Number of lock slots left to fill the current group of ten: 23 levels give 7, and an
         // exact multiple of ten gives 0.
         int CountFakeLvl = 10-(_arStart.Length%10);
