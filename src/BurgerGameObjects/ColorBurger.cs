@@ -204,7 +204,7 @@ namespace BurgerGameObjects
             bouncingBurgers = new List<BurgersGameObject>();
             foreach (Collider c in Physics.OverlapSphere(transform.position, 30))
             {
-                BurgersGameObject burgerGameObject = ((GameObject)c.gameObject).GetComponent<BurgersGameObject>();
+                BurgersGameObject burgerGameObject = c.gameObject.GetComponent<BurgersGameObject>();
 
 
                 if (burgerGameObject != null && burgerGameObject != this)

@@ -19,7 +19,7 @@ namespace BurgerGameObjects
             PositionData data = new PositionData();
             Vector3 throwablePosition = ((BurgersGameObject)throwable).transform.position;
             Vector3 targetPosition = target.transform.position;
-            ChipRow row = ((BurgersGameObject)target).transform.parent.GetComponent<ChipRow>();
+            ChipRow row = target.transform.parent.GetComponent<ChipRow>();
 
             // Within the horizontal band, the throwable attaches beside the target, one slot of 58
             // local units to the left or right when no piece holds that slot.
