@@ -27,11 +27,11 @@ namespace BurgerGameObjects
 
             ColorBurger.Create(transform.localPosition, transform.parent, ColorBurger.GenerateBurgerColor());
 
-            Vector3 left = (transform.localPosition - new Vector3(58, 0)); 
-            Vector3 right = (transform.localPosition + new Vector3(58, 0)); 
+            Vector3 left = (transform.localPosition - new Vector3(ChipRow.WIDTH_OFFSET, 0)); 
+            Vector3 right = (transform.localPosition + new Vector3(ChipRow.WIDTH_OFFSET, 0)); 
 
-            Vector3 otherLeft = (transform.localPosition - new Vector3(29, 0)); 
-            Vector3 otherRight = (transform.localPosition + new Vector3(29, 0));
+            Vector3 otherLeft = (transform.localPosition - new Vector3(ChipRow.UNEVEN_OFFSET, 0)); 
+            Vector3 otherRight = (transform.localPosition + new Vector3(ChipRow.UNEVEN_OFFSET, 0));
 
 
 
@@ -65,7 +65,7 @@ namespace BurgerGameObjects
 
             // Fills only empty slots inside the row, from x = 0 up to but not including ballsCount
             // times 58.
-            if(row != null && row.findByPosition(localPosition) == null && (localPosition.x < (row.ballsCount) * 58) && (localPosition.x >= 0) )
+            if(row != null && row.findByPosition(localPosition) == null && (localPosition.x < (row.ballsCount) * ChipRow.WIDTH_OFFSET) && (localPosition.x >= 0) )
             {
                 ColorBurger.Create(localPosition, row.transform, ColorBurger.GenerateBurgerColor());
             }

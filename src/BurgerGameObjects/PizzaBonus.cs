@@ -47,7 +47,7 @@ namespace BurgerGameObjects
             CircleComparer comparer = new CircleComparer();
             // Sweep centre is offset 29 units right plus OFFSET_HEIGHT; it must match the centre
             // used in OverlapBall.
-            comparer.zeroCoordinates = transform.position + new Vector3(29, GameController.OFFSET_HEIGHT);
+            comparer.zeroCoordinates = transform.position + new Vector3(ChipRow.UNEVEN_OFFSET, GameController.OFFSET_HEIGHT);
             balls.Sort(comparer);
             burgersToDestroy.AddRange(balls);
             burgersToDestroy.Add(this);
@@ -121,7 +121,7 @@ namespace BurgerGameObjects
             // Reset here because the sweep coroutine uses this count to split the score.
             colorBurgersCount = 0;
             List<BurgersGameObject> returnList = new List<BurgersGameObject>();
-            Vector3 pizzaCenter = transform.position + new Vector3(29, GameController.OFFSET_HEIGHT);
+            Vector3 pizzaCenter = transform.position + new Vector3(ChipRow.UNEVEN_OFFSET, GameController.OFFSET_HEIGHT);
             var objs = Physics.OverlapSphere(pizzaCenter, 30f);
             foreach (var col in objs)
             {

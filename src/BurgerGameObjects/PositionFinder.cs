@@ -60,14 +60,14 @@ namespace BurgerGameObjects
             data.row = targetRow;
             // Neighbouring chips in one row are 58 local units apart; diagonal neighbours are
             // offset by half that, 29.
-            data.localPosition = new Vector3(target.transform.localPosition.x - 58, 0, 0);
+            data.localPosition = new Vector3(target.transform.localPosition.x - ChipRow.WIDTH_OFFSET, 0, 0);
             return data;
         }
         private static PositionData AttachToRight(BurgersGameObject target, ChipRow targetRow)
         {
             PositionData data = new PositionData();
             data.row = targetRow;
-            data.localPosition = new Vector3(target.transform.localPosition.x + 58, 0, 0);
+            data.localPosition = new Vector3(target.transform.localPosition.x + ChipRow.WIDTH_OFFSET, 0, 0);
             return data;
         }
         private static PositionData AttachToLeftDown(BurgersGameObject target, ChipRow targetRow)
@@ -86,13 +86,13 @@ namespace BurgerGameObjects
             {
                 ChipRow row = GameController.getRow(targetRow.number + 1);
                 data.row = row;
-                data.localPosition = new Vector3(target.transform.localPosition.x - 29, 0, 0);
+                data.localPosition = new Vector3(target.transform.localPosition.x - ChipRow.UNEVEN_OFFSET, 0, 0);
             }
             else
             {
                 GameObject row = GameController.createNextRow(targetRow);
                 data.row = row.GetComponent<ChipRow>();
-                data.localPosition = new Vector3(target.transform.localPosition.x - 29, 0, 0);
+                data.localPosition = new Vector3(target.transform.localPosition.x - ChipRow.UNEVEN_OFFSET, 0, 0);
             }
             return data;
         }
@@ -101,7 +101,7 @@ namespace BurgerGameObjects
             PositionData data = new PositionData();
             // Column 9 (x = 522) is treated as the right edge, so the lower-left slot is used.
             // These two edge checks would bounce back and forth if a row held a single column.
-            if (target.transform.localPosition.x / 58 == 9)
+            if (target.transform.localPosition.x / ChipRow.WIDTH_OFFSET == 9)
             {
                 return AttachToLeftDown(target, targetRow);
             }
@@ -109,13 +109,13 @@ namespace BurgerGameObjects
             {
                 ChipRow row = GameController.getRow(targetRow.number + 1);
                 data.row = row;
-                data.localPosition = new Vector3(target.transform.localPosition.x + 29, 0, 0);
+                data.localPosition = new Vector3(target.transform.localPosition.x + ChipRow.UNEVEN_OFFSET, 0, 0);
             }
             else
             {
                 GameObject row = GameController.createNextRow(targetRow);
                 data.row = row.GetComponent<ChipRow>();
-                data.localPosition = new Vector3(target.transform.localPosition.x + 29, 0, 0);
+                data.localPosition = new Vector3(target.transform.localPosition.x + ChipRow.UNEVEN_OFFSET, 0, 0);
             }
             return data;
         }
@@ -130,7 +130,7 @@ namespace BurgerGameObjects
             else
             {
                 data.row = row;
-                data.localPosition = new Vector3(target.transform.localPosition.x - 29, 0, 0);
+                data.localPosition = new Vector3(target.transform.localPosition.x - ChipRow.UNEVEN_OFFSET, 0, 0);
                 return data;
             }
         }
@@ -143,7 +143,7 @@ namespace BurgerGameObjects
             else
             {
                 data.row = row;
-                data.localPosition = new Vector3(target.transform.localPosition.x + 29, 0, 0);
+                data.localPosition = new Vector3(target.transform.localPosition.x + ChipRow.UNEVEN_OFFSET, 0, 0);
                 return data;
             }
         }
