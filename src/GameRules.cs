@@ -394,7 +394,7 @@ public class GameRules : MonoBehaviour {
     public static void CheckRules() {
         // Loss needs no shots left and fewer than 3 keys; a key still flying with levelComplete
         // set, or the last shot still flying or attaching, stops the game-over.
-        if (burgersRemained == 0 && KEYS < 3) {
+        if (burgersRemained == 0 && KEYS < Key.KEYS_COUNT) {
             if (Key.levelComplete) {
                 return;
             }

@@ -19,7 +19,7 @@ using BurgerGameObjects;
         private void FixedUpdate() {
             if (isAnimate) {
                 // When the third key is collected, input is turned off while it flies.
-                if (GameRules.KEYS == 3 && !Cannon.shootBlocked) {
+                if (GameRules.KEYS == KEYS_COUNT && !Cannon.shootBlocked) {
                     GameRules.instance.DisableButtons();
                     Cannon.Lock();
                 }
@@ -62,7 +62,7 @@ using BurgerGameObjects;
 
        public static void PutIn (ColorBurger ball) {
             // There are never more than 3 keys on the board at once.
-            if (GetKeysCount() >= 3) {
+            if (GetKeysCount() >= KEYS_COUNT) {
                 return;
             }
            ball.renderer.enabled = false;
@@ -133,7 +133,7 @@ using BurgerGameObjects;
         public static int GetKeysCount() {
             int count = 0;
             foreach (ColorBurger b in ColorBurger.getAllColorBurgers()) {
-                if (count == 3) {
+                if (count == KEYS_COUNT) {
                     return count;
                 }
                 if (b.containsKey) {

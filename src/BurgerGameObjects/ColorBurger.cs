@@ -779,13 +779,13 @@ namespace BurgerGameObjects
             key.animateToKeyBox(GameController.instance.keyBoxes[GameRules.KEYS].GetComponent<KeyBox>());
             GameRules.KEYS++;
 
-            if (GameRules.KEYS == 3)
+            if (GameRules.KEYS == Key.KEYS_COUNT)
             {
                 Key.duration = 3;
                 key.OnCompleteAfterAnimation();
             }
 
-            if (GameRules.KEYS == 3)
+            if (GameRules.KEYS == Key.KEYS_COUNT)
             {
                 SoundManager.SetSound(53);
             }
