@@ -106,7 +106,7 @@ public class BonusReceiver : MonoBehaviour
 
         for (int i = 0; i < count; i++)
         {
-            GameRules.throwableQueue.Enqueue(49);
+            GameRules.throwableQueue.Enqueue(BurgerIDColor.RANDOM);
         }
 
         foreach (int data in newData)

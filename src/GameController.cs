@@ -267,7 +267,7 @@ public class GameController : MonoBehaviour {
 
         row.isEven = getRowsCount()%2 == 0;
         // Even rows hold 10 pieces and odd rows 9, matching createNextRow.
-        row.ballsCount = getRowsCount()%2 == 0? 10: 9;
+        row.ballsCount = getRowsCount()%2 == 0? ChipRow.MAX_BALLS_PER_ROW: 9;
         return row;
     }
     #endregion
@@ -320,7 +320,7 @@ public class GameController : MonoBehaviour {
         newRow.transform.position = row.transform.position - new Vector3(0,OFFSET_HEIGHT,0);
         newRow.isEven = !row.isEven;
         newRow.number = row.number + 1;
-        newRow.ballsCount = newRow.isEven? 10: 9;
+        newRow.ballsCount = newRow.isEven? ChipRow.MAX_BALLS_PER_ROW: 9;
         return rowObject;
     }
     public static void ClearEmptyRows() {

@@ -95,7 +95,7 @@ namespace BurgerGameObjects
         {
             // Moves 1500 units per second along throwDir, so throwDir is expected to be of unit
             // length.
-            rigidbody.MovePosition(transform.position + throwDir * 1500 * Time.fixedDeltaTime);
+            rigidbody.MovePosition(transform.position + throwDir * Cannon.AMMO_SPEED * Time.fixedDeltaTime);
 
             // Leaving the field above or below ends the turn with no landing: the ball is pooled
             // without popping anything.
