@@ -202,7 +202,7 @@ namespace BurgerGameObjects
         void BounceBalls()
         {
             bouncingBurgers = new List<BurgersGameObject>();
-            foreach (Collider c in Physics.OverlapSphere(transform.position, 30))
+            foreach (Collider c in Physics.OverlapSphere(transform.position, DETECT_RADIUS))
             {
                 BurgersGameObject burgerGameObject = c.gameObject.GetComponent<BurgersGameObject>();
 
@@ -535,7 +535,7 @@ namespace BurgerGameObjects
 
          
         public void FindAndUnlockLockBalls(){
-            foreach(Collider c in Physics.OverlapSphere(transform.position, 30)){
+            foreach(Collider c in Physics.OverlapSphere(transform.position, DETECT_RADIUS)){
                 LockBall lockBall = c.GetComponent<LockBall>();
                 if(lockBall != null){
                     lockBall.Unlock();
@@ -564,7 +564,7 @@ namespace BurgerGameObjects
             {
                 //find difficults and activate them
 
-                foreach (Collider c in Physics.OverlapSphere(transform.position, 30))
+                foreach (Collider c in Physics.OverlapSphere(transform.position, DETECT_RADIUS))
                 {
                     if (c.GetComponent<Spikes>() != null)                    
                     {
@@ -746,7 +746,7 @@ namespace BurgerGameObjects
         /// </summary>
         void findCollidingsSameChips(ColorBurger dest)
         {
-            Collider[] colliders = Physics.OverlapSphere(dest.transform.position, 30);
+            Collider[] colliders = Physics.OverlapSphere(dest.transform.position, DETECT_RADIUS);
 
             foreach (Collider c in colliders)
             {
