@@ -235,7 +235,7 @@ namespace BurgerGameObjects
             isFall = true;
             // Random horizontal drift between -0.2 and 0.2; it adds up if Fall is called again on
             // the same piece.
-            direction += new Vector3(UnityEngine.Random.Range(-0.2f, bounceDuration), 0, 0);
+            direction += new Vector3(UnityEngine.Random.Range(-0.2f, 0.2f), 0, 0);
             // Start speed is between 80 and 150.
             FALL_SPEED = UnityEngine.Random.Range(0.8f, 1.5f) * STD_FALL_SPEED;
         }
