@@ -387,7 +387,7 @@ namespace BurgerGameObjects
             animator.Play(effectClip);
         }
 
-        void AnimationCompleteDelegate(tk2dSpriteAnimator animator, tk2dSpriteAnimationClip arg2)
+        void AnimationCompleteDelegate(tk2dSpriteAnimator animator, tk2dSpriteAnimationClip clip)
         {
             // Detached first so the effect object is not taken down with the piece.
             animator.transform.parent = null;

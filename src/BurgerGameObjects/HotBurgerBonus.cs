@@ -88,11 +88,11 @@ namespace BurgerGameObjects
             GameController.instance.CheckIsShiftNeeded();
         }
 
-        void OnReallyDestroy(tk2dSpriteAnimator animator, tk2dSpriteAnimationClip clip, int clipNo)
+        void OnReallyDestroy(tk2dSpriteAnimator animator, tk2dSpriteAnimationClip clip, int frame)
         {
             // Only event frame 6 of the blow clip triggers removal; other events on the clip are
             // ignored.
-            if (clipNo == 6)
+            if (frame == 6)
             {
                 int colorLength = ColorBurger.GetColorBurgersCount(burgersToDestroy);
                 int score = GameController.CalculateScore(colorLength);
