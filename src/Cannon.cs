@@ -218,7 +218,7 @@ public class Cannon : MonoBehaviour
 	/// </summary>
 	public Throwable GetNextThrowable()
 	{
-		Throwable item2 = null;
+		Throwable throwable = null;
 		int dequeuedNumber;
 		
 		try
@@ -232,26 +232,26 @@ public class Cannon : MonoBehaviour
 		
 		switch(dequeuedNumber)
 		{
-			case BurgerIDColor.BLUE: item2 = ColorBurger.Create(Vector3.zero, transform.parent, ColorBurger.ObjectType.BLUE);
+			case BurgerIDColor.BLUE: throwable = ColorBurger.Create(Vector3.zero, transform.parent, ColorBurger.ObjectType.BLUE);
 				break;
-			case BurgerIDColor.GREEN: item2 = ColorBurger.Create(Vector3.zero, transform.parent, ColorBurger.ObjectType.GREEN);
+			case BurgerIDColor.GREEN: throwable = ColorBurger.Create(Vector3.zero, transform.parent, ColorBurger.ObjectType.GREEN);
 				break;
-			case BurgerIDColor.RED: item2 = ColorBurger.Create(Vector3.zero, transform.parent, ColorBurger.ObjectType.RED);
+			case BurgerIDColor.RED: throwable = ColorBurger.Create(Vector3.zero, transform.parent, ColorBurger.ObjectType.RED);
 				break;
-			case BurgerIDColor.YELLOW: item2 = ColorBurger.Create(Vector3.zero, transform.parent, ColorBurger.ObjectType.YELLOW);
+			case BurgerIDColor.YELLOW: throwable = ColorBurger.Create(Vector3.zero, transform.parent, ColorBurger.ObjectType.YELLOW);
 				break;
-			case BurgerIDColor.KETCHUP: item2 = BonusObject.Create<KetchupBonus>();
+			case BurgerIDColor.KETCHUP: throwable = BonusObject.Create<KetchupBonus>();
 				break;
-			case BurgerIDColor.PIZZA: item2 = BonusObject.Create<PizzaBonus>();
+			case BurgerIDColor.PIZZA: throwable = BonusObject.Create<PizzaBonus>();
 				break;
-			case BurgerIDColor.HOT_BURGER: item2 = BonusObject.Create<HotBurgerBonus>();
+			case BurgerIDColor.HOT_BURGER: throwable = BonusObject.Create<HotBurgerBonus>();
 				break;
-			case BurgerIDColor.SPRITE: item2 = BonusObject.Create<SpriteBonus>();
+			case BurgerIDColor.SPRITE: throwable = BonusObject.Create<SpriteBonus>();
 				break;
-			case BurgerIDColor.RANDOM: item2 = generateRandomThrowable();
+			case BurgerIDColor.RANDOM: throwable = generateRandomThrowable();
 				break;
 		}
-		return item2;
+		return throwable;
 	}
 	
 	public void Shoot()
