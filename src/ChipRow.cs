@@ -133,7 +133,7 @@ public class ChipRow : MonoBehaviour
 			tk2dTextMesh marker = getPositionMarker(xPosition);
 			if (marker != null)
 			{
-				ColorBurger newBall = ColorBurger.Create(new Vector3(0,0,0), marker.transform, ColorBurger.GenerateBurgerColor());
+				ColorBurger.Create(new Vector3(0,0,0), marker.transform, ColorBurger.GenerateBurgerColor());
 			}
 			else
 			{

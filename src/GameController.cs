@@ -260,7 +260,6 @@ public class GameController : MonoBehaviour {
         }
         GameObject rowObject = new GameObject("Row" + 0);
         rowObject.transform.parent = instance.rowsContainer.transform;
-        ChipRow firstRow = getRow(1);
         ChipRow row = rowObject.AddComponent<ChipRow>();
         row.transform.position = new Vector3(initialX , initialY, -10);
         row.number = 0;

@@ -75,8 +75,7 @@ using BurgerGameObjects;
 
             // A shell needs a color sprite, so a colorless ball is given a random color first.
             if (ball.objectType == ColorBurger.ObjectType.NO_COLOR) {
-                ColorBurger.ObjectType clr = BurgerGameObjects.ColorBurger.GenerateBurgerColor();
-                ball.objectType = clr;
+                ball.objectType = BurgerGameObjects.ColorBurger.GenerateBurgerColor();
                 ball.UpdateColor();
             }
 

@@ -21,7 +21,6 @@ namespace BurgerGameObjects
 
             objectType = ObjectType.CORE_CANNON;
 
-            Animator a = GetComponent<Animator>();
             core.animation["heavy_ball_move"].normalizedTime = timeOffset;
             
             base.Init();
