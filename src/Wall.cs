@@ -7,7 +7,7 @@ public class Wall : MonoBehaviour, Reflectable
     {
         // Only a Throwable that is currently being thrown is reflected. Other colliders are
         // ignored.
-        BurgerGameObjects.Throwable throwable = collider.gameObject.GetComponent<BurgersGameObject>() as Throwable;;
+        BurgerGameObjects.Throwable throwable = collider.gameObject.GetComponent<BurgersGameObject>() as Throwable;
         if ((throwable != null)  && (throwable.isThrowing))
         {
             Reflect(throwable);

@@ -267,7 +267,7 @@ namespace BurgerGameObjects
                 {
                     // Integer division spreads the group score, e.g. a score of 90 over 4 pieces
                     // gives 22 each.
-                    int score = GameController.CalculateScoreForFallen(chainedBurgersObjects.Count) / chainedBurgersObjects.Count; ;
+                    int score = GameController.CalculateScoreForFallen(chainedBurgersObjects.Count) / chainedBurgersObjects.Count;
                     foreach (var obj in chainedBurgersObjects)
                     {
                         if (obj != null)
