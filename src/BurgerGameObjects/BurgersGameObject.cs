@@ -235,7 +235,7 @@ namespace BurgerGameObjects
             isFall = true;
             // Random horizontal drift between -0.2 and 0.2; it adds up if Fall is called again on
             // the same piece.
-            direction += new Vector3(UnityEngine.Random.Range(-0.2f, bounceDuration), 0, 0);
+            direction += new Vector3(UnityEngine.Random.Range(-0.2f, 0.2f), 0, 0);
             // Start speed is between 80 and 150.
             FALL_SPEED = UnityEngine.Random.Range(0.8f, 1.5f) * STD_FALL_SPEED;
         }
@@ -267,7 +267,7 @@ namespace BurgerGameObjects
                 {
                     // Integer division spreads the group score, e.g. a score of 90 over 4 pieces
                     // gives 22 each.
-                    int score = GameController.CalculateScoreForFallen(chainedBurgersObjects.Count) / chainedBurgersObjects.Count; ;
+                    int score = GameController.CalculateScoreForFallen(chainedBurgersObjects.Count) / chainedBurgersObjects.Count;
                     foreach (var obj in chainedBurgersObjects)
                     {
                         if (obj != null)
@@ -387,7 +387,7 @@ namespace BurgerGameObjects
             animator.Play(effectClip);
         }
 
-        void AnimationCompleteDelegate(tk2dSpriteAnimator animator, tk2dSpriteAnimationClip arg2)
+        void AnimationCompleteDelegate(tk2dSpriteAnimator animator, tk2dSpriteAnimationClip clip)
         {
             // Detached first so the effect object is not taken down with the piece.
             animator.transform.parent = null;

@@ -95,7 +95,7 @@ namespace BurgerGameObjects
         {
             // Moves 1500 units per second along throwDir, so throwDir is expected to be of unit
             // length.
-            rigidbody.MovePosition(transform.position + throwDir * 1500 * Time.fixedDeltaTime);
+            rigidbody.MovePosition(transform.position + throwDir * Cannon.AMMO_SPEED * Time.fixedDeltaTime);
 
             // Leaving the field above or below ends the turn with no landing: the ball is pooled
             // without popping anything.
@@ -202,9 +202,9 @@ namespace BurgerGameObjects
         void BounceBalls()
         {
             bouncingBurgers = new List<BurgersGameObject>();
-            foreach (Collider c in Physics.OverlapSphere(transform.position, 30))
+            foreach (Collider c in Physics.OverlapSphere(transform.position, DETECT_RADIUS))
             {
-                BurgersGameObject burgerGameObject = ((GameObject)c.gameObject).GetComponent<BurgersGameObject>();
+                BurgersGameObject burgerGameObject = c.gameObject.GetComponent<BurgersGameObject>();
 
 
                 if (burgerGameObject != null && burgerGameObject != this)
@@ -535,7 +535,7 @@ namespace BurgerGameObjects
 
          
         public void FindAndUnlockLockBalls(){
-            foreach(Collider c in Physics.OverlapSphere(transform.position, 30)){
+            foreach(Collider c in Physics.OverlapSphere(transform.position, DETECT_RADIUS)){
                 LockBall lockBall = c.GetComponent<LockBall>();
                 if(lockBall != null){
                     lockBall.Unlock();
@@ -564,7 +564,7 @@ namespace BurgerGameObjects
             {
                 //find difficults and activate them
 
-                foreach (Collider c in Physics.OverlapSphere(transform.position, 30))
+                foreach (Collider c in Physics.OverlapSphere(transform.position, DETECT_RADIUS))
                 {
                     if (c.GetComponent<Spikes>() != null)                    
                     {
@@ -746,7 +746,7 @@ namespace BurgerGameObjects
         /// </summary>
         void findCollidingsSameChips(ColorBurger dest)
         {
-            Collider[] colliders = Physics.OverlapSphere(dest.transform.position, 30);
+            Collider[] colliders = Physics.OverlapSphere(dest.transform.position, DETECT_RADIUS);
 
             foreach (Collider c in colliders)
             {
@@ -779,13 +779,13 @@ namespace BurgerGameObjects
             key.animateToKeyBox(GameController.instance.keyBoxes[GameRules.KEYS].GetComponent<KeyBox>());
             GameRules.KEYS++;
 
-            if (GameRules.KEYS == 3)
+            if (GameRules.KEYS == Key.KEYS_COUNT)
             {
                 Key.duration = 3;
                 key.OnCompleteAfterAnimation();
             }
 
-            if (GameRules.KEYS == 3)
+            if (GameRules.KEYS == Key.KEYS_COUNT)
             {
                 SoundManager.SetSound(53);
             }
