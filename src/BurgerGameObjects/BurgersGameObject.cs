@@ -16,7 +16,6 @@ namespace BurgerGameObjects
         public const float DETECT_RADIUS = 30f;
      
         public const float BOUNCE_FORCE = 10f;
-        private const float bounceDuration = 0.2f;
  
         /// <summary>
         /// Only Spikes and Mine pieces count as destroyable by a bonus, as checked in
