@@ -554,10 +554,9 @@ namespace BurgerGameObjects
             if (burgersToDestroy.Count > 2)
             {
                 SoundManager.SetSound(41);
-                GameObject destroyingContainer = new GameObject("destroying coroutine");
                 // The coroutine runs on the game controller so it outlives this ball, which is
                 // pooled during the loop.
-                GameController.instance.StartCoroutine(DestroyBalls(burgersToDestroy, destroyingContainer));
+                GameController.instance.StartCoroutine(DestroyBalls(burgersToDestroy));
 
             }
             else
@@ -599,7 +598,7 @@ namespace BurgerGameObjects
             return;
         }
 
-        IEnumerator DestroyBalls(List<BurgersGameObject> balls, GameObject destroyAfter)
+        IEnumerator DestroyBalls(List<BurgersGameObject> balls)
         {
             // Sorted by height so that each new row level adds a 0.03 s delay, giving a cascade.
             balls.Sort(new BallHeightComparer());
@@ -634,7 +633,6 @@ namespace BurgerGameObjects
             CheckForFallenBurgerObjects();
             //wait for unlock lock balls if them exists (fall animation) and check shifting
             yield return new WaitForSeconds(0.6f);
-            Destroy(destroyAfter);
             OnFullyDestroyBurgersCallBack();
         }
 

@@ -52,10 +52,9 @@ namespace BurgerGameObjects
             burgersToDestroy.AddRange(balls);
             burgersToDestroy.Add(this);
             
-            GameObject goForCoroutine = new GameObject("destroying coroutine");
             // The coroutine runs on the game controller so it keeps going after this pizza is
             // destroyed at the end of its animation.
-            GameController.instance.StartCoroutine(DestroyBallsInOrder(balls, goForCoroutine));      
+            GameController.instance.StartCoroutine(DestroyBallsInOrder(balls));      
             
             natPosition = transform.localPosition;
             this.animation.Play("PizzaAnim");
@@ -72,7 +71,7 @@ namespace BurgerGameObjects
             Destroy(gameObject);
         }
 
-        private System.Collections.IEnumerator DestroyBallsInOrder(List<BurgersGameObject> burgersGameObjects, GameObject routineObj)
+        private System.Collections.IEnumerator DestroyBallsInOrder(List<BurgersGameObject> burgersGameObjects)
         {
             foreach (BurgersGameObject burger in burgersGameObjects)
             {
@@ -112,7 +111,6 @@ namespace BurgerGameObjects
             // Waits 0.6 s so falling pieces can land before the shift check.
             yield return new WaitForSeconds(0.6f);
             GameController.instance.CheckIsShiftNeeded();
-            Destroy(routineObj);
         }
        
 
