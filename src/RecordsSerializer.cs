@@ -15,12 +15,13 @@ public class RecordsSerializer
 
 		XmlSerializer xmlSerializer = new XmlSerializer(typeof(ArrayList), new System.Type[]{typeof(RecordModel)});
 		string path = Application.persistentDataPath + "/records.xml";
+		bool saved = File.Exists(path);
 		TextAsset asset = (TextAsset) Resources.Load("records");
-		if (asset == null && !File.Exists(path))
+		if (asset == null && !saved)
 		{
 			return tRecords;
 		}
-		TextReader reader = new StringReader(File.Exists(path) ? File.ReadAllText(path) : asset.text);
+		TextReader reader = new StringReader(saved ? File.ReadAllText(path) : asset.text);
 		tRecords = (ArrayList)xmlSerializer.Deserialize(reader);
 		return tRecords;
 	}
